@@ -1,0 +1,33 @@
+using CatCafe.Animators;
+using CatCafe.Behaviours;
+using CatCafe.Enums;
+using CatCafe.Instances;
+using CatCafe.Managers;
+using CatCafe.Services;
+using UnityEngine;
+using Zenject;
+using Random = UnityEngine.Random;
+
+namespace CatCafe.AI
+{
+    public class KittenBoxAI : AIBase
+    {
+        public KittenBoxAI()
+        {
+        }
+        
+        /// <summary>
+        /// The cast yields null if the animator is not a KittenBoxAnimator, and the call then
+        /// throws.
+        /// </summary>
+        public void PlayOpenBoxAnimation()
+        {
+            (Animator as KittenBoxAnimator).PlayOpenBoxAnimation();
+        }
+
+        public void PlayCloseBoxAnimation()
+        {
+            (Animator as KittenBoxAnimator).PlayCloseBoxAnimation();
+        }
+    }
+}

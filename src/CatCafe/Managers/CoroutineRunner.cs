@@ -1,0 +1,71 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Zenject;
+
+namespace CatCafe.Managers
+{
+	/// <summary>
+	/// Runs queued coroutines one at a time in the order they were added.
+	/// </summary>
+	public class CoroutineRunner : MonoBehaviour
+	{
+		private List<IEnumerator> coroutinesToRun = new List<IEnumerator>();
+		private bool loadingPanels;
+		private IEnumerator customerToRunCoroutine;
+
+		public void AddCoroutineToLoad(IEnumerator coroutine)
+		{
+			coroutinesToRun.Add(coroutine);
+			if (!loadingPanels)
+			{
+				StartCoroutine(LoadCoroutines());
+			}
+		}
+
+		private IEnumerator LoadCoroutines()
+		{
+			loadingPanels = true;
+			// Waits a frame so coroutines added in the same frame join the queue before it starts.
+			yield return null;
+
+			while (coroutinesToRun.Count > 0)
+			{
+				IEnumerator currentCoroutine = coroutinesToRun[0];
+				
+				yield return StartCoroutine(currentCoroutine);
+				// Removed only after it finishes, so the head stays queued while running.
+				coroutinesToRun.Remove(currentCoroutine);				
+			}
+			loadingPanels = false;
+		}
+
+		public void StartLoadingCustomerToEnter(IEnumerator coroutineToRun)
+		{
+			if (customerToRunCoroutine == null)
+			{
+				customerToRunCoroutine = coroutineToRun;
+				coroutinesToRun.Add(coroutineToRun);
+				// Starts a loader even if one is running, so two loaders may drain the same queue.
+				StartCoroutine(LoadCoroutines());
+			}
+		}
+
+		public void StopLoadingCustomerToEnter()
+		{
+			if (customerToRunCoroutine != null)
+			{
+				StopCoroutine(customerToRunCoroutine);
+				coroutinesToRun.Remove(customerToRunCoroutine);
+			}
+		}
+
+		public void ClearLoadingCustomerCoroutine()
+		{
+			// Must run before another customer coroutine can be queued, since
+			// StartLoadingCustomerToEnter ignores calls while one is held.
+			coroutinesToRun.Remove(customerToRunCoroutine);
+			customerToRunCoroutine = null;
+		}
+	}
+}
