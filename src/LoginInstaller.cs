@@ -1,8 +1,6 @@
 using UnityEngine;
 using Zenject;
 using CatCafe.Managers;
-using Recipes;
-using CatCafe.UI.ShopSlot;
 using CatCafe.UI.InputBlocking;
 using CatCafe.UI;
 

@@ -22,7 +22,12 @@ public class SessionData : ReturnedData {
 
 		if (IsSuccessStatusCode) {
 			string bodyString = responseMessage.Data;
-			JsonConvert.PopulateObject (bodyString, this);
+			// Malformed JSON is reported as error 5, as MailboxData does, and the delegate still runs.
+			try {
+				JsonConvert.PopulateObject (bodyString, this);
+			} catch (JsonReaderException) {
+				errors = new System.Collections.Generic.List<int>{5};
+			}
 		}
         sessionDelegate (this);
 	}

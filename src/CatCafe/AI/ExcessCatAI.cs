@@ -1,9 +1,7 @@
 using CatCafe.Behaviours;
-using CatCafe.Behaviours.EntityGroups;
 using CatCafe.Enums;
 using CatCafe.Instances;
 using CatCafe.Managers;
-using CatCafe.Tests.Behaviours;
 using Unity.VisualScripting;
 using UnityEngine;
 using Zenject;

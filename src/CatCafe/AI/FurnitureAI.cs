@@ -1,10 +1,8 @@
 using System;
 using CatCafe.Behaviours;
 using CatCafe.Enums;
-using CatCafe.GameData;
 using CatCafe.Instances;
 using CatCafe.Managers;
-using CatCafe.Tests.Behaviours;
 using DG.Tweening;
 using UnityEngine;
 using Zenject;

@@ -1,11 +1,9 @@
 using System.Collections;
 using CatCafe.Animators;
 using CatCafe.Behaviours;
-using CatCafe.Behaviours.EntityGroups;
 using CatCafe.Enums;
 using CatCafe.Instances;
 using CatCafe.Managers;
-using CatCafe.Services;
 using UnityEngine;
 using Zenject;
 using Random = UnityEngine.Random;

@@ -3,7 +3,6 @@ using CatCafe.Behaviours;
 using CatCafe.Enums;
 using CatCafe.Instances;
 using CatCafe.Managers;
-using CatCafe.Services;
 using UnityEngine;
 using Zenject;
 using Random = UnityEngine.Random;

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
 using CatCafe.Enums;
-using CatCafe.Controllers;
 
 namespace CatCafe.Animators
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using CatCafe.Enums;
 using CatCafe.Behaviours;
-using CatCafe.Networking;
 
 namespace CatCafe.Instances
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CatCafe.Networking;
 
 namespace CatCafe.Instances
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using CatCafe.Data;
-using CatCafe.Networking;
 using CatCafe.Behaviours;
 
 namespace CatCafe.Instances

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using CatCafe;
 using CatCafe.AI;
-using CatCafe.Minigames;
 using CatCafe.Instances;
 using CatCafe.Animators;
 using CatCafe.Behaviours;
@@ -90,6 +89,24 @@ namespace CatCafe.Instances
 
             _customerAnimator = (CustomerAnimator)_customerAI.Animator;
             _customerBehaviour = (CustomerBehaviour)_customerAI.Behaviour;
+        }
+
+        public override void OnBeforeSerialize()
+        {
+            base.OnBeforeSerialize();
+            InteractionStartTimeProxy = InteractionStartTime.ToBinary();
+            SuspendStartTimeProxy = SuspendStartTime.ToBinary();
+            ResumeTimeProxy = ResumeTime.ToBinary();
+            InteractionSuspendDurationProxy = InteractionSuspendDuration.TotalSeconds;
+        }
+
+        public override void OnAfterDeserialize()
+        {
+            base.OnAfterDeserialize();
+            InteractionStartTime = DateTime.FromBinary(InteractionStartTimeProxy);
+            SuspendStartTime = DateTime.FromBinary(SuspendStartTimeProxy);
+            ResumeTime = DateTime.FromBinary(ResumeTimeProxy);
+            InteractionSuspendDuration = TimeSpan.FromSeconds(InteractionSuspendDurationProxy);
         }
 
         ///Call to suspend this interaction instance this frame. The interaction may run for a few frames while the customer moves to the nearest walking route.

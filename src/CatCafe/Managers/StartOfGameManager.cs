@@ -8,8 +8,6 @@ using DG.Tweening;
 using CatCafe.Instances;
 using CatCafe.UI;
 using CatCafe.Data;
-using CatCafe.Classes;
-using CatCafe.Actors;
  
 #if UNITY_ANDROID
 using FyberPlugin;

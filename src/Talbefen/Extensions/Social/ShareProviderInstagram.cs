@@ -46,6 +46,8 @@ namespace Talbefen.Extensions.Social
 
 			if (File.Exists(filePath))
 			{
+				// The native side reports the outcome through the callback object, so it must exist first.
+				EnsureShareObject();
 				TalbefenInstagramPostImage(message, filePath);
 				return true;
 			}

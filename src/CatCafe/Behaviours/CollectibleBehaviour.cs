@@ -1,0 +1,9 @@
+namespace CatCafe.Behaviours
+{
+    /// <summary>
+    /// A currency collectible shown in the world; its ItemInstance is the CollectibleInstance.
+    /// </summary>
+    public class CollectibleBehaviour : BehaviourBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CatCafe.Behaviours
+{
+    /// <summary>
+    /// A customer in the world; tapping selects it, CustomerAI drives it.
+    /// </summary>
+    public class CustomerBehaviour : BehaviourBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CatCafe.Behaviours
+{
+    /// <summary>
+    /// A kitten in the world; KittenAI drives it and switches its dragging on and off.
+    /// </summary>
+    public class KittenBehaviour : BehaviourBase
+    {
+    }
+}

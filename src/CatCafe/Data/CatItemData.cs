@@ -1,0 +1,11 @@
+using System;
+using CatCafe.Enums;
+
+namespace CatCafe.Data
+{
+    [Serializable]
+    public class CatItemData : ItemData
+    {
+        public ItemRarity Rarity;
+    }
+}

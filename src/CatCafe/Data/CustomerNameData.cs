@@ -1,0 +1,10 @@
+using System;
+
+namespace CatCafe.Data
+{
+    [Serializable]
+    public class CustomerNameData : ItemData
+    {
+        public string Name;
+    }
+}

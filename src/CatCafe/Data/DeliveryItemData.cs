@@ -1,0 +1,9 @@
+using System;
+
+namespace CatCafe.Data
+{
+    [Serializable]
+    public class DeliveryItemData : ItemData
+    {
+    }
+}

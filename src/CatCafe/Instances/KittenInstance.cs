@@ -1,0 +1,10 @@
+using System;
+
+namespace CatCafe.Instances
+{
+    [Serializable]
+    public class KittenInstance : ItemInstance
+    {
+        public bool IsInCustomerInteraction;
+    }
+}

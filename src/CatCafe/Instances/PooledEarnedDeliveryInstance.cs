@@ -1,0 +1,13 @@
+using System;
+
+namespace CatCafe.Instances
+{
+    /// <summary>
+    /// One delivery waiting in an earned-delivery pool.
+    /// </summary>
+    [Serializable]
+    public class PooledEarnedDeliveryInstance
+    {
+        public string DeliveryID;
+    }
+}

@@ -1,0 +1,63 @@
+using System.IO;
+using UnityEngine;
+using Zenject;
+using CatCafe.Instances;
+
+namespace CatCafe.Managers
+{
+    /// <summary>
+    /// The game's start: loads the saved world (or makes a new one) and then starts the scene's game.
+    /// </summary>
+    public class GameLoadManager
+    {
+        const string SAVE_FILE = "World.json";
+
+        WorldManager _worldManager;
+
+        [Inject]
+        public void Initialise(WorldManager worldManager)
+        {
+            _worldManager = worldManager;
+        }
+
+        string SavePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, SAVE_FILE); }
+        }
+
+        /// <summary>
+        /// Once the world is ready, every registered startable gets GameStarted and ticking begins.
+        /// </summary>
+        public void LoadGame(StartableManager startableManager)
+        {
+            LoadWorld();
+            startableManager.GameStarted();
+        }
+
+        public WorldInstance LoadWorld()
+        {
+            if (!File.Exists(SavePath))
+            {
+                return NewWorld();
+            }
+            _worldManager.SetWorld(JsonUtility.FromJson<WorldInstance>(File.ReadAllText(SavePath)));
+            return _worldManager.World;
+        }
+
+        /// <summary>
+        /// Replaces the world with a fresh one, as on a first start; the old save is deleted.
+        /// </summary>
+        public WorldInstance NewWorld()
+        {
+            if (File.Exists(SavePath))
+                File.Delete(SavePath);
+            _worldManager.SetWorld(new WorldInstance());
+            return _worldManager.World;
+        }
+
+        public void SaveWorld()
+        {
+            File.WriteAllText(SavePath, JsonUtility.ToJson(_worldManager.World));
+        }
+    }
+}

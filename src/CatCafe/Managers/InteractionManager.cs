@@ -1,0 +1,9 @@
+namespace CatCafe.Managers
+{
+    /// <summary>
+    /// Scene manager each InteractionInstance keeps a reference to.
+    /// </summary>
+    public class InteractionManager
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CatCafe.Managers
+{
+    public class LoginManager
+    {
+    }
+}

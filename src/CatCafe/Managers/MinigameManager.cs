@@ -1,0 +1,9 @@
+namespace CatCafe.Managers
+{
+    /// <summary>
+    /// Scene manager handed to every cat AI.
+    /// </summary>
+    public class MinigameManager
+    {
+    }
+}

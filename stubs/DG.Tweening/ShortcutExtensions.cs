@@ -1,0 +1,60 @@
+// Stand-in for DOTween's shortcut extensions (DOMove, DOScale, DORotate, DOFade, ...): each makes a
+// Tweener that captures the current value when it starts and moves it to the end value.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DG.Tweening
+{
+    public static class ShortcutExtensions
+    {
+        static Tweener Make(object target, float duration, Func<Action<float>> setup) => new Tweener(target, duration, setup);
+        static Vector3 Lerp(Vector3 a, Vector3 b, float f) => a + (b - a) * f;
+        static Color Lerp(Color a, Color b, float f) => new Color(a.r + (b.r - a.r) * f, a.g + (b.g - a.g) * f, a.b + (b.b - a.b) * f, a.a + (b.a - a.a) * f);
+        static Color Alpha(Color c, float a) => new Color(c.r, c.g, c.b, a);
+
+        public static Tweener DOMove(this Transform t, Vector3 endValue, float duration) =>
+            Make(t, duration, () => { Vector3 s = t.position; return f => t.position = Lerp(s, endValue, f); });
+
+        public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration) =>
+            Make(t, duration, () => { Vector3 s = t.localPosition; return f => t.localPosition = Lerp(s, endValue, f); });
+
+        public static Tweener DOScale(this Transform t, Vector3 endValue, float duration) =>
+            Make(t, duration, () => { Vector3 s = t.localScale; return f => t.localScale = Lerp(s, endValue, f); });
+
+        public static Tweener DOScale(this Transform t, float endValue, float duration) => t.DOScale(Vector3.one * endValue, duration);
+
+        // The shortest way round on each axis, as DOTween's default RotateMode.Fast.
+        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration) => Make(t, duration, () =>
+        {
+            Vector3 s = t.eulerAngles;
+            Func<float, float, float> delta = (a, b) => ((b - a) % 360 + 540) % 360 - 180;
+            Vector3 d = new Vector3(delta(s.x, endValue.x), delta(s.y, endValue.y), delta(s.z, endValue.z));
+            return f => t.eulerAngles = s + d * f;
+        });
+
+        public static Tweener DOFade(this Graphic g, float endValue, float duration) =>
+            Make(g, duration, () => { float s = g.color.a; return f => g.color = Alpha(g.color, s + (endValue - s) * f); });
+
+        public static Tweener DOColor(this Graphic g, Color endValue, float duration) =>
+            Make(g, duration, () => { Color s = g.color; return f => g.color = Lerp(s, endValue, f); });
+
+        public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration) =>
+            Make(r, duration, () => { float s = r.color.a; return f => r.color = Alpha(r.color, s + (endValue - s) * f); });
+
+        public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration) =>
+            Make(r, duration, () => { Color s = r.color; return f => r.color = Lerp(s, endValue, f); });
+
+        public static Tweener DOFade(this CanvasGroup g, float endValue, float duration) =>
+            Make(g, duration, () => { float s = g.alpha; return f => g.alpha = s + (endValue - s) * f; });
+
+        public static Tweener DOFillAmount(this Image image, float endValue, float duration) =>
+            Make(image, duration, () => { float s = image.fillAmount; return f => image.fillAmount = s + (endValue - s) * f; });
+
+        public static Tweener DOSizeDelta(this RectTransform t, Vector2 endValue, float duration) =>
+            Make(t, duration, () => { Vector2 s = t.sizeDelta; return f => t.sizeDelta = s + (endValue - s) * f; });
+
+        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
+        public static int DOComplete(this Component target) => DOTween.Complete(target);
+    }
+}

@@ -1,0 +1,180 @@
+// Stand-in for the Spine runtime (namespace Spine): skeleton data, skeleton, bones, slots, skins and
+// attachments. There is no art: skins, slots, attachments and animations a skeleton is asked for are
+// made on demand, each animation lasting SkeletonData.DefaultAnimationDuration unless its data says.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Spine
+{
+    public class BoneData
+    {
+        public string Name { get; private set; }
+        public BoneData Parent { get; private set; }
+        public float X, Y;
+
+        public BoneData(string name, BoneData parent) { Name = name; Parent = parent; }
+    }
+
+    public class Bone
+    {
+        public BoneData Data { get; private set; }
+        public Bone Parent { get; private set; }
+        public float X, Y;
+
+        public Bone(BoneData data, Bone parent) { Data = data; Parent = parent; X = data.X; Y = data.Y; }
+
+        // Skeleton space: the local offsets added up the parent chain (no rotation or scale here).
+        public float WorldX => X + (Parent == null ? 0 : Parent.WorldX);
+        public float WorldY => Y + (Parent == null ? 0 : Parent.WorldY);
+        public override string ToString() => Data.Name;
+    }
+
+    public class SlotData
+    {
+        public string Name { get; private set; }
+        public int Index { get; private set; }
+        public BoneData BoneData { get; private set; }
+        public string AttachmentName;
+
+        public SlotData(int index, string name, BoneData boneData) { Index = index; Name = name; BoneData = boneData; }
+    }
+
+    public class Attachment
+    {
+        public string Name { get; private set; }
+        public Attachment(string name) { Name = name; }
+        public virtual Attachment Copy() => new Attachment(Name);
+        public override string ToString() => Name;
+    }
+
+    public class Slot
+    {
+        public SlotData Data { get; private set; }
+        public Bone Bone { get; private set; }
+        public Skeleton Skeleton { get; private set; }
+        public Attachment Attachment;
+        public float R = 1, G = 1, B = 1, A = 1;
+
+        public Slot(SlotData data, Bone bone, Skeleton skeleton) { Data = data; Bone = bone; Skeleton = skeleton; }
+
+        public void SetToSetupPose()
+        {
+            R = G = B = A = 1;
+            Attachment = Data.AttachmentName == null ? null : Skeleton.GetAttachment(Data.Index, Data.AttachmentName);
+        }
+
+        public override string ToString() => Data.Name;
+    }
+
+    public class Skin
+    {
+        readonly Dictionary<KeyValuePair<int, string>, Attachment> _attachments = new Dictionary<KeyValuePair<int, string>, Attachment>();
+
+        public string Name { get; private set; }
+        public Skin(string name) { Name = name; }
+
+        public IEnumerable<KeyValuePair<KeyValuePair<int, string>, Attachment>> Attachments => _attachments;
+        public void SetAttachment(int slotIndex, string name, Attachment attachment) => _attachments[new KeyValuePair<int, string>(slotIndex, name)] = attachment;
+        public Attachment GetAttachment(int slotIndex, string name) => _attachments.TryGetValue(new KeyValuePair<int, string>(slotIndex, name), out Attachment a) ? a : null;
+        public override string ToString() => Name;
+    }
+
+    public class Animation
+    {
+        public string Name { get; private set; }
+        public float Duration;
+
+        public Animation(string name, float duration) { Name = name; Duration = duration; }
+        public override string ToString() => Name;
+    }
+
+    public class SkeletonData
+    {
+        public static float DefaultAnimationDuration = 1f;
+
+        public string Name;
+        public List<BoneData> Bones = new List<BoneData>();
+        public List<SlotData> Slots = new List<SlotData>();
+        public List<Skin> Skins = new List<Skin>();
+        public List<Animation> Animations = new List<Animation>();
+        public Skin DefaultSkin = new Skin("default");
+
+        // The first bone is the root and the parent of the others.
+        public SkeletonData(string name, IEnumerable<string> boneNames, IDictionary<string, float> animationDurations)
+        {
+            Name = name;
+            Skins.Add(DefaultSkin);
+            foreach (string bone in boneNames) Bones.Add(new BoneData(bone, Bones.FirstOrDefault()));
+            foreach (var pair in animationDurations) Animations.Add(new Animation(pair.Key, pair.Value));
+        }
+
+        public BoneData FindBone(string name) => Bones.FirstOrDefault(b => b.Name == name);
+        public SlotData FindSlot(string name) => Slots.FirstOrDefault(s => s.Name == name);
+        public Skin FindSkin(string name) => Skins.FirstOrDefault(s => s.Name == name);
+
+        // An animation the data does not list yet is added with the default duration.
+        public Animation FindAnimation(string name)
+        {
+            Animation found = Animations.FirstOrDefault(a => a.Name == name);
+            if (found == null) Animations.Add(found = new Animation(name, DefaultAnimationDuration));
+            return found;
+        }
+    }
+
+    public class Skeleton
+    {
+        public SkeletonData Data { get; private set; }
+        public List<Bone> Bones { get; private set; } = new List<Bone>();
+        public List<Slot> Slots { get; private set; }
+        public Skin Skin;
+        public bool FlipX, FlipY;
+        public float R = 1, G = 1, B = 1, A = 1;
+        internal object Owner;
+
+        public Skeleton(SkeletonData data)
+        {
+            Data = data;
+            foreach (BoneData b in data.Bones) Bones.Add(new Bone(b, b.Parent == null ? null : Bones.First(p => p.Data == b.Parent)));
+            Slots = data.Slots.Select(s => new Slot(s, FindBone(s.BoneData.Name), this)).ToList();
+        }
+
+        public Bone FindBone(string name) => Bones.FirstOrDefault(b => b.Data.Name == name);
+
+        // A slot the placeholder data lacks is added on the root bone, so named slots always exist.
+        public Slot FindSlot(string name)
+        {
+            Slot found = Slots.FirstOrDefault(s => s.Data.Name == name);
+            if (found != null) return found;
+            SlotData data = Data.FindSlot(name);
+            if (data == null) Data.Slots.Add(data = new SlotData(Data.Slots.Count, name, Data.Bones[0]));
+            Slots.Add(found = new Slot(data, FindBone(data.BoneData.Name), this));
+            return found;
+        }
+
+        public int FindSlotIndex(string name) => FindSlot(name).Data.Index;
+
+        // An unknown skin name makes a new, empty skin in the data.
+        public void SetSkin(string skinName)
+        {
+            Skin skin = Data.FindSkin(skinName);
+            if (skin == null) Data.Skins.Add(skin = new Skin(skinName));
+            SetSkin(skin);
+        }
+
+        public void SetSkin(Skin newSkin) => Skin = newSkin;
+
+        public Attachment GetAttachment(string slotName, string attachmentName) => GetAttachment(FindSlotIndex(slotName), attachmentName);
+
+        // The current skin's, else the default skin's; the placeholder art has every attachment.
+        public Attachment GetAttachment(int slotIndex, string attachmentName) =>
+            Skin?.GetAttachment(slotIndex, attachmentName) ?? Data.DefaultSkin.GetAttachment(slotIndex, attachmentName) ?? new Attachment(attachmentName);
+
+        public void SetAttachment(string slotName, string attachmentName)
+        {
+            Slot slot = FindSlot(slotName);
+            slot.Attachment = attachmentName == null ? null : GetAttachment(slot.Data.Index, attachmentName);
+        }
+
+        public void SetSlotsToSetupPose() => Slots.ForEach(s => s.SetToSetupPose());
+    }
+}

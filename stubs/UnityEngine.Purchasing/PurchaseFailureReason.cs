@@ -1,0 +1,6 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing). The project names the namespace but uses none of
+// its members, so only the failure reasons live here: nothing is ever bought through it (unpaid).
+namespace UnityEngine.Purchasing
+{
+    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+}

@@ -1,0 +1,43 @@
+// Stand-in for Zenject's Factory<...> base classes: Create builds through the BindFactory binding,
+// injecting the product; the parameters go to the product's constructor or [Inject] members by type.
+using System;
+using System.Collections.Generic;
+
+namespace Zenject
+{
+    public abstract class FactoryBase
+    {
+        internal Binding Product;
+
+        protected object Make(params KeyValuePair<Type, object>[] args)
+        {
+            if (Product == null)
+            {
+                throw new ZenjectException(GetType().Name + " was not made by a BindFactory binding");
+            }
+            return Product.Get(new List<KeyValuePair<Type, object>>(args));
+        }
+
+        protected static KeyValuePair<Type, object> Arg<T>(T value) { return new KeyValuePair<Type, object>(typeof(T), value); }
+    }
+
+    public class Factory<TValue> : FactoryBase
+    {
+        public virtual TValue Create() { return (TValue)Make(); }
+    }
+
+    public class Factory<TParam1, TValue> : FactoryBase
+    {
+        public virtual TValue Create(TParam1 param1) { return (TValue)Make(Arg(param1)); }
+    }
+
+    public class Factory<TParam1, TParam2, TValue> : FactoryBase
+    {
+        public virtual TValue Create(TParam1 param1, TParam2 param2) { return (TValue)Make(Arg(param1), Arg(param2)); }
+    }
+
+    public class Factory<TParam1, TParam2, TParam3, TValue> : FactoryBase
+    {
+        public virtual TValue Create(TParam1 param1, TParam2 param2, TParam3 param3) { return (TValue)Make(Arg(param1), Arg(param2), Arg(param3)); }
+    }
+}
