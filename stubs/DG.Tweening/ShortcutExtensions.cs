@@ -10,7 +10,6 @@ namespace DG.Tweening
     {
         static Tweener Make(object target, float duration, Func<Action<float>> setup) => new Tweener(target, duration, setup);
         static Vector3 Lerp(Vector3 a, Vector3 b, float f) => a + (b - a) * f;
-        static Color Lerp(Color a, Color b, float f) => new Color(a.r + (b.r - a.r) * f, a.g + (b.g - a.g) * f, a.b + (b.b - a.b) * f, a.a + (b.a - a.a) * f);
         static Color Alpha(Color c, float a) => new Color(c.r, c.g, c.b, a);
 
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration) =>
@@ -35,18 +34,6 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this Graphic g, float endValue, float duration) =>
             Make(g, duration, () => { float s = g.color.a; return f => g.color = Alpha(g.color, s + (endValue - s) * f); });
-
-        public static Tweener DOColor(this Graphic g, Color endValue, float duration) =>
-            Make(g, duration, () => { Color s = g.color; return f => g.color = Lerp(s, endValue, f); });
-
-        public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration) =>
-            Make(r, duration, () => { float s = r.color.a; return f => r.color = Alpha(r.color, s + (endValue - s) * f); });
-
-        public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration) =>
-            Make(r, duration, () => { Color s = r.color; return f => r.color = Lerp(s, endValue, f); });
-
-        public static Tweener DOFade(this CanvasGroup g, float endValue, float duration) =>
-            Make(g, duration, () => { float s = g.alpha; return f => g.alpha = s + (endValue - s) * f; });
 
         public static Tweener DOFillAmount(this Image image, float endValue, float duration) =>
             Make(image, duration, () => { float s = image.fillAmount; return f => image.fillAmount = s + (endValue - s) * f; });

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's Tween, Tweener and Sequence: tweens move their value over the engine's
-// frames (EngineDriver.OnFrame), with delay, ease, loops, callbacks and nesting in sequences.
+// frames (EngineDriver.OnFrame), with ease, loops, OnComplete and nesting in sequences.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,20 +7,18 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate T DOGetter<out T>();
-    public delegate void DOSetter<in T>(T value);
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public abstract class Tween
     {
-        internal float Duration, Delay, Elapsed, DelayElapsed;
+        internal float Duration, Elapsed;
         internal int Loops = 1;
         internal LoopType LoopType;
         internal Ease Ease;
-        internal bool Started, Playing = true, Killed, Completed, Nested, IndependentUpdate;
+        internal bool Started, Killed, Completed, Nested;
         internal object Target;
-        internal TweenCallback OnCompleteCallback, OnUpdateCallback, OnStartCallback;
+        internal TweenCallback OnCompleteCallback;
 
         internal Tween(Ease ease)
         {
@@ -28,7 +26,7 @@ namespace DG.Tweening
             DOTween.Add(this);
         }
 
-        // All loops without the delay; infinite loops count as one.
+        // All loops; infinite loops count as one.
         internal float FullDuration => Duration * Math.Max(Loops, 1);
 
         // Captures the start values, when the tween (or its place in a sequence) is first reached.
@@ -39,18 +37,12 @@ namespace DG.Tweening
 
         internal float Eased(float time) => Duration <= 0 ? 1 : Easing.Evaluate(Ease, time / Duration);
 
-        internal bool TargetDestroyed() => Target is UnityEngine.Object o && o == null;
+        internal virtual bool TargetDestroyed() => Target is UnityEngine.Object o && o == null;
 
         // One frame of a tween that is not inside a sequence.
         internal void Update(float deltaTime)
         {
-            if (!Playing || Killed) return;
-            if (DelayElapsed < Delay)
-            {
-                DelayElapsed += deltaTime;
-                if (DelayElapsed < Delay) return;
-                deltaTime = DelayElapsed - Delay;
-            }
+            if (Killed) return;
             float previous = Elapsed;
             Elapsed = Loops < 0 ? Elapsed + deltaTime : Math.Min(Elapsed + deltaTime, FullDuration);
             Goto(previous, Elapsed);
@@ -63,7 +55,6 @@ namespace DG.Tweening
             {
                 Started = true;
                 Startup();
-                OnStartCallback?.Invoke();
             }
             if (Duration <= 0) Apply(0, 0);
             else
@@ -81,7 +72,6 @@ namespace DG.Tweening
                     Step(toLoop, toLoop == fromLoop ? previous - toLoop * Duration : 0, time - toLoop * Duration);
                 }
             }
-            OnUpdateCallback?.Invoke();
             if (Loops >= 0 && time >= FullDuration && !Completed)
             {
                 Completed = true;
@@ -103,7 +93,6 @@ namespace DG.Tweening
             if (Killed) return;
             if (complete) Complete();
             Killed = true;
-            Playing = false;
             (this as Sequence)?.KillChildren();
             DOTween.Remove(this);
         }
@@ -114,7 +103,6 @@ namespace DG.Tweening
             if (Killed || Nested) return;
             float end = Loops < 0 ? ((int)(Elapsed / Math.Max(Duration, 1e-6f)) + 1) * Duration : FullDuration;
             float previous = Elapsed;
-            DelayElapsed = Delay;
             Elapsed = end;
             Goto(previous, end);
             if (Loops < 0)
@@ -125,7 +113,6 @@ namespace DG.Tweening
         }
 
         public bool IsActive() => !Killed;
-        public bool IsPlaying() => Playing && !Killed;
         public CustomYieldInstruction WaitForCompletion() => new WaitForTween(this);
     }
 
@@ -166,7 +153,7 @@ namespace DG.Tweening
             public Tween Tween;
             public TweenCallback Callback;
             public bool Fired;
-            public float End => Time + (Tween == null ? 0 : Tween.Delay + Tween.FullDuration);
+            public float End => Time + (Tween == null ? 0 : Tween.FullDuration);
         }
 
         readonly List<Item> _items = new List<Item>();
@@ -190,7 +177,6 @@ namespace DG.Tweening
 
         public Sequence Append(Tween tween) { _lastStart = Duration; return Add(Duration, tween, null); }
         public Sequence Join(Tween tween) => Add(_lastStart, tween, null);
-        public Sequence Insert(float atPosition, Tween tween) { _lastStart = atPosition; return Add(atPosition, tween, null); }
         public Sequence AppendInterval(float interval) { Duration += interval; return this; }
         public Sequence AppendCallback(TweenCallback callback) => Add(Duration, null, callback);
 
@@ -207,7 +193,7 @@ namespace DG.Tweening
                     item.Fired = item.Fired && item.Time < b;
                     Tween t = item.Tween;
                     if (t != null && t.Started && item.Time <= a && item.End >= b)
-                        t.Goto(Math.Max(a - item.Time - t.Delay, 0), Math.Max(b - item.Time - t.Delay, 0));
+                        t.Goto(Math.Max(a - item.Time, 0), Math.Max(b - item.Time, 0));
                 }
                 return;
             }
@@ -220,10 +206,13 @@ namespace DG.Tweening
                     item.Callback();
                 }
                 Tween t = item.Tween;
-                if (t != null && item.End >= a && item.Time + t.Delay <= b)
-                    t.Goto(Math.Max(a - item.Time - t.Delay, 0), Math.Min(b - item.Time - t.Delay, t.FullDuration));
+                if (t != null && item.End >= a)
+                    t.Goto(Math.Max(a - item.Time, 0), Math.Min(b - item.Time, t.FullDuration));
             }
         }
+
+        // As in DOTween's safe mode, a sequence goes when a child's target was destroyed.
+        internal override bool TargetDestroyed() => _items.Exists(i => i.Tween != null && i.Tween.TargetDestroyed());
 
         internal void KillChildren() => _items.ForEach(i => i.Tween?.Kill());
     }

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK (Facebook.Unity): sign-in and feed share. Nobody is logged in until
 // the caller says so with FB.StandInLogIn(permissions...); dialogs answer one frame later through the
-// callbacks with outcomes computed from that state (see the StandIn members).
+// callbacks with outcomes computed from that state and the other StandIn switches.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,21 +52,14 @@ namespace Facebook.Unity
         static int _posts;
 
         public static bool IsInitialized { get; private set; }
+        public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
 
-        public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
-
-        // Stand-in switch: the player is signed in and has granted exactly these permissions.
-        public static void StandInLogIn(params string[] grantedPermissions)
-        {
+        // Stand-in switches: the player is signed in having granted exactly these permissions; the
+        // player cancels every dialog; the share server answers with this error.
+        public static void StandInLogIn(params string[] grantedPermissions) =>
             AccessToken.CurrentAccessToken = new AccessToken { TokenString = "standin-token", UserId = "10001", Permissions = grantedPermissions.ToList() };
-        }
-
-        public static void StandInLogOut() { AccessToken.CurrentAccessToken = null; }
-
-        // Stand-in switch: the player cancels every dialog while this is set.
+        public static void StandInLogOut() => AccessToken.CurrentAccessToken = null;
         public static bool StandInCancelsDialogs { get; set; }
-
-        // Stand-in switch: when set, the share server answers with this error.
         public static string StandInShareError { get; set; }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
@@ -75,45 +68,24 @@ namespace Facebook.Unity
             onInitComplete?.Invoke();
         }
 
-        public static void ActivateApp()
+        public static void ActivateApp() => Debug.Log("Facebook: app activation logged");
+
+        // The token carries only what the player granted; a signed-out player gets an error.
+        public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) => Answer(callback, r =>
         {
-            Debug.Log("Facebook: app activation logged");
-        }
+            r.AccessToken = AccessToken.CurrentAccessToken;
+            r.RawResult = "{\"user_id\":\"" + r.AccessToken.UserId + "\",\"permissions\":\"" + string.Join(",", r.AccessToken.Permissions) + "\"}";
+        });
 
-        public static void LogOut() { StandInLogOut(); }
-
-        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null) => Answer(callback, r =>
         {
-            LogIn(callback);
-        }
+            r.Error = StandInShareError;
+            r.PostId = r.Error == null ? AccessToken.CurrentAccessToken.UserId + "_" + ++_posts : null;
+            r.RawResult = r.Error == null ? "{\"post_id\":\"" + r.PostId + "\"}" : null;
+        });
 
-        public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-        {
-            LogIn(callback);
-        }
-
-        // Only permissions the player granted end up on the token; a signed-out player gets an error.
-        static void LogIn(FacebookDelegate<ILoginResult> callback)
-        {
-            var result = new FacebookResult();
-            if (StandInCancelsDialogs)
-            {
-                result.Cancelled = true;
-                result.RawResult = "{\"cancelled\":true}";
-            }
-            else if (!IsLoggedIn)
-            {
-                result.Error = "The player is not signed in to Facebook";
-            }
-            else
-            {
-                result.AccessToken = AccessToken.CurrentAccessToken;
-                result.RawResult = string.Format("{{\"user_id\":\"{0}\",\"permissions\":\"{1}\"}}", result.AccessToken.UserId, string.Join(",", result.AccessToken.Permissions));
-            }
-            Later(() => callback?.Invoke(result));
-        }
-
-        public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null)
+        // A cancelled or signed-out dialog, else the success filled in; delivered on the next frame.
+        static void Answer<T>(FacebookDelegate<T> callback, Action<FacebookResult> success) where T : IResult
         {
             var result = new FacebookResult();
             if (StandInCancelsDialogs)
@@ -121,30 +93,13 @@ namespace Facebook.Unity
                 result.Cancelled = true;
                 result.RawResult = "{\"cancelled\":true}";
             }
-            else if (!IsLoggedIn)
-            {
-                result.Error = "The player is not signed in to Facebook";
-            }
-            else if (StandInShareError != null)
-            {
-                result.Error = StandInShareError;
-            }
-            else
-            {
-                result.PostId = AccessToken.CurrentAccessToken.UserId + "_" + ++_posts;
-                result.RawResult = "{\"post_id\":\"" + result.PostId + "\"}";
-            }
-            Later(() => callback?.Invoke(result));
-        }
-
-        // Runs the action on the next engine frame, as an SDK dialog answers later.
-        internal static void Later(Action action)
-        {
+            else if (!IsLoggedIn) result.Error = "The player is not signed in to Facebook";
+            else success(result);
             Action<float> once = null;
             once = deltaTime =>
             {
                 EngineDriver.OnFrame -= once;
-                action();
+                callback?.Invoke((T)(IResult)result);
             };
             EngineDriver.OnFrame += once;
         }

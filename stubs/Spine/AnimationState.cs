@@ -29,7 +29,7 @@ namespace Spine
         public int TrackIndex { get; internal set; }
         public TrackEntry Next { get; internal set; }
         public bool Loop;
-        public float TimeScale = 1, Delay, TrackTime;
+        public float Delay, TrackTime;
 
         internal void Raise(int which) => (which == 0 ? Start : which == 1 ? End : Complete)?.Invoke(this);
         public override string ToString() => Animation.Name;
@@ -103,7 +103,7 @@ namespace Spine
                 TrackEntry entry = _tracks[i];
                 if (entry == null) continue;
                 float before = entry.TrackTime, d = entry.Animation.Duration;
-                entry.TrackTime += delta * TimeScale * entry.TimeScale;
+                entry.TrackTime += delta * TimeScale;
                 if (d <= 0 ? before == 0 && entry.TrackTime > 0 : (int)(entry.TrackTime / d) > (int)(before / d) && (entry.Loop || before < d))
                 {
                     entry.Raise(2);

@@ -7,9 +7,10 @@ using UnityEngine;
 
 namespace Spine.Unity.Modules
 {
+    [RequireComponent(typeof(MeshRenderer))]
     public class SkeletonPartsRenderer : MonoBehaviour
     {
-        public MeshRenderer MeshRenderer { get { return GetComponent<MeshRenderer>(); } }
+        public MeshRenderer MeshRenderer => GetComponent<MeshRenderer>();
     }
 
     public class SkeletonRenderSeparator : MonoBehaviour
@@ -29,9 +30,8 @@ namespace Spine.Unity.Modules
                 var part = new GameObject(skeletonRenderer.name + " Renderer " + i);
                 part.transform.SetParent(skeletonRenderer.transform, false);
                 SkeletonPartsRenderer parts = part.AddComponent<SkeletonPartsRenderer>();
-                MeshRenderer meshRenderer = parts.MeshRenderer ?? part.AddComponent<MeshRenderer>();
-                meshRenderer.sortingLayerID = sortingLayerID;
-                meshRenderer.sortingOrder = baseSortingOrder + i * sortingOrderIncrement;
+                parts.MeshRenderer.sortingLayerID = sortingLayerID;
+                parts.MeshRenderer.sortingOrder = baseSortingOrder + i * sortingOrderIncrement;
                 separator.partsRenderers.Add(parts);
             }
             return separator;

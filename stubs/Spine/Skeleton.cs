@@ -26,7 +26,6 @@ namespace Spine
         // Skeleton space: the local offsets added up the parent chain (no rotation or scale here).
         public float WorldX => X + (Parent == null ? 0 : Parent.WorldX);
         public float WorldY => Y + (Parent == null ? 0 : Parent.WorldY);
-        public override string ToString() => Data.Name;
     }
 
     public class SlotData
@@ -34,7 +33,6 @@ namespace Spine
         public string Name { get; private set; }
         public int Index { get; private set; }
         public BoneData BoneData { get; private set; }
-        public string AttachmentName;
 
         public SlotData(int index, string name, BoneData boneData) { Index = index; Name = name; BoneData = boneData; }
     }
@@ -44,26 +42,19 @@ namespace Spine
         public string Name { get; private set; }
         public Attachment(string name) { Name = name; }
         public virtual Attachment Copy() => new Attachment(Name);
-        public override string ToString() => Name;
     }
 
     public class Slot
     {
         public SlotData Data { get; private set; }
         public Bone Bone { get; private set; }
-        public Skeleton Skeleton { get; private set; }
         public Attachment Attachment;
-        public float R = 1, G = 1, B = 1, A = 1;
 
-        public Slot(SlotData data, Bone bone, Skeleton skeleton) { Data = data; Bone = bone; Skeleton = skeleton; }
+        public Slot(SlotData data, Bone bone) { Data = data; Bone = bone; }
 
-        public void SetToSetupPose()
-        {
-            R = G = B = A = 1;
-            Attachment = Data.AttachmentName == null ? null : Skeleton.GetAttachment(Data.Index, Data.AttachmentName);
-        }
+        // The placeholder's setup pose shows no attachment.
+        public void SetToSetupPose() => Attachment = null;
 
-        public override string ToString() => Data.Name;
     }
 
     public class Skin
@@ -76,7 +67,6 @@ namespace Spine
         public IEnumerable<KeyValuePair<KeyValuePair<int, string>, Attachment>> Attachments => _attachments;
         public void SetAttachment(int slotIndex, string name, Attachment attachment) => _attachments[new KeyValuePair<int, string>(slotIndex, name)] = attachment;
         public Attachment GetAttachment(int slotIndex, string name) => _attachments.TryGetValue(new KeyValuePair<int, string>(slotIndex, name), out Attachment a) ? a : null;
-        public override string ToString() => Name;
     }
 
     public class Animation
@@ -85,7 +75,6 @@ namespace Spine
         public float Duration;
 
         public Animation(string name, float duration) { Name = name; Duration = duration; }
-        public override string ToString() => Name;
     }
 
     public class SkeletonData
@@ -108,7 +97,6 @@ namespace Spine
             foreach (var pair in animationDurations) Animations.Add(new Animation(pair.Key, pair.Value));
         }
 
-        public BoneData FindBone(string name) => Bones.FirstOrDefault(b => b.Name == name);
         public SlotData FindSlot(string name) => Slots.FirstOrDefault(s => s.Name == name);
         public Skin FindSkin(string name) => Skins.FirstOrDefault(s => s.Name == name);
 
@@ -127,15 +115,14 @@ namespace Spine
         public List<Bone> Bones { get; private set; } = new List<Bone>();
         public List<Slot> Slots { get; private set; }
         public Skin Skin;
-        public bool FlipX, FlipY;
-        public float R = 1, G = 1, B = 1, A = 1;
+        public bool FlipX;
         internal object Owner;
 
         public Skeleton(SkeletonData data)
         {
             Data = data;
             foreach (BoneData b in data.Bones) Bones.Add(new Bone(b, b.Parent == null ? null : Bones.First(p => p.Data == b.Parent)));
-            Slots = data.Slots.Select(s => new Slot(s, FindBone(s.BoneData.Name), this)).ToList();
+            Slots = data.Slots.Select(s => new Slot(s, FindBone(s.BoneData.Name))).ToList();
         }
 
         public Bone FindBone(string name) => Bones.FirstOrDefault(b => b.Data.Name == name);
@@ -147,7 +134,7 @@ namespace Spine
             if (found != null) return found;
             SlotData data = Data.FindSlot(name);
             if (data == null) Data.Slots.Add(data = new SlotData(Data.Slots.Count, name, Data.Bones[0]));
-            Slots.Add(found = new Slot(data, FindBone(data.BoneData.Name), this));
+            Slots.Add(found = new Slot(data, FindBone(data.BoneData.Name)));
             return found;
         }
 
@@ -162,8 +149,6 @@ namespace Spine
         }
 
         public void SetSkin(Skin newSkin) => Skin = newSkin;
-
-        public Attachment GetAttachment(string slotName, string attachmentName) => GetAttachment(FindSlotIndex(slotName), attachmentName);
 
         // The current skin's, else the default skin's; the placeholder art has every attachment.
         public Attachment GetAttachment(int slotIndex, string attachmentName) =>

@@ -31,24 +31,17 @@ namespace TwitterKit.Unity
         static long _tweets;
 
         public static TwitterSession Session { get; private set; }
-
         public static bool IsInitialized { get; private set; }
 
-        // Stand-in switch: the account the player signs in with when a login is asked; null declines.
+        // Stand-in switches: the account the player signs in with when asked (null declines); the
+        // player cancels the compose dialog; the player is signed in already.
         public static string StandInAccountName { get; set; }
-
-        // Stand-in switch: the player cancels the compose dialog while this is set.
         public static bool StandInCancelsCompose { get; set; }
-
-        // Stand-in switch: the player is signed in already.
-        public static void StandInLogIn(string userName)
-        {
+        public static void StandInLogIn(string userName) =>
             Session = new TwitterSession { id = 20001, userName = userName, authToken = new TwitterAuthToken { token = "standin-token", secret = "standin-secret" } };
-        }
+        public static void StandInLogOut() => Session = null;
 
-        public static void StandInLogOut() { Session = null; }
-
-        public static void Init() { IsInitialized = true; }
+        public static void Init() => IsInitialized = true;
 
         public static void LogIn(Action<TwitterSession> successCallback = null, Action<ApiError> failureCallback = null)
         {
@@ -65,19 +58,10 @@ namespace TwitterKit.Unity
         // Fails without a signed-in session or when the image file is missing.
         public static void Compose(TwitterSession session, string imageUri, string text, string[] hashtags = null, Action<string> successCallback = null, Action<ApiError> failureCallback = null, Action cancelCallback = null)
         {
-            string path = imageUri != null && Uri.IsWellFormedUriString(imageUri, UriKind.Absolute) ? new Uri(imageUri).LocalPath : imageUri;
-            if (StandInCancelsCompose)
-            {
-                Later(() => cancelCallback?.Invoke());
-            }
-            else if (session == null || session.authToken == null)
-            {
-                Later(() => failureCallback?.Invoke(new ApiError { code = 2, message = "Not signed in to Twitter" }));
-            }
-            else if (path == null || !File.Exists(path))
-            {
-                Later(() => failureCallback?.Invoke(new ApiError { code = 3, message = "Image not found: " + imageUri }));
-            }
+            string path = Uri.TryCreate(imageUri, UriKind.Absolute, out Uri uri) ? uri.LocalPath : imageUri;
+            string error = session?.authToken == null ? "Not signed in to Twitter" : !File.Exists(path) ? "Image not found: " + imageUri : null;
+            if (StandInCancelsCompose) Later(() => cancelCallback?.Invoke());
+            else if (error != null) Later(() => failureCallback?.Invoke(new ApiError { code = 2, message = error }));
             else
             {
                 string tweetId = (session.id * 1000 + ++_tweets).ToString();

@@ -49,9 +49,7 @@ namespace Zenject
         public BindingBuilder<T> BindInstance<T>(T instance) => Bind<T>().FromInstance(instance);
 
         public BindingBuilder<TValue> BindFactory<TValue, TFactory>() where TFactory : FactoryBase => BindFactory<TValue>(typeof(TFactory));
-        public BindingBuilder<TValue> BindFactory<TParam1, TValue, TFactory>() where TFactory : FactoryBase => BindFactory<TValue>(typeof(TFactory));
         public BindingBuilder<TValue> BindFactory<TParam1, TParam2, TValue, TFactory>() where TFactory : FactoryBase => BindFactory<TValue>(typeof(TFactory));
-        public BindingBuilder<TValue> BindFactory<TParam1, TParam2, TParam3, TValue, TFactory>() where TFactory : FactoryBase => BindFactory<TValue>(typeof(TFactory));
 
         // The factory itself is a single; the returned builder says how it makes each product.
         BindingBuilder<TValue> BindFactory<TValue>(Type factoryType)
@@ -108,9 +106,10 @@ namespace Zenject
                 foreach (PropertyInfo p in t.GetProperties(Members))
                     if (p.GetCustomAttribute<InjectAttribute>() is InjectAttribute a) p.SetValue(injectable, ResolveValue(p.PropertyType, a.Id, a.Optional, args, where));
             }
-            foreach (Type t in chain)
-                foreach (MethodInfo m in t.GetMethods(Members).Where(m => m.IsDefined(typeof(InjectAttribute))))
-                    m.Invoke(injectable, ResolveParameters(m.GetParameters(), args, where));
+            // An overridden [Inject] method runs once (the override, by virtual dispatch).
+            foreach (MethodInfo m in chain.SelectMany(t => t.GetMethods(Members)).Where(m => m.IsDefined(typeof(InjectAttribute)))
+                .GroupBy(m => m.GetBaseDefinition()).Select(g => g.First()).ToList())
+                m.Invoke(injectable, ResolveParameters(m.GetParameters(), args, where));
         }
 
         object[] ResolveParameters(ParameterInfo[] parameters, Args args, string where) => parameters.Select(p =>

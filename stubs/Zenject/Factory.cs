@@ -26,18 +26,8 @@ namespace Zenject
         public virtual TValue Create() { return (TValue)Make(); }
     }
 
-    public class Factory<TParam1, TValue> : FactoryBase
-    {
-        public virtual TValue Create(TParam1 param1) { return (TValue)Make(Arg(param1)); }
-    }
-
     public class Factory<TParam1, TParam2, TValue> : FactoryBase
     {
         public virtual TValue Create(TParam1 param1, TParam2 param2) { return (TValue)Make(Arg(param1), Arg(param2)); }
-    }
-
-    public class Factory<TParam1, TParam2, TParam3, TValue> : FactoryBase
-    {
-        public virtual TValue Create(TParam1 param1, TParam2 param2, TParam3 param3) { return (TValue)Make(Arg(param1), Arg(param2), Arg(param3)); }
     }
 }

@@ -54,7 +54,6 @@ namespace CatCafe.Behaviours
                 return;
             }
 
-            StopMoving();
             IsDragging = true;
             transform.position = (Vector2)Camera.main.ScreenToWorldPoint(data.position);
         }
@@ -65,8 +64,8 @@ namespace CatCafe.Behaviours
         }
 
         /// <summary>
-        /// Moves in a straight line at speed units per second; HasReachedTarget turns true on
-        /// arrival.
+        /// Moves in a straight line at speed units per second, held while dragged; HasReachedTarget
+        /// turns true on arrival.
         /// </summary>
         public void MoveToPoint(Vector2 point, float speed)
         {
@@ -87,7 +86,11 @@ namespace CatCafe.Behaviours
         {
             while ((Vector2)transform.position != point)
             {
-                transform.position = Vector2.MoveTowards(transform.position, point, speed * Time.deltaTime);
+                if (!IsDragging)
+                {
+                    transform.position = Vector2.MoveTowards(transform.position, point, speed * Time.deltaTime);
+                }
+
                 yield return 0;
             }
 

@@ -13,11 +13,13 @@ namespace CatCafe.Managers
         const string SAVE_FILE = "World.json";
 
         WorldManager _worldManager;
+        DataManager _dataManager;
 
         [Inject]
-        public void Initialise(WorldManager worldManager)
+        public void Initialise(WorldManager worldManager, DataManager dataManager)
         {
             _worldManager = worldManager;
+            _dataManager = dataManager;
         }
 
         string SavePath
@@ -40,8 +42,14 @@ namespace CatCafe.Managers
             {
                 return NewWorld();
             }
-            _worldManager.SetWorld(JsonUtility.FromJson<WorldInstance>(File.ReadAllText(SavePath)));
-            return _worldManager.World;
+            WorldInstance world = JsonUtility.FromJson<WorldInstance>(File.ReadAllText(SavePath));
+            // Data is not saved, so each cat is joined to its row again.
+            foreach (CatInstance cat in world.Cats.Items)
+            {
+                cat.Data = _dataManager.CatsDB.GetByID(cat.ItemID);
+            }
+            _worldManager.SetWorld(world);
+            return world;
         }
 
         /// <summary>

@@ -1,0 +1,71 @@
+// The start: the engine's part and no more. It loads the project context and the game scene the way
+// Unity would, then forwards a player's input typed on standard input, one command a line.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Scenes.LoadProjectContext();
+        Scenes.LoadGame();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) continue;
+            if (words[0] == "quit") break;
+            try
+            {
+                Command(words);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("! " + (e.InnerException ?? e).Message);
+            }
+        }
+    }
+
+    static void Command(string[] words)
+    {
+        switch (words[0])
+        {
+            case "wait": EngineDriver.Run(Number(words[1])); break;
+            case "call": Call(Scenes.Find(words[1]), words[2], words.Skip(3).ToArray()); break;
+            case "tap": EngineDriver.Tap(Scenes.Find(words[1])); break;
+            case "drag": EngineDriver.Drag(Scenes.Find(words[1]), new Vector2(Number(words[2]), Number(words[3]))); break;
+            case "key": EngineDriver.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); EngineDriver.Frame(); break;
+            case "show": Console.WriteLine(EngineDriver.Describe(Scenes.Find(words[1]))); break;
+            case "load" when words[1] == "login": Scenes.LoadLogin(); break;
+            case "load" when words[1] == "game": Scenes.LoadGame(); break;
+            default: Console.WriteLine("! unknown command: " + string.Join(" ", words)); break;
+        }
+    }
+
+    /// <summary>
+    /// Invokes a public method the way a UI event or SendMessage does: "Component.Method" on the
+    /// object, each argument converted to the parameter's type.
+    /// </summary>
+    public static object Call(GameObject target, string componentAndMethod, params string[] args)
+    {
+        string[] names = componentAndMethod.Split('.');
+        Component component = target.GetComponents<Component>().First(c => c.GetType().Name == names[0]);
+        MethodInfo method = component.GetType().GetMethods().First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+        object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+        return method.Invoke(component, values);
+    }
+
+    static object Convert(string text, Type type)
+    {
+        if (type.IsEnum) return Enum.Parse(type, text, true);
+        return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+    }
+
+    static float Number(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+}
