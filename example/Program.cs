@@ -34,7 +34,7 @@ public static class Program
         switch (words[0])
         {
             case "wait": EngineDriver.Run(Number(words[1])); break;
-            case "call": Call(Scenes.Find(words[1]), words[2], words.Skip(3).ToArray()); break;
+            case "call": Print(Call(words[1], words[2], words.Skip(3).ToArray())); break;
             case "tap": EngineDriver.Tap(Scenes.Find(words[1])); break;
             case "drag": EngineDriver.Drag(Scenes.Find(words[1]), new Vector2(Number(words[2]), Number(words[3]))); break;
             case "key": EngineDriver.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); EngineDriver.Frame(); break;
@@ -47,15 +47,23 @@ public static class Program
 
     /// <summary>
     /// Invokes a public method the way a UI event or SendMessage does: "Component.Method" on the
-    /// object, each argument converted to the parameter's type.
+    /// object at the path, or on the scene's bound object of that type when the path is "@", each
+    /// argument converted to the parameter's type.
     /// </summary>
-    public static object Call(GameObject target, string componentAndMethod, params string[] args)
+    public static object Call(string path, string componentAndMethod, params string[] args)
     {
         string[] names = componentAndMethod.Split('.');
-        Component component = target.GetComponents<Component>().First(c => c.GetType().Name == names[0]);
-        MethodInfo method = component.GetType().GetMethods().First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+        object target = path == "@"
+            ? Scenes.SceneContainer.Resolve(typeof(GameInstaller).Assembly.GetTypes().First(t => t.Name == names[0]))
+            : Scenes.Find(path).GetComponents<Component>().First(c => c.GetType().Name == names[0]);
+        MethodInfo method = target.GetType().GetMethods().First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
         object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-        return method.Invoke(component, values);
+        return method.Invoke(target, values);
+    }
+
+    static void Print(object result)
+    {
+        if (result != null) Console.WriteLine("= " + result);
     }
 
     static object Convert(string text, Type type)

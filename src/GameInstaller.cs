@@ -45,6 +45,8 @@ public class GameInstaller : MonoInstaller<GameInstaller>
 
     [Inject]
     GameLoadManager _gameLoadManager;
+    [Inject]
+    StatisticsManager _statisticsManager;
 
     public override void InstallBindings()
     {
@@ -102,10 +104,12 @@ public class GameInstaller : MonoInstaller<GameInstaller>
     }
 
     /// <summary>
-    /// Once the scene's objects are up, the world is loaded and the game starts.
+    /// Once the scene's objects are up, the tracked events are listed, the world is loaded and the
+    /// game starts.
     /// </summary>
     void Start()
     {
+        _statisticsManager.SetupEventLists();
         _gameLoadManager.LoadGame(StartableManager);
     }
 }
