@@ -54,7 +54,7 @@ public static class Program
     {
         string[] names = componentAndMethod.Split('.');
         object target = path == "@"
-            ? Scenes.SceneContainer.Resolve(typeof(GameInstaller).Assembly.GetTypes().First(t => t.Name == names[0]))
+            ? Scenes.SceneContainer.Resolve(typeof(GameInstaller).Assembly.GetTypes().First(t => t.FullName.EndsWith("." + names[0])))
             : Scenes.Find(path).GetComponents<Component>().First(c => c.GetType().Name == names[0]);
         MethodInfo method = target.GetType().GetMethods().First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
         object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();

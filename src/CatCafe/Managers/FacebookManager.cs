@@ -1,4 +1,4 @@
-using UnityEngine;
+using Facebook.Unity;
 
 namespace CatCafe.Managers
 {
@@ -6,7 +6,7 @@ namespace CatCafe.Managers
     {
         public void LogAppActivationEvent()
         {
-            Debug.Log("Facebook app activation logged");
+            FB.ActivateApp();
         }
     }
 }
