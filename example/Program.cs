@@ -48,15 +48,17 @@ public static class Program
     /// <summary>
     /// Invokes a public method the way a UI event or SendMessage does: "Component.Method" on the
     /// object at the path, or on the scene's bound object of that type when the path is "@", each
-    /// argument converted to the parameter's type.
+    /// argument converted to the parameter's type; "@" with a static method calls it on the type.
     /// </summary>
     public static object Call(string path, string componentAndMethod, params string[] args)
     {
         string[] names = componentAndMethod.Split('.');
-        object target = path == "@"
-            ? Scenes.SceneContainer.Resolve(typeof(GameInstaller).Assembly.GetTypes().First(t => t.FullName.EndsWith("." + names[0])))
+        Type type = path == "@" ? typeof(GameInstaller).Assembly.GetTypes().First(t => t.FullName.EndsWith("." + names[0])) : null;
+        bool isStatic = type != null && type.GetMethods().Any(m => m.IsStatic && m.Name == names[1]);
+        object target = isStatic ? null : path == "@"
+            ? Scenes.SceneContainer.Resolve(type)
             : Scenes.Find(path).GetComponents<Component>().First(c => c.GetType().Name == names[0]);
-        MethodInfo method = target.GetType().GetMethods().First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+        MethodInfo method = (isStatic ? type : target.GetType()).GetMethods().First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
         object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         return method.Invoke(target, values);
     }

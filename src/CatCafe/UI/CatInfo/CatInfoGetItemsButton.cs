@@ -75,13 +75,13 @@ namespace CatCafe.UI.CatInfo
 			//no purchase requirements at L10
 			if (catInstance.Level >= 10)
 			{
-				canAffordItemsNeeded = false;
+				return;
 			}
 
 			//no purchase requirements before adoption
 			if (catInstance.Level < 1)
 			{
-				canAffordItemsNeeded = false;
+				return;
 			}
 			
 			List<UpgradeItemProxy> catUpgradeItemRequirement = this._catManager.GetItemRequirementsToUpgradeForCatInstance(catInstance);

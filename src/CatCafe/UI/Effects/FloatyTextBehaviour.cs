@@ -43,14 +43,11 @@ namespace CatCafe.UI.Effects {
         void Awake() {
             text = GetComponentInChildren<Text>();
             transform = GetComponent<RectTransform>();
-
-            // The destroy time is read in Awake, while DeathTimer still holds its serialized
-            // value. The factory sets DeathTimer later, so that change only affects the float
-            // smoothing time.
-            Destroy(gameObject, DeathTimer);
         }
 
         void Start() {
+            // The destroy time is read in Start, after the factory has set DeathTimer.
+            Destroy(gameObject, DeathTimer);
             // The text rises FloatDistance units above where it was placed, for example from y 0
             // to y 100.
             targetPosition = transform.anchoredPosition + Vector2.up * FloatDistance;

@@ -28,9 +28,6 @@ namespace CatCafe.UI.ModalDialogue
             _descriptionText = transform.SearchForNamedChild<Text>("Description");
             _acceptButton = transform.SearchForNamedChild<Button>("AcceptButton");
             _cancelButton = transform.SearchForNamedChild<Button>("CancelButton");
-
-            _acceptButton.onClick.AddListener(AcceptModalDialogue);
-            _cancelButton.onClick.AddListener(CancelModalDialogue);
         }
 
         public void Show(string title,string description,Action onAcceptAction,bool showCancelButton,bool isError)
@@ -94,8 +91,6 @@ namespace CatCafe.UI.ModalDialogue
                 _acceptButton = transform.SearchForNamedChild<Button>("AcceptButton");
                 _cancelButton = transform.SearchForNamedChild<Button>("CancelButton");
             }
-            // Awake also adds these listeners, so on the first enable each button can fire its
-            // action twice.
             _acceptButton.onClick.AddListener(AcceptModalDialogue);
             _cancelButton.onClick.AddListener(CancelModalDialogue);
         }

@@ -117,9 +117,7 @@ namespace CatCafe.UI.ModalDialogue
                 _genericDescriptionText.text = modalDialogue.Description;
                 _genericDescriptionText.color = ColourReference.GetColour(ColourEnum.BrownColourText);
             }
-            // Description keys are checked through the title's localizer, so a description is only
-            // localized when a title localizer exists.
-            if (_localizedGenericDescriptionText != null && modalDialogue.Description!=string.Empty && _localizedTitleText.DoesKeyExisit(modalDialogue.Description))
+            if (_localizedGenericDescriptionText != null && modalDialogue.Description!=string.Empty && _localizedGenericDescriptionText.DoesKeyExisit(modalDialogue.Description))
             {
                 _localizedGenericDescriptionText.SetKeyAndUpdate(modalDialogue.Description);
             }
@@ -129,7 +127,7 @@ namespace CatCafe.UI.ModalDialogue
                 _genericDescription2Text.text = modalDialogue.Description2;
                 _genericDescription2Text.color = ColourReference.GetColour(ColourEnum.BrownColourText);
             }
-            if (_localizedGenericDescription2 != null && modalDialogue.Description2!=string.Empty && _localizedTitleText.DoesKeyExisit(modalDialogue.Description2))
+            if (_localizedGenericDescription2 != null && modalDialogue.Description2!=string.Empty && _localizedGenericDescription2.DoesKeyExisit(modalDialogue.Description2))
             {
                 _localizedGenericDescription2.SetKeyAndUpdate(modalDialogue.Description2);
             }

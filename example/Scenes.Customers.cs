@@ -1,0 +1,73 @@
+// A customer with its skeleton, name tag and timer, the door, the drag hint's arrow and text, the
+// HUD counters, and the children the thought bubble and collectable prefabs look up by name.
+using UnityEngine;
+using UnityEngine.UI;
+using Spine.Unity;
+using CatCafe.Animators;
+using CatCafe.Behaviours;
+using CatCafe.UI.CollectableUI;
+using CatCafe.UI.UIButton;
+
+public static partial class Scenes
+{
+    static partial void AddCustomerObjects(GameInstaller installer)
+    {
+        Add<CustomerBehaviour>("World/Customer");
+        Add<CustomerAnimator>("World/Customer");
+        Add<SkeletonAnimation>("World/Customer/Base");
+        foreach (string part in new[] { "R_Arm", "L_Arm", "Back", "Shadow" })
+        {
+            Add<MeshRenderer>("World/Customer/" + part);
+        }
+        Add<CustomerNameRenderer>("World/Customer/NameTag");
+        Add<TextMesh>("World/Customer/NameTag/FrontText").font = new Font();
+        Add<ShadowedTextMesh>("World/Customer/NameTag/FrontText");
+        Add<SpriteRenderer>("World/Customer/NameTag/InfoIcon");
+        Add<CustomerTimer>("World/Customer/Timer");
+        Add<TextMesh>("World/Customer/Timer/TimerText");
+
+        Add<DoorAnimator>("World/Door");
+        Add<SpriteRenderer>("World/Door/Door").sprite = Resources.Load<Sprite>("Sprites/Environment/RedDoor_1");
+
+        Add<SpriteRenderer>("UI/DragHint/Arrow").sprite = Resources.Load<Sprite>("Sprites/Hints/Arrow");
+        Add<TextMesh>("UI/DragHint/Text");
+        foreach (string counter in new[] { "UI/HUD/HeartsText", "UI/HUD/FurnitureText" })
+        {
+            if (Object(counter).GetComponent<Text>() == null) Add<Text>(counter);
+        }
+
+        BubbleChildren(installer.ThoughtBubblePrefab.gameObject, "DefaultView/AttentionIcon", "DefaultView/TraitMatchIcon");
+        BubbleChildren(installer.VIPThoughtBubblePrefab.gameObject, "AttentionIcon", "VIPView/Trait1", "VIPView/Trait2", "VIPView/Trait3");
+
+        GameObject collectable = installer.CollectableUIPrefab.gameObject;
+        collectable.AddComponent<Image>();
+        collectable.AddComponent<CustomButton>();
+        collectable.AddComponent<CollectableUIButton>();
+        Child(collectable, "RewardValue").AddComponent<Text>();
+    }
+
+    static void BubbleChildren(GameObject bubble, params string[] icons)
+    {
+        bubble.AddComponent<Collider2D>();
+        GameObject renderer = Child(bubble, "ThoughtBubbleRenderer");
+        renderer.AddComponent<SpriteRenderer>();
+        foreach (string path in new[] { "Trails/Trail1", "Trails/Trail2" }) Child(renderer, path).AddComponent<SpriteRenderer>();
+        foreach (string path in icons) Child(renderer, path).AddComponent<SpriteRenderer>();
+    }
+
+    // A child at the path under a prefab, made with its parents as needed.
+    static GameObject Child(GameObject parent, string path)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            Transform found = parent.transform.Find(name);
+            if (found == null)
+            {
+                found = new GameObject(name).transform;
+                found.SetParent(parent.transform, false);
+            }
+            parent = found.gameObject;
+        }
+        return parent;
+    }
+}
