@@ -35,10 +35,10 @@ public static class Program
         {
             case "wait": EngineDriver.Run(Number(words[1])); break;
             case "call": Print(Call(words[1], words[2], words.Skip(3).ToArray())); break;
-            case "tap": EngineDriver.Tap(Scenes.Find(words[1])); break;
+            case "tap": EngineDriver.Tap(Object(words[1])); break;
             case "drag": EngineDriver.Drag(Scenes.Find(words[1]), new Vector2(Number(words[2]), Number(words[3]))); break;
             case "key": EngineDriver.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); EngineDriver.Frame(); break;
-            case "show": Console.WriteLine(EngineDriver.Describe(Scenes.Find(words[1]))); break;
+            case "show": Console.WriteLine(EngineDriver.Describe(Object(words[1]))); break;
             case "load" when words[1] == "login": Scenes.LoadLogin(); break;
             case "load" when words[1] == "game": Scenes.LoadGame(); break;
             default: Console.WriteLine("! unknown command: " + string.Join(" ", words)); break;
@@ -49,6 +49,9 @@ public static class Program
     /// Invokes a public method the way a UI event or SendMessage does: "Component.Method" on the
     /// object at the path, or on the scene's bound object of that type when the path is "@", each
     /// argument converted to the parameter's type; "@" with a static method calls it on the type.
+    /// "GameObject.Method" calls the object itself; a field or property name reads it. An argument
+    /// "@" is the scene's bound object of the parameter's type, "new" a new one, "$" the last call's
+    /// result, a path the component on that object, "x,y" a Vector2.
     /// </summary>
     public static object Call(string path, string componentAndMethod, params string[] args)
     {
@@ -57,19 +60,40 @@ public static class Program
         bool isStatic = type != null && type.GetMethods().Any(m => m.IsStatic && m.Name == names[1]);
         object target = isStatic ? null : path == "@"
             ? Scenes.SceneContainer.Resolve(type)
-            : Scenes.Find(path).GetComponents<Component>().First(c => c.GetType().Name == names[0]);
-        MethodInfo method = (isStatic ? type : target.GetType()).GetMethods().First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+            : names[0] == "GameObject" ? Object(path) : Object(path).GetComponents<Component>().First(c => c.GetType().Name == names[0]);
+        MethodInfo method = (isStatic ? type : target.GetType()).GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+        if (method == null)
+        {
+            FieldInfo field = target.GetType().GetField(names[1], AnyMember);
+            return _last = field != null ? field.GetValue(target) : target.GetType().GetProperty(names[1], AnyMember).GetValue(target);
+        }
         object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-        return method.Invoke(target, values);
+        return _last = method.Invoke(target, values);
+    }
+
+    const BindingFlags AnyMember = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    static object _last;
+
+    // A scene object, or one made by a factory outside the scene.
+    static GameObject Object(string path)
+    {
+        return Scenes.Find(path) ?? GameObject.Find(path);
     }
 
     static void Print(object result)
     {
-        if (result != null) Console.WriteLine("= " + result);
+        // Saved-data objects print as their JSON.
+        bool data = result != null && result.GetType().IsClass && result.GetType().IsSerializable && !(result is string);
+        if (result != null) Console.WriteLine("= " + (data ? JsonUtility.ToJson(result) : result));
     }
 
     static object Convert(string text, Type type)
     {
+        if (text == "$") return _last;
+        if (text == "@") return Scenes.SceneContainer.Resolve(type);
+        if (text == "new") return Activator.CreateInstance(type);
+        if (typeof(Component).IsAssignableFrom(type)) return Object(text).GetComponent(type);
+        if (type == typeof(Vector2)) return new Vector2(Number(text.Split(',')[0]), Number(text.Split(',')[1]));
         if (type.IsEnum) return Enum.Parse(type, text, true);
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }

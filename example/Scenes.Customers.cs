@@ -35,6 +35,8 @@ public static partial class Scenes
         {
             if (Object(counter).GetComponent<Text>() == null) Add<Text>(counter);
         }
+        Object("UI/HUD/HeartsText").transform.position = new Vector2(-4f, 6f);
+        Object("UI/HUD/FurnitureText").transform.position = new Vector2(4f, 6f);
 
         BubbleChildren(installer.ThoughtBubblePrefab.gameObject, "DefaultView/AttentionIcon", "DefaultView/TraitMatchIcon");
         BubbleChildren(installer.VIPThoughtBubblePrefab.gameObject, "AttentionIcon", "VIPView/Trait1", "VIPView/Trait2", "VIPView/Trait3");

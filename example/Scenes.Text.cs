@@ -34,6 +34,7 @@ public static partial class Scenes
 
         if (installer.FloatyTextPrefab.GetComponentInChildren<Text>(true) == null)
         {
+            installer.FloatyTextPrefab.gameObject.AddComponent<RectTransform>();
             var label = new GameObject("Text");
             label.transform.SetParent(installer.FloatyTextPrefab.transform, false);
             label.AddComponent<Text>();
@@ -78,13 +79,14 @@ public static partial class Scenes
             for (int i = 0; i < 4; i++)
             {
                 string paragraph = window + "/LargeDescription/Paragraphs/Paragraph" + i;
+                Add<RectTransform>(window + "/LargeDescription/Paragraphs");
                 Add<Image>(paragraph);
                 Add<Text>(paragraph + "/Text").gameObject.AddComponent<LocalizedText>();
                 string slot = body + "/VIPPass/Preferences/Trait" + i;
                 Add<Image>(slot);
                 Add<Text>(slot + "/Text").gameObject.AddComponent<LocalizedText>();
             }
-            Object(window + "/LargeDescription/UnlockPrompt");
+            Add<RectTransform>(window + "/LargeDescription/UnlockPrompt");
             Add<Text>(window + "/LargeDescription/About");
             Add<Image>(window + "/Ribbon");
         }

@@ -36,6 +36,7 @@ public class GameInstaller : MonoInstaller<GameInstaller>
     public CollectableCanvas CollectableCanvas;
     public FloatyTextCanvas FloatyTextCanvas;
     public DragHint DragHint;
+    public FurnitureRoot FurnitureRoot;
     public ItemSelectionScrollViewManager ItemSelectionScrollViewManager;
 
     public ThoughtBubble ThoughtBubblePrefab;
@@ -63,11 +64,13 @@ public class GameInstaller : MonoInstaller<GameInstaller>
         Container.BindInstance<CollectableCanvas>(CollectableCanvas).AsSingle();
         Container.BindInstance<FloatyTextCanvas>(FloatyTextCanvas).AsSingle();
         Container.BindInstance<DragHint>(DragHint).AsSingle();
+        Container.BindInstance<FurnitureRoot>(FurnitureRoot).AsSingle();
         Container.BindInstance<ItemSelectionScrollViewManager>(ItemSelectionScrollViewManager).AsSingle();
 
         Container.Bind<StartOfGameManager>().FromNew().AsSingle();
         Container.Bind<CatManager>().FromNew().AsSingle();
         Container.Bind<CustomerManager>().FromNew().AsSingle();
+        Container.Bind<PartLookupManager>().FromNew().AsSingle();
         Container.Bind<TimeManager>().FromNew().AsSingle();
         Container.Bind<ShopManager>().FromNew().AsSingle();
         Container.Bind<CollectibleManager>().FromNew().AsSingle();
@@ -90,6 +93,8 @@ public class GameInstaller : MonoInstaller<GameInstaller>
         Container.Bind<InteractionManager>().FromNew().AsSingle();
         Container.Bind<ThoughtBubbleManager>().FromNew().AsSingle();
         Container.Bind<IGEventManager>().FromNew().AsSingle();
+        Container.Bind<MinigameManager>().FromNew().AsSingle();
+        Container.Bind<MinigameInitiatorManager>().FromNew().AsSingle();
         Container.Bind<DebugCommands>().FromNew().AsSingle();
         Container.Bind<CatInfoController>().FromNew().AsSingle();
         Container.Bind<CatInventoryController>().FromNew().AsSingle();

@@ -80,8 +80,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => 1080;
-        public static int height => 1920;
+        public static int width => 1920;
+        public static int height => 1080;
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }

@@ -14,6 +14,10 @@ namespace CatCafe.AI
         public KittenBoxAI()
         {
         }
+
+        public KittenBoxAI(KittenBoxAnimator animator, BehaviourBase behaviour) : base(animator, behaviour)
+        {
+        }
         
         /// <summary>
         /// The cast yields null if the animator is not a KittenBoxAnimator, and the call then

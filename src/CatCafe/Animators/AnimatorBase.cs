@@ -269,6 +269,8 @@ namespace CatCafe.Animators
             if (!foundTickDuration)
             {
                 _internalTickCooldown = UnityEngine.Random.Range(_tickDelayMin, _tickDelayMax);
+                // The one-shot plays to its end before the pose returns.
+                yield return new WaitForSeconds(_animationState.GetCurrent(0).Animation.Duration);
             }
 
             // Restores the looping pose unless ticks were disabled meanwhile.
@@ -315,7 +317,7 @@ namespace CatCafe.Animators
         public static int CalculateSortingOrderFromCoordinate(Vector2 position)
         {
             // Lower and further left sorts in front: y counts 1000 per unit, x 100. For example
-            // (1, 2) gives -1000 - 200 = -1200.
+            // (1, 2) gives -2000 - 100 = -2100.
             return -(int) (position.y * 1000f) - (int) (position.x * 100f);
         }
     }

@@ -72,8 +72,7 @@ namespace CatCafe.Animators
                 {Enums.AnimationMode.Sad, new[] {"Idle_Sad"}}
             };
 
-            // Every pose that can be listed under Sitting_Floor needs an entry here, or
-            // AddTickToMode throws KeyNotFoundException for it.
+            // A pose listed under Sitting_Floor without an entry here gets one from AddTickToMode.
             _posesToTicks = new Dictionary<string, List<string>>
             {
                 {
@@ -242,8 +241,7 @@ namespace CatCafe.Animators
                 sittingAnimations.Add("Sit_Roast");
             }
 
-            // These personality animations are added as whole poses, not ticks, so AddTickToMode
-            // below will look them up in _posesToTicks.
+            // These personality animations are added as whole poses, not ticks.
             if (animationsData.Pers_Assertive)
             {
                 sittingAnimations.Add("Pers_Assertive");
@@ -353,7 +351,11 @@ namespace CatCafe.Animators
         {
             foreach (var pose in _modesToPoses[mode])
             {
-                // Add the tick to the pose.
+                // Add the tick to the pose, making its tick list if it has none yet.
+                if (!_posesToTicks.ContainsKey(pose))
+                {
+                    _posesToTicks[pose] = new List<string>();
+                }
                 _posesToTicks[pose].Add(tickName);
             }
         }

@@ -179,7 +179,7 @@ namespace CatCafe.CustomerGenerator
 			}
 
 			// get name
-			string name = _customerNameManager.GetRandomFirstName(_customerEthnicity, female);
+			string name = _customerNameManager.GetRandomFirstName(_customerEthnicity, !female);
 			// Max is exclusive for ints, so ages run 21 to 39.
 			int age = UnityEngine.Random.Range(_customerAgeRangeMin, _customerAgeRangeMax);
 			string occupation = _dataManager.CustomerOccupationDB.GetRandomItemID();
