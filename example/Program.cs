@@ -50,8 +50,8 @@ public static class Program
     /// object at the path, or on the scene's bound object of that type when the path is "@", each
     /// argument converted to the parameter's type; "@" with a static method calls it on the type.
     /// "GameObject.Method" calls the object itself; a field or property name reads it. An argument
-    /// "@" is the scene's bound object of the parameter's type, "new" a new one, "$" the last call's
-    /// result, a path the component on that object, "x,y" a Vector2.
+    /// "@" is the scene's bound object of the parameter's type, "new" a new one, "null" none, "$" the last call's
+    /// result, a path the component on that object, "a,b,..." an array or the numbers of a Vector2/Color.
     /// </summary>
     public static object Call(string path, string componentAndMethod, params string[] args)
     {
@@ -92,8 +92,16 @@ public static class Program
         if (text == "$") return _last;
         if (text == "@") return Scenes.SceneContainer.Resolve(type);
         if (text == "new") return Activator.CreateInstance(type);
+        if (text == "null") return null;
         if (typeof(Component).IsAssignableFrom(type)) return Object(text).GetComponent(type);
-        if (type == typeof(Vector2)) return new Vector2(Number(text.Split(',')[0]), Number(text.Split(',')[1]));
+        if (type.IsArray)
+        {
+            string[] items = text.Split(',');
+            Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+            for (int i = 0; i < items.Length; i++) array.SetValue(Convert(items[i], type.GetElementType()), i);
+            return array;
+        }
+        if (type.IsValueType && text.Contains(",")) return Activator.CreateInstance(type, text.Split(',').Select(n => (object)Number(n)).ToArray());
         if (type.IsEnum) return Enum.Parse(type, text, true);
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }

@@ -218,6 +218,11 @@ namespace UnityEngine
 
         internal void Activate()
         {
+            if (EngineDriver.Held != null)
+            {
+                EngineDriver.Held.Add(this);
+                return;
+            }
             if (!_awoken)
             {
                 _awoken = true;

@@ -18,6 +18,21 @@ namespace UnityEngine
         /// <summary>After LateUpdate, every frame, with Time.deltaTime (scaled by Time.timeScale).</summary>
         public static event Action<float> OnFrame;
 
+        /// <summary>While set, behaviours activated stay asleep; clearing it wakes them (Awake, OnEnable) in
+        /// order, as a loaded scene's objects are active but asleep while the scene is injected.</summary>
+        public static bool HoldAwake
+        {
+            get => Held != null;
+            set
+            {
+                var held = Held;
+                Held = value ? held ?? new System.Collections.Generic.List<MonoBehaviour>() : null;
+                if (!value && held != null) held.ForEach(b => { if (!b._destroyed && b._go.Live) b.Activate(); });
+            }
+        }
+
+        internal static System.Collections.Generic.List<MonoBehaviour> Held;
+
         /// <summary>One frame: Start (first frame of a behaviour), Update, coroutines, LateUpdate, OnFrame, then
         /// the objects destroyed during the frame go. Awake/OnEnable run at AddComponent/activation.</summary>
         public static void Frame(float deltaTime = 1f / 60f)
@@ -56,6 +71,7 @@ namespace UnityEngine
             Engine.Objects.Clear();
             Engine.Coroutines.Clear();
             Engine.Pending.Clear();
+            Held = null;
             Input.Pressed.Clear();
             Input.Down.Clear();
             Time.Reset();
@@ -147,7 +163,7 @@ namespace UnityEngine
                 {
                     case Text t: sb.Append($" Text \"{t.text}\" {t.color}"); break;
                     case TextMesh t: sb.Append($" TextMesh \"{t.text}\" {t.color}"); break;
-                    case Image i: sb.Append($" Image {i.sprite?.name ?? "none"} {i.color}" + $" fill {i.fillAmount:0.###}"); break;
+                    case Image i: sb.Append($" Image {i.sprite?.name ?? "none"} {i.color}" + $" fill {i.fillAmount:0.###}" + (i.enabled ? "" : " (disabled)")); break;
                     case RawImage r: sb.Append($" RawImage {r.texture?.name ?? "none"} {r.color}"); break;
                     case SpriteRenderer s: sb.Append($" Sprite {s.sprite?.name ?? "none"} {s.color}" + (s.enabled ? "" : " (disabled)")); break;
                     case Button b: sb.Append(b.interactable ? " Button" : " Button (not interactable)"); break;

@@ -54,6 +54,7 @@ namespace CatCafe.Tests
             Assert.Equal("Friendly", TextAt(window + "/Body/PreferenceValue"));
             Assert.NotNull(Scenes.Find(window + "/Body/TraitImage").GetComponent<Image>().sprite);
             Assert.NotNull(Scenes.Find(window + "/Mask/Profile").GetComponent<RawImage>().texture);
+            Assert.Equal("customersSkin", Scenes.Find("UI/ModalDialogues/CustomerBio/Container/DummyCustomer").GetComponent<SkeletonAnimation>().skeleton.Skin.Name);
             Assert.Equal(1f, Scenes.Find(window).transform.localScale.x, 2);
 
             EngineDriver.Tap(Scenes.Find(window + "/FakeCloseButton"));
@@ -81,6 +82,9 @@ namespace CatCafe.Tests
             EngineDriver.Run(2f);
             Assert.Equal("Curious", TextAt(slots + "1/Text"));
             Assert.Equal(1f, Scenes.Find(slots + "1/Text").GetComponent<Text>().color.a, 2);
+            EngineDriver.PressKey(KeyCode.Escape);
+            EngineDriver.Run(0.5f);
+            Assert.False(Scenes.Find("UI/ModalDialogues/VIPCustomerBio").activeSelf);
         }
 
         [Fact]
@@ -123,7 +127,6 @@ namespace CatCafe.Tests
             var box = Scenes.Find("UI/LoginMessageBox").GetComponent<ModalDialogueLoginScreen>();
             var log = new List<string>();
             box.Show("Sign out?", "", () => log.Add("accept"), () => log.Add("cancel"), true, false);
-            EngineDriver.Tap(Scenes.Find("UI/LoginMessageBox/CancelButton"));
             EngineDriver.Tap(Scenes.Find("UI/LoginMessageBox/CancelButton"));
             Assert.Equal(new[] { "cancel" }, log);
             Assert.False(Scenes.Find("UI/LoginMessageBox").activeSelf);

@@ -184,11 +184,8 @@ namespace CatCafe.Animators
             // Restores the default head and ear offsets before the first sorting update.
             ResetRendererSortingOrders();
 
+            // Setting the mode also starts blinking, once.
             SetMode(Enums.AnimationMode.Idle);
-            
-            // This starts blinking without a stop check, so calling SetupAnimator twice leaves the
-            // earlier coroutine running.
-            _blinkCoroutine = StartCoroutine(BlinkCoroutine());
             
             ReadyForStartup();
         }

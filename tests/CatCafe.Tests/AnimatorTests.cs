@@ -1,0 +1,258 @@
+using System;
+using System.Collections.Generic;
+using CatCafe.AI;
+using CatCafe.Animators;
+using CatCafe.Behaviours;
+using CatCafe.Data;
+using CatCafe.Enums;
+using CatCafe.Instances;
+using CatCafe.Managers;
+using Spine.Unity;
+using UnityEngine;
+using Xunit;
+
+namespace CatCafe.Tests
+{
+    /// <summary>Section E1–E5: animators, kitten, furniture, widgets, sprites.</summary>
+    public class AnimatorTests : GameTest
+    {
+        static T Get<T>(string path) => Scenes.Find(path).GetComponent<T>();
+        static Spine.TrackEntry Track(string skeleton, int track = 0) => Get<SkeletonAnimation>(skeleton).AnimationState.GetCurrent(track);
+        static string Playing(string skeleton) => Track(skeleton)?.Animation.Name;
+
+        CatAnimator SetUpCat()
+        {
+            EngineDriver.Run(0.1f);
+            var cat = Get<CatAnimator>("World/Cat");
+            cat.SetupAnimator("Tabby");
+            return cat;
+        }
+
+        static void RunUntil(Func<bool> done, float seconds = 60f)
+        {
+            for (float t = 0; t < seconds && !done(); t += 0.05f) EngineDriver.Run(0.05f);
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void AnimatorSortsByPositionPlusOffsetAndPlaysPreAnimationFirst()
+        {
+            CatAnimator cat = SetUpCat();
+            cat.OffsetSortingOrder(1);
+            EngineDriver.Run(0.1f);
+            Assert.Equal(-2099, Get<MeshRenderer>("World/Cat/Skeleton/0").sortingOrder);
+            Assert.Equal(-2098, Get<MeshRenderer>("World/Cat/Skeleton/1").sortingOrder);
+            Assert.Equal(-2097, Get<MeshRenderer>("World/Cat/Skeleton/2").sortingOrder);
+
+            Scenes.Set(cat, "_modesToPres", new Dictionary<AnimationMode, string[]> { { AnimationMode.Sitting_Couch, new[] { "Chair_Sit_Pre" } } });
+            cat.SetMode(AnimationMode.Sitting_Couch);
+            Assert.Equal("Chair_Sit_Pre", Playing("World/Cat/Skeleton"));
+            Assert.Equal("Chair_Sit_Idle", Track("World/Cat/Skeleton").Next.Animation.Name);
+            cat.SetMode(AnimationMode.Hiding);
+            Assert.Equal(AnimationMode.Hiding, cat.GetCurrentMode());
+            Assert.Contains(Playing("World/Cat/Skeleton"), new[] { "Sleep_Sexy", "Sleep_Extreme" });
+        }
+
+        [Fact]
+        public void IdleTickPlaysOutThenPoseReturns()
+        {
+            SetUpCat();
+            EngineDriver.Run(0.5f);
+            Assert.Equal("Stretch", Playing("World/Cat/Skeleton"));
+            EngineDriver.Run(0.6f);
+            Assert.Equal("Idle", Playing("World/Cat/Skeleton"));
+        }
+
+        [Fact]
+        public void PersonalityPoseWithoutTickTableTakesPersonalityTicks()
+        {
+            CatAnimator cat = SetUpCat();
+            cat.SetPersonalityAnimations(new PersonalityAnimationsData { Pers_Assertive = true, Pers_Friendly = true, Pers_Adventurous = true });
+            cat.SetMode(AnimationMode.Sitting_Floor);
+            EngineDriver.Run(6.2f);
+            Assert.Equal("Pers_Friendly", Playing("World/Cat/Skeleton"));
+            EngineDriver.Run(2.1f);
+            Assert.Equal("Pers_Assertive", Playing("World/Cat/Skeleton"));
+        }
+
+        [Fact]
+        public void CatBlinksUnlessItsPoseForbidsIt()
+        {
+            var cat = Get<CatAnimator>("World/Cat");
+            Scenes.Set(cat, "_blinkPeriodMax", 0f);
+            Scenes.Set(cat, "_blinkPeriodMin", 0f);
+            SetUpCat();
+            EngineDriver.Frame();
+            Assert.Equal("Blink_Normal", Track("World/Cat/Skeleton", 1).Animation.Name);
+            cat.SetMode(AnimationMode.Scratching);
+            Get<SkeletonAnimation>("World/Cat/Skeleton").AnimationState.ClearTrack(1);
+            EngineDriver.Run(0.2f);
+            Assert.Null(Track("World/Cat/Skeleton", 1));
+        }
+
+        [Fact]
+        public void KittenSprintsRestsThreeSecondsAndRetreatsWhenEventEnds()
+        {
+            EngineDriver.Run(0.1f);
+            var kittenEvent = new TimedEventInstance { EventType = TimedEventType.KittenEvent, IsEventActive = true };
+            Resolve<WorldManager>().World.TimedEvents.AddInstance(kittenEvent);
+            var behaviour = Get<KittenBehaviour>("World/Kitten");
+            Get<KittenAnimator>("World/Kitten").SetupAnimator("Calico");
+            KittenAI ai = Resolve<KittenAI.Factory>().Create(Get<KittenAnimator>("World/Kitten"), behaviour);
+            Scenes.Set(ai, "_sprintCount", 1);
+
+            EngineDriver.Run(0.1f);
+            Assert.Equal(CatAction.MoveToPoint, ai.CurrentAction);
+            Assert.Equal("Run", Playing("World/Kitten/Skeleton"));
+            RunUntil(() => ai.CurrentAction != CatAction.MoveToPoint);
+            Assert.Equal(CatAction.Wait, ai.CurrentAction);
+            Assert.Equal((Vector2)behaviour.transform.position, ai.TargetPoint);
+            EngineDriver.Run(2.8f);
+            Assert.Equal(AnimationMode.Idle, Get<KittenAnimator>("World/Kitten").GetCurrentMode());
+            Assert.Equal(CatAction.Wait, ai.CurrentAction);
+            EngineDriver.Run(0.3f);
+            Assert.Equal(CatAction.MoveToPoint, ai.CurrentAction);
+
+            kittenEvent.IsEventActive = false;
+            RunUntil(() => ai.CurrentAction == CatAction.Retreat);
+            Assert.False(behaviour.DragEnabled);
+            Assert.Equal("Walk", Playing("World/Kitten/Skeleton"));
+            RunUntil(() => behaviour.HasReachedTarget);
+            Assert.Equal(Vector3.zero, behaviour.transform.position);
+        }
+
+        [Fact]
+        public void KittenBoxOpensAndCloses()
+        {
+            var box = new KittenBoxAI(Get<KittenBoxAnimator>("World/KittenBox"), Get<BehaviourBase>("World/KittenBox"));
+            box.PlayOpenBoxAnimation();
+            Assert.Equal("Kitten_Box_Open", Get<SpriteRenderer>("World/KittenBox/Sprite").sprite.name);
+            box.PlayCloseBoxAnimation();
+            Assert.Equal("Kitten_Box_Closed", Get<SpriteRenderer>("World/KittenBox/Sprite").sprite.name);
+        }
+
+        T SetUpFurniture<T>(string name) where T : InteractiveFurnitureAnimatorBase
+        {
+            Scenes.Find("World/Furniture/" + name).SetActive(true);
+            var furniture = Get<T>("World/Furniture/" + name);
+            furniture.Setup(furniture.Instance, Resolve<ResourceManager>(), Resolve<FurnitureManager>());
+            EngineDriver.Run(0.1f);
+            return furniture;
+        }
+
+        CatInstance CatWithAI()
+        {
+            CatAnimator animator = SetUpCat();
+            var behaviour = Get<BehaviourBase>("World/Cat");
+            new AIBase(animator, behaviour);
+            animator.SetFaceRight(false);
+            return new CatInstance { ItemID = "CAT_001", Behaviour = behaviour };
+        }
+
+        [Fact]
+        public void CatInBoxFacesRightPlaysBoxAnimationsAndSortsBetweenItsParts()
+        {
+            var box = SetUpFurniture<InteractiveBox>("Box");
+            Scenes.Find("World/Furniture/Box").transform.position = new Vector2(1f, 2f);
+            CatInstance cat = CatWithAI();
+            box.StartCatInteraction(cat);
+            EngineDriver.Frame();
+            var catAnimator = Get<CatAnimator>("World/Cat");
+            Assert.True(catAnimator.GetIsFacingRight());
+            Assert.Equal("Int_Box_Pre", Playing("World/Cat/Skeleton"));
+            Assert.Equal("Int_Box_Idle", Track("World/Cat/Skeleton").Next.Animation.Name);
+            Assert.Equal("Int_Box_Pre", Playing("World/Furniture/Box/FurnitureRenderer/FurnitureSkeleton"));
+            Assert.False(Get<SpriteRenderer>("World/Cat/Shadow").enabled);
+            Assert.Equal(-2099, Get<MeshRenderer>("World/Cat/Skeleton/0").sortingOrder);
+            Assert.Equal(-2095, Get<SkeletonAnimation>("World/Furniture/Box/FurnitureRenderer/FurnitureSkeleton")
+                .GetComponent<Spine.Unity.Modules.SkeletonRenderSeparator>().partsRenderers[1].MeshRenderer.sortingOrder);
+
+            box.StopCatInteraction();
+            EngineDriver.Frame();
+            Assert.True(Get<SpriteRenderer>("World/Cat/Shadow").enabled);
+            Assert.False(box.IsInteractingWithCat);
+        }
+
+        [Fact]
+        public void TvTogglesCommercialAndButterflyPlaysWithCat()
+        {
+            const string tvSkeleton = "World/Furniture/TV/FurnitureRenderer/FurnitureSkeleton";
+            var tv = SetUpFurniture<InteractiveTV>("TV");
+            tv.ToggleCommercial();
+            Assert.Equal("Commercial", Playing(tvSkeleton));
+            tv.ToggleCommercial();
+            Assert.Equal("Off", Playing(tvSkeleton));
+            CatInstance cat = CatWithAI();
+            tv.StartCatInteraction(cat);
+            EngineDriver.Frame();
+            Assert.Equal("Int_Tv", Playing("World/Cat/Skeleton"));
+            Assert.Equal("Commercial", Playing(tvSkeleton));
+            tv.StopCatInteraction();
+            Assert.Equal("Off", Playing(tvSkeleton));
+
+            var butterfly = SetUpFurniture<InteractiveButterfly>("Butterfly");
+            Assert.Equal("Gothic", butterfly.SkeletonAnimation.Skeleton.Skin.Name);
+            butterfly.StartCatInteraction(cat);
+            EngineDriver.Frame();
+            Assert.True(Get<CatAnimator>("World/Cat").GetIsFacingRight());
+            Assert.Equal("Int_Butterfly", Playing("World/Cat/Skeleton"));
+        }
+
+        [Fact]
+        public void FurnitureSpriteForegroundAndTint()
+        {
+            EngineDriver.Run(0.1f);
+            Scenes.Find("World/Furniture/Box").SetActive(true);
+            var sprite = Get<FurnitureAnimator>("World/Furniture/Box/Sprite");
+            sprite.SetFurnitureSprite(Resolve<DataManager>().FurnitureDB.GetByID("FURN_001"));
+            Assert.Equal("FURN_001", sprite.Renderer.sprite.name);
+            Assert.Equal("FURN_001_Foreground", sprite.ForegroundRenderer.sprite.name);
+            sprite.SetRendererTint(Color.red);
+            Assert.Equal(Color.red, sprite.ForegroundRenderer.color);
+            sprite.ResetRendererTint();
+            Assert.Equal(Color.white, sprite.Renderer.color);
+        }
+
+        [Fact]
+        public void NameTagHidesInFurnitureAndSnapshotModesAndFollowsBone()
+        {
+            EngineDriver.Run(0.1f);
+            var tag = Get<CatNameRenderer>("World/Cat/NameTag");
+            GameObject text = Scenes.Find("World/Cat/NameTag/FrontText");
+            tag.SetText("Mittens");
+            // The drag hint (D8) is injected asleep and finds no renderers; left out of this run.
+            Installer.DragHint.OnDestroy();
+            Resolve<FurnitureManager>().SetFurnitureMode(true);
+            tag.TryShow();
+            Assert.False(text.activeSelf);
+            Resolve<FurnitureManager>().SetFurnitureMode(false);
+            Assert.True(text.activeSelf);
+            Resolve<SnapshotModeManager>().EnterSnapshotMode();
+            Assert.False(text.activeSelf);
+            Resolve<SnapshotModeManager>().ExitSnapshotMode();
+            Assert.True(text.activeSelf);
+            Assert.Equal("Mittens", text.transform.Find("ShadowText").GetComponent<TextMesh>().text);
+
+            Spine.Bone bone = Get<SkeletonAnimation>("World/Cat/Skeleton").Skeleton.FindBone("root");
+            bone.X = 0.5f;
+            tag.StartFollowBehaviour(Get<BehaviourBase>("World/Cat"), bone, new Vector2(0f, 1f));
+            EngineDriver.Frame();
+            Assert.Equal(new Vector3(1.5f, 3f, 0f), tag.transform.position);
+        }
+
+        [Fact]
+        public void SpritesByCurrencyEventItemPreviewAndHint()
+        {
+            EngineDriver.Run(0.1f);
+            var sprites = Resolve<SpriteResourceManager>();
+            Assert.Equal("EventItem_Catnip", sprites.GetCurrencySpriteName(Currency.EventCurrency));
+            Resolve<IGEventManager>().ActiveIGEvent = new IGEventItemData { EventImagePath = "EventItem_Leaves" };
+            Assert.Equal("EventItem_Leaves", sprites.GetCurrencySpriteName(Currency.EventCurrency));
+            Assert.Equal("Heart", sprites.GetCurrencySpriteName(Currency.KittenCurrency));
+            Assert.Equal("FishCoin", sprites.LoadSpriteFromBundle("Sprites/Currencies", "FishCoin").name);
+            Assert.Equal("ITEM_002", sprites.GetSpriteForUpgradeItemID("ITEM_002").name);
+            Assert.Equal("FURN_018", sprites.GetPreviewSpriteForFurnitureID("FURN_018").name);
+            Assert.Equal("Tap", sprites.GetSpriteForGoalHelpSpriteName("Tap").name);
+        }
+    }
+}
