@@ -1,5 +1,6 @@
-// A customer with its skeleton, name tag and timer, the door, the drag hint's arrow and text, the
-// HUD counters, and the children the thought bubble and collectable prefabs look up by name.
+// A customer with its skeleton, name tag and timer, the door, the drag hint's arrow and text (hidden),
+// the furniture and cat cards, the HUD counters, and the children that the thought bubble and
+// collectable prefabs look up by name.
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
@@ -29,8 +30,12 @@ public static partial class Scenes
         Add<DoorAnimator>("World/Door");
         Add<SpriteRenderer>("World/Door/Door").sprite = Resources.Load<Sprite>("Sprites/Environment/RedDoor_1");
 
-        Add<SpriteRenderer>("UI/DragHint/Arrow").sprite = Resources.Load<Sprite>("Sprites/Hints/Arrow");
-        Add<TextMesh>("UI/DragHint/Text");
+        SpriteRenderer arrow = Add<SpriteRenderer>("UI/DragHint/Arrow");
+        arrow.sprite = Resources.Load<Sprite>("Sprites/Hints/Arrow");
+        arrow.enabled = false;
+        Add<TextMesh>("UI/DragHint/Text").GetComponent<MeshRenderer>().enabled = false;
+        Add<RectTransform>("UI/ItemSelection/FurnitureScrollView/FurnitureCard").position = new Vector2(-2f, -4f);
+        Add<RectTransform>("UI/ItemSelection/CatScrollView/CatCard").position = new Vector2(2f, -4f);
         foreach (string counter in new[] { "UI/HUD/HeartsText", "UI/HUD/FurnitureText" })
         {
             if (Object(counter).GetComponent<Text>() == null) Add<Text>(counter);
