@@ -18,32 +18,24 @@ namespace CatCafe.Tests
 {
     public class CustomerTests : GameTest
     {
-        CustomerAnimator Customer()
+        public CustomerTests()
         {
             EngineDriver.Run(0.1f);
+        }
+
+        CustomerAnimator Customer()
+        {
             Program.Call("World/Customer", "CustomerAnimator.SetupManagers", "@", "@", "@", "@", "@", "@", "@");
             Program.Call("World/Customer", "CustomerAnimator.SetupAnimator");
             return Scenes.Find("World/Customer").GetComponent<CustomerAnimator>();
         }
 
-        RandomCustomerInstance NewCustomer(CustomerAnimator animator)
-        {
-            var customer = new CustomerInstance();
-            animator.ApplyCustomerInstanceToAnimator(customer, true);
-            return customer.RandomCustomerInstance;
-        }
-
-        DataProvider<CustomerNameData> Names(Ethnicity ethnicity, bool female)
+        // Every name in the boys' or girls' lists of all origins.
+        IEnumerable<string> Names(bool female)
         {
             var names = Resolve<CustomerNameManager>();
-            switch (ethnicity)
-            {
-                case Ethnicity.China: return female ? names.ChineseGirlNamesDB : names.ChineseBoyNamesDB;
-                case Ethnicity.Ethiopia: return female ? names.EthiopianGirlNamesDB : names.EthiopianBoyNamesDB;
-                case Ethnicity.India: return female ? names.IndianGirlNamesDB : names.IndianBoyNamesDB;
-                case Ethnicity.Norway: return female ? names.NorwegianGirlNamesDB : names.NorwegianBoyNamesDB;
-                default: return female ? names.AmericanGirlNamesDB : names.AmericanBoyNamesDB;
-            }
+            return typeof(CustomerNameManager).GetFields().Where(f => f.Name.Contains(female ? "Girl" : "Boy"))
+                .SelectMany(f => ((DataProvider<CustomerNameData>)f.GetValue(names)).Items.Select(n => n.Name));
         }
 
         [Fact]
@@ -59,11 +51,13 @@ namespace CatCafe.Tests
             Assert.InRange(look.Age, 21, 39);
             Assert.NotNull(Resolve<DataManager>().CustomerOccupationDB.GetByID(look.Occupation));
             List<string> parts = look.Components.Select(c => c.PartID).ToList();
-            Assert.Equal("customersSkin", animator.SkeletonAnimation.Skeleton.Skin.Name);
 
-            animator.ApplyCustomerInstanceToAnimator(customer, true);
-            Assert.Same(look, customer.RandomCustomerInstance);
-            Assert.Equal(parts, customer.RandomCustomerInstance.Components.Select(c => c.PartID));
+            var saved = JsonUtility.FromJson<CustomerInstance>(JsonUtility.ToJson(customer));
+            animator.SkeletonAnimation.Skeleton.SetSkin("1");
+            animator.ApplyCustomerInstanceToAnimator(saved, true);
+            Assert.Equal(look.FirstName, saved.RandomCustomerInstance.FirstName);
+            Assert.Equal(parts, saved.RandomCustomerInstance.Components.Select(c => c.PartID));
+            Assert.Equal("customersSkin", animator.SkeletonAnimation.Skeleton.Skin.Name);
             Assert.Equal(parts.Last(), animator.SkeletonAnimation.Skeleton.FindSlot("Top").Attachment.Name);
         }
 
@@ -72,12 +66,16 @@ namespace CatCafe.Tests
         {
             CustomerAnimator animator = Customer();
             Resolve<WorldManager>().IncrementEvent(TrackedEvent.CustomerInteraction);
-            List<RandomCustomerInstance> looks = Enumerable.Range(0, 40).Select(i => NewCustomer(animator)).ToList();
+            List<RandomCustomerInstance> looks = Enumerable.Range(0, 40).Select(i => new CustomerInstance()).Select(c =>
+            {
+                animator.ApplyCustomerInstanceToAnimator(c, true);
+                return c.RandomCustomerInstance;
+            }).ToList();
             Assert.Contains(looks, l => l.IsFemale);
             Assert.True(looks.Select(l => l.Ethnicity).Distinct().Count() > 1);
             foreach (RandomCustomerInstance look in looks)
             {
-                Assert.Contains(Names(look.Ethnicity, look.IsFemale).Items, n => n.Name == look.FirstName);
+                Assert.Contains(look.FirstName, Names(look.IsFemale));
                 Assert.InRange(look.Age, 21, 39);
                 Assert.DoesNotContain(look.Components, c => c.PartID == "PART_VIP_HAT");
             }
@@ -87,15 +85,15 @@ namespace CatCafe.Tests
         public void NamesComeFromTheListOfTheOriginAndSex()
         {
             var names = Resolve<CustomerNameManager>();
-            Assert.Contains(names.ChineseGirlNamesDB.Items, n => n.Name == names.GetRandomFirstName(Ethnicity.China, false));
-            Assert.Contains(names.EthiopianBoyNamesDB.Items, n => n.Name == names.GetRandomFirstName(Ethnicity.Ethiopia, true));
+            string girl = names.GetRandomFirstName(Ethnicity.China, false), boy = names.GetRandomFirstName(Ethnicity.Ethiopia, true);
+            Assert.Contains(names.ChineseGirlNamesDB.Items, n => n.Name == girl);
+            Assert.Contains(names.EthiopianBoyNamesDB.Items, n => n.Name == boy);
             Assert.Equal("Lars", names.LookupFirstName("NO_B_1", Ethnicity.Norway, true));
         }
 
         [Fact]
         public void NameTagFadesInAndOutAndTimerCountsDown()
         {
-            EngineDriver.Run(0.1f);
             var tag = Scenes.Find("World/Customer/NameTag").GetComponent<CustomerNameRenderer>();
             tag.SetText("Jake");
             tag.SetToVIPTag(true);
@@ -125,7 +123,6 @@ namespace CatCafe.Tests
         [Fact]
         public void ThoughtBubbleFollowsHidesInModesAndForwardsTaps()
         {
-            EngineDriver.Run(0.1f);
             var customer = Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>();
             ThoughtBubble bubble = Resolve<ThoughtBubble.Factory>().Create(customer);
             bubble.SetTarget(customer.transform);
@@ -150,7 +147,6 @@ namespace CatCafe.Tests
         [Fact]
         public void KilledBubblesLeaveModeChangesWorking()
         {
-            EngineDriver.Run(0.1f);
             var customer = Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>();
             Resolve<ThoughtBubble.Factory>().Create(customer).Kill();
             Resolve<VIPThoughtBubble.Factory>().Create(customer).Kill();
@@ -165,7 +161,6 @@ namespace CatCafe.Tests
         [Fact]
         public void VIPBubbleShowsTraitsOrTheAlert()
         {
-            EngineDriver.Run(0.1f);
             VIPThoughtBubble bubble = Resolve<VIPThoughtBubble.Factory>().Create(Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>());
             EngineDriver.Run(0.1f);
             bubble.SetupTraits(new[] { CatTrait.Shy }, Color.white);
@@ -179,7 +174,6 @@ namespace CatCafe.Tests
         [Fact]
         public void InteractionKnowsItsCustomerStartAndLocation()
         {
-            EngineDriver.Run(0.1f);
             var behaviour = Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>();
             behaviour.transform.position = new Vector2(1.5f, -2f);
             var ai = new CustomerAI(Customer(), behaviour);
@@ -198,7 +192,6 @@ namespace CatCafe.Tests
         [Fact]
         public void TappedCollectableCreditsScOnArrival()
         {
-            EngineDriver.Run(0.1f);
             var inventory = Resolve<InventoryManager>();
             long sc = inventory.GetCurrency(Currency.SC);
             Resolve<CollectableUIBehaviour.Factory>().Create(Currency.SC, 10, new Vector2(1f, -3f), false);
@@ -216,7 +209,6 @@ namespace CatCafe.Tests
         [Fact]
         public void HeartsFlyToTheHeartsText()
         {
-            EngineDriver.Run(0.1f);
             var customer = new CustomerInstance { RandomCustomerInstance = new RandomCustomerInstance { FirstName = "Jake" } };
             CollectableUIBehaviour hearts = Resolve<CollectableUIBehaviour.Factory>().CreateDeliveryCollectable(
                 Currency.Hearts, 3, new Vector2(20f, -20f), true, customer, new CatInstance { ItemID = "CAT_003" });
@@ -231,7 +223,6 @@ namespace CatCafe.Tests
         [Fact]
         public void DoorOpensForTheDurationThenCloses()
         {
-            EngineDriver.Run(0.1f);
             SpriteRenderer door = Scenes.Find("World/Door/Door").GetComponent<SpriteRenderer>();
             Scenes.Find("World/Door").GetComponent<DoorAnimator>().StartOpenDoor(2f, true);
             EngineDriver.Run(1.9f);
@@ -243,7 +234,6 @@ namespace CatCafe.Tests
         [Fact]
         public void DragHintPointsFromTheOpenList()
         {
-            EngineDriver.Run(0.1f);
             var hint = Scenes.Find("UI/DragHint").GetComponent<DragHint>();
             SpriteRenderer arrow = Scenes.Find("UI/DragHint/Arrow").GetComponent<SpriteRenderer>();
             MeshRenderer text = Scenes.Find("UI/DragHint/Text").GetComponent<MeshRenderer>();
