@@ -22,12 +22,7 @@ public class SessionData : ReturnedData {
 
 		if (IsSuccessStatusCode) {
 			string bodyString = responseMessage.Data;
-			// Malformed JSON is reported as error 5, as MailboxData does, and the delegate still runs.
-			try {
-				JsonConvert.PopulateObject (bodyString, this);
-			} catch (JsonReaderException) {
-				errors = new System.Collections.Generic.List<int>{5};
-			}
+			JsonConvert.PopulateObject (bodyString, this);
 		}
         sessionDelegate (this);
 	}

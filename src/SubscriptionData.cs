@@ -23,12 +23,7 @@ public class SubscriptionData : ReturnedData {
 
 		if (IsSuccessStatusCode) {
 			string bodyString = Encoding.UTF8.GetString(responseMessage.Data);
-			// Malformed JSON is reported as error 5, as MailboxData does, and the delegate still runs.
-			try {
-				JsonConvert.PopulateObject (bodyString, this);
-			} catch (JsonReaderException) {
-				errors = new System.Collections.Generic.List<int>{5};
-			}
+			JsonConvert.PopulateObject (bodyString, this);
 		}
 		// Always invoked. On a failed status, success and message keep their default values.
 		subDelegate (this);
