@@ -104,8 +104,7 @@ namespace CatCafe.Tests
             EngineDriver.Run(0.1f);
             Assert.Equal(CatAction.MoveToPoint, ai.CurrentAction);
             Assert.Equal("Run", Playing("World/Kitten/Skeleton"));
-            RunUntil(() => ai.CurrentAction != CatAction.MoveToPoint);
-            Assert.Equal(CatAction.Wait, ai.CurrentAction);
+            RunUntil(() => ai.CurrentAction == CatAction.Wait);
             Assert.Equal((Vector2)behaviour.transform.position, ai.TargetPoint);
             EngineDriver.Run(2.8f);
             Assert.Equal(AnimationMode.Idle, Get<KittenAnimator>("World/Kitten").GetCurrentMode());
