@@ -8,7 +8,6 @@ public static class Constants
     /// </summary>
     public enum AccountTypes
     {
-        GUEST,
-        FACEBOOK
+        GUEST
     }
 }

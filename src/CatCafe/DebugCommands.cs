@@ -21,8 +21,6 @@ namespace CatCafe
         static readonly string[] VIP_NAMES = { "Cherry", "Sarah", "Riley", "JunSeo", "Jordan", "Suzy", "Shelby" };
 
         public bool IncentivisedShare;
-        public MinigameType TriggeredMinigame;
-        public bool MiniInteractionStarted;
 
         InventoryManager _inventoryManager;
         WorldManager _worldManager;
@@ -114,7 +112,7 @@ namespace CatCafe
         }
 
         public void StopMinigamesHandler() { TriggerMinigame(MinigameType.None); }
-        public void StartMiniInteraction() { MiniInteractionStarted = true; Debug.Log("Mini interaction started"); }
+        public void StartMiniInteraction() { Debug.Log("Mini interaction started"); }
         public void TriggerBrushMinigameHandler() { TriggerMinigame(MinigameType.Brush); }
         public void TriggerDrinkMinigameHandler() { TriggerMinigame(MinigameType.Drink); }
         public void TriggerPawprintsMinigameHandler() { TriggerMinigame(MinigameType.Pawprints); }
@@ -149,12 +147,11 @@ namespace CatCafe
         }
 
         /// <summary>
-        /// The minigame system is not part of this build, so the trigger is recorded and logged;
+        /// The minigame system is not part of this build, so the trigger is logged;
         /// None stops it.
         /// </summary>
         void TriggerMinigame(MinigameType minigame)
         {
-            TriggeredMinigame = minigame;
             Debug.Log("Minigame triggered: " + minigame);
         }
 

@@ -9,8 +9,6 @@ namespace CI.HttpClient
         public HttpStatusCode StatusCode { get; set; }
         public T Data { get; set; }
 
-        public HttpResponseMessage() { }
-
         public HttpResponseMessage(HttpStatusCode statusCode, T data)
         {
             StatusCode = statusCode;

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InBack, OutBack, OutBounce }
+    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, OutQuad, InOutQuad, InBack, OutBack }
 
     public static class Easing
     {
@@ -19,15 +19,9 @@ namespace DG.Tweening
                 case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
                 case Ease.InOutSine: return (1 - (float)Math.Cos(t * Math.PI)) / 2;
-                case Ease.InQuad: return t * t;
                 case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.InBack: return t * t * (2.70158f * t - 1.70158f);
                 case Ease.OutBack: return 1 - Evaluate(Ease.InBack, 1 - t);
-                case Ease.OutBounce:
-                    if (t < 1 / 2.75f) return 7.5625f * t * t;
-                    if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-                    if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-                    t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
                 default: return 1 - (1 - t) * (1 - t); // OutQuad, DOTween's default
             }
         }
@@ -54,8 +48,8 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => new Sequence();
 
-        // Kills (or completes and kills) every running tween on the target; returns how many.
-        public static int Kill(object target, bool complete = false) => ForTarget(target, t => t.Kill(complete));
+        // Kills every running tween on the target; returns how many.
+        public static int Kill(object target) => ForTarget(target, t => t.Kill());
         public static int Complete(object target) => ForTarget(target, t => t.Complete());
 
         static int ForTarget(object target, Action<Tween> action)
@@ -69,7 +63,7 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.Ease = ease; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.Loops = loops == 0 ? 1 : loops; t.LoopType = loopType; return t; }
+        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.Loops = loops == 0 ? 1 : loops; return t; }
         // Tweens play from creation, so Play only hands the tween back.
         public static T Play<T>(this T t) where T : Tween => t;
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.OnCompleteCallback = action; return t; }

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's shortcut extensions (DOMove, DOScale, DORotate, DOFade, ...): each makes a
+// Stand-in for DOTween's shortcut extensions (DOScale, DORotate, DOFade, ...): each makes a
 // Tweener that captures the current value when it starts and moves it to the end value.
 using System;
 using UnityEngine;
@@ -11,9 +11,6 @@ namespace DG.Tweening
         static Tweener Make(object target, float duration, Func<Action<float>> setup) => new Tweener(target, duration, setup);
         static Vector3 Lerp(Vector3 a, Vector3 b, float f) => a + (b - a) * f;
         static Color Alpha(Color c, float a) => new Color(c.r, c.g, c.b, a);
-
-        public static Tweener DOMove(this Transform t, Vector3 endValue, float duration) =>
-            Make(t, duration, () => { Vector3 s = t.position; return f => t.position = Lerp(s, endValue, f); });
 
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration) =>
             Make(t, duration, () => { Vector3 s = t.localPosition; return f => t.localPosition = Lerp(s, endValue, f); });
@@ -41,7 +38,7 @@ namespace DG.Tweening
         public static Tweener DOSizeDelta(this RectTransform t, Vector2 endValue, float duration) =>
             Make(t, duration, () => { Vector2 s = t.sizeDelta; return f => t.sizeDelta = s + (endValue - s) * f; });
 
-        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
+        public static int DOKill(this Component target) => DOTween.Kill(target);
         public static int DOComplete(this Component target) => DOTween.Complete(target);
     }
 }

@@ -8,13 +8,10 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum LoopType { Restart, Yoyo }
-
     public abstract class Tween
     {
         internal float Duration, Elapsed;
         internal int Loops = 1;
-        internal LoopType LoopType;
         internal Ease Ease;
         internal bool Started, Killed, Completed, Nested;
         internal object Target;
@@ -61,15 +58,15 @@ namespace DG.Tweening
             {
                 int lastLoop = Loops < 0 ? int.MaxValue : Loops - 1;
                 int fromLoop = Math.Min((int)(previous / Duration), lastLoop), toLoop = Math.Min((int)(time / Duration), lastLoop);
-                if (time < previous) Step(toLoop, Math.Min(previous - toLoop * Duration, Duration), time - toLoop * Duration);
+                if (time < previous) Apply(Math.Min(previous - toLoop * Duration, Duration), time - toLoop * Duration);
                 else
                 {
                     for (int loop = fromLoop; loop < toLoop; loop++)
                     {
-                        Step(loop, loop == fromLoop ? previous - loop * Duration : 0, Duration);
-                        if (LoopType != LoopType.Yoyo) Apply(Duration, 0);
+                        Apply(loop == fromLoop ? previous - loop * Duration : 0, Duration);
+                        Apply(Duration, 0);
                     }
-                    Step(toLoop, toLoop == fromLoop ? previous - toLoop * Duration : 0, time - toLoop * Duration);
+                    Apply(toLoop == fromLoop ? previous - toLoop * Duration : 0, time - toLoop * Duration);
                 }
             }
             if (Loops >= 0 && time >= FullDuration && !Completed)
@@ -81,17 +78,9 @@ namespace DG.Tweening
             else if (time < FullDuration) Completed = false;
         }
 
-        // Yoyo plays every second loop backwards.
-        void Step(int loop, float from, float to)
-        {
-            if (LoopType == LoopType.Yoyo && loop % 2 == 1) Apply(Duration - from, Duration - to);
-            else Apply(from, to);
-        }
-
-        public void Kill(bool complete = false)
+        public void Kill()
         {
             if (Killed) return;
-            if (complete) Complete();
             Killed = true;
             (this as Sequence)?.KillChildren();
             DOTween.Remove(this);
@@ -112,7 +101,6 @@ namespace DG.Tweening
             }
         }
 
-        public bool IsActive() => !Killed;
         public CustomYieldInstruction WaitForCompletion() => new WaitForTween(this);
     }
 

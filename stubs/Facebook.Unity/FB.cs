@@ -9,8 +9,6 @@ using UnityEngine;
 namespace Facebook.Unity
 {
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
-    public delegate void InitDelegate();
-    public delegate void HideUnityDelegate(bool isUnityShown);
 
     public interface IResult
     {
@@ -33,7 +31,6 @@ namespace Facebook.Unity
     {
         public static AccessToken CurrentAccessToken { get; internal set; }
 
-        public string TokenString { get; internal set; }
         public string UserId { get; internal set; }
         public IEnumerable<string> Permissions { get; internal set; }
     }
@@ -55,18 +52,13 @@ namespace Facebook.Unity
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
 
         // Stand-in switches: the player is signed in having granted exactly these permissions; the
-        // player cancels every dialog; the share server answers with this error.
+        // share server answers with this error.
         public static void StandInLogIn(params string[] grantedPermissions) =>
-            AccessToken.CurrentAccessToken = new AccessToken { TokenString = "standin-token", UserId = "10001", Permissions = grantedPermissions.ToList() };
+            AccessToken.CurrentAccessToken = new AccessToken { UserId = "10001", Permissions = grantedPermissions.ToList() };
         public static void StandInLogOut() => AccessToken.CurrentAccessToken = null;
-        public static bool StandInCancelsDialogs { get; set; }
         public static string StandInShareError { get; set; }
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
-        {
-            IsInitialized = true;
-            onInitComplete?.Invoke();
-        }
+        public static void Init() => IsInitialized = true;
 
         public static void ActivateApp() => Debug.Log("Facebook: app activation logged");
 
@@ -84,16 +76,11 @@ namespace Facebook.Unity
             r.RawResult = r.Error == null ? "{\"post_id\":\"" + r.PostId + "\"}" : null;
         });
 
-        // A cancelled or signed-out dialog, else the success filled in; delivered on the next frame.
+        // A signed-out dialog, else the success filled in; delivered on the next frame.
         static void Answer<T>(FacebookDelegate<T> callback, Action<FacebookResult> success) where T : IResult
         {
             var result = new FacebookResult();
-            if (StandInCancelsDialogs)
-            {
-                result.Cancelled = true;
-                result.RawResult = "{\"cancelled\":true}";
-            }
-            else if (!IsLoggedIn) result.Error = "The player is not signed in to Facebook";
+            if (!IsLoggedIn) result.Error = "The player is not signed in to Facebook";
             else success(result);
             Action<float> once = null;
             once = deltaTime =>

@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime's AnimationState, AnimationStateData and TrackEntry: tracks play
-// their animation as Update(delta) advances time, fire Start/Complete/End, and start queued entries
+// their animation as Update(delta) advances time and start queued entries
 // once their delay has passed. Mixes are recorded but switches are instant.
 using System;
 using System.Collections.Generic;
@@ -16,22 +16,15 @@ namespace Spine
         public AnimationStateData(SkeletonData skeletonData) { SkeletonData = skeletonData; }
 
         public void SetMix(string fromName, string toName, float duration) => _mixes[new KeyValuePair<string, string>(fromName, toName)] = duration;
-        public float GetMix(Animation from, Animation to) => _mixes.TryGetValue(new KeyValuePair<string, string>(from.Name, to.Name), out float mix) ? mix : DefaultMix;
     }
 
     public class TrackEntry
     {
-        public delegate void TrackEntryDelegate(TrackEntry trackEntry);
-
-        public event TrackEntryDelegate Start, End, Complete;
-
         public Animation Animation { get; internal set; }
-        public int TrackIndex { get; internal set; }
         public TrackEntry Next { get; internal set; }
         public bool Loop;
         public float Delay, TrackTime;
 
-        internal void Raise(int which) => (which == 0 ? Start : which == 1 ? End : Complete)?.Invoke(this);
         public override string ToString() => Animation.Name;
     }
 
@@ -39,8 +32,6 @@ namespace Spine
     {
         readonly List<TrackEntry> _tracks = new List<TrackEntry>();
         internal object Owner;
-
-        public event TrackEntry.TrackEntryDelegate Start, End, Complete;
 
         public AnimationStateData Data { get; private set; }
         public float TimeScale = 1;
@@ -51,10 +42,10 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => SetAnimation(trackIndex, Data.SkeletonData.FindAnimation(animationName), loop);
 
-        // Replaces what the track plays (its End fires) and drops its queue.
+        // Replaces what the track plays and drops its queue.
         public TrackEntry SetAnimation(int trackIndex, Animation animation, bool loop)
         {
-            var entry = new TrackEntry { Animation = animation, Loop = loop, TrackIndex = trackIndex };
+            var entry = new TrackEntry { Animation = animation, Loop = loop };
             ClearTrack(trackIndex);
             SetCurrent(trackIndex, entry);
             return entry;
@@ -70,7 +61,7 @@ namespace Spine
             while (last.Next != null) last = last.Next;
             float d = last.Animation.Duration;
             if (delay <= 0) delay += last.Loop && d > 0 ? d * (1 + (int)(last.TrackTime / d)) : Math.Max(d, last.TrackTime);
-            return last.Next = new TrackEntry { Animation = animation, Loop = loop, TrackIndex = trackIndex, Delay = Math.Max(delay, 0) };
+            return last.Next = new TrackEntry { Animation = animation, Loop = loop, Delay = Math.Max(delay, 0) };
         }
 
         public void ClearTrack(int trackIndex)
@@ -78,37 +69,22 @@ namespace Spine
             TrackEntry current = GetCurrent(trackIndex);
             if (current == null) return;
             _tracks[trackIndex] = null;
-            current.Raise(1);
-            End?.Invoke(current);
-        }
-
-        public void ClearTracks()
-        {
-            for (int i = 0; i < _tracks.Count; i++) ClearTrack(i);
         }
 
         void SetCurrent(int trackIndex, TrackEntry entry)
         {
             while (_tracks.Count <= trackIndex) _tracks.Add(null);
             _tracks[trackIndex] = entry;
-            entry.Raise(0);
-            Start?.Invoke(entry);
         }
 
-        // Advances every track; Complete fires each time an animation reaches its end (every loop).
+        // Advances every track.
         public void Update(float delta)
         {
             for (int i = 0; i < _tracks.Count; i++)
             {
                 TrackEntry entry = _tracks[i];
                 if (entry == null) continue;
-                float before = entry.TrackTime, d = entry.Animation.Duration;
                 entry.TrackTime += delta * TimeScale;
-                if (d <= 0 ? before == 0 && entry.TrackTime > 0 : (int)(entry.TrackTime / d) > (int)(before / d) && (entry.Loop || before < d))
-                {
-                    entry.Raise(2);
-                    Complete?.Invoke(entry);
-                }
                 TrackEntry next = entry.Next;
                 if (next != null && _tracks[i] == entry && entry.TrackTime >= next.Delay)
                 {

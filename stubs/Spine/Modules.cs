@@ -15,7 +15,6 @@ namespace Spine.Unity.Modules
 
     public class SkeletonRenderSeparator : MonoBehaviour
     {
-        public SkeletonRenderer SkeletonRenderer;
         public List<SkeletonPartsRenderer> partsRenderers = new List<SkeletonPartsRenderer>();
 
         // One part per separator slot plus one (when addMinimumPartsRenderers), plus the extras;
@@ -23,14 +22,12 @@ namespace Spine.Unity.Modules
         public static SkeletonRenderSeparator AddToSkeletonRenderer(SkeletonRenderer skeletonRenderer, int sortingLayerID = 0, int extraPartsRenderers = 0, int sortingOrderIncrement = 5, int baseSortingOrder = 0, bool addMinimumPartsRenderers = true)
         {
             var separator = skeletonRenderer.gameObject.AddComponent<SkeletonRenderSeparator>();
-            separator.SkeletonRenderer = skeletonRenderer;
             int count = (addMinimumPartsRenderers ? skeletonRenderer.separatorSlots.Count + 1 : 0) + extraPartsRenderers;
             for (int i = 0; i < count; i++)
             {
                 var part = new GameObject(skeletonRenderer.name + " Renderer " + i);
                 part.transform.SetParent(skeletonRenderer.transform, false);
                 SkeletonPartsRenderer parts = part.AddComponent<SkeletonPartsRenderer>();
-                parts.MeshRenderer.sortingLayerID = sortingLayerID;
                 parts.MeshRenderer.sortingOrder = baseSortingOrder + i * sortingOrderIncrement;
                 separator.partsRenderers.Add(parts);
             }

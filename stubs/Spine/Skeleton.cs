@@ -10,7 +10,6 @@ namespace Spine
     {
         public string Name { get; private set; }
         public BoneData Parent { get; private set; }
-        public float X, Y;
 
         public BoneData(string name, BoneData parent) { Name = name; Parent = parent; }
     }
@@ -21,7 +20,7 @@ namespace Spine
         public Bone Parent { get; private set; }
         public float X, Y;
 
-        public Bone(BoneData data, Bone parent) { Data = data; Parent = parent; X = data.X; Y = data.Y; }
+        public Bone(BoneData data, Bone parent) { Data = data; Parent = parent; }
 
         // Skeleton space: the local offsets added up the parent chain (no rotation or scale here).
         public float WorldX => X + (Parent == null ? 0 : Parent.WorldX);
@@ -32,9 +31,8 @@ namespace Spine
     {
         public string Name { get; private set; }
         public int Index { get; private set; }
-        public BoneData BoneData { get; private set; }
 
-        public SlotData(int index, string name, BoneData boneData) { Index = index; Name = name; BoneData = boneData; }
+        public SlotData(int index, string name) { Index = index; Name = name; }
     }
 
     public class Attachment
@@ -47,10 +45,9 @@ namespace Spine
     public class Slot
     {
         public SlotData Data { get; private set; }
-        public Bone Bone { get; private set; }
         public Attachment Attachment;
 
-        public Slot(SlotData data, Bone bone) { Data = data; Bone = bone; }
+        public Slot(SlotData data) { Data = data; }
 
         // The placeholder's setup pose shows no attachment.
         public void SetToSetupPose() => Attachment = null;
@@ -81,7 +78,6 @@ namespace Spine
     {
         public static float DefaultAnimationDuration = 1f;
 
-        public string Name;
         public List<BoneData> Bones = new List<BoneData>();
         public List<SlotData> Slots = new List<SlotData>();
         public List<Skin> Skins = new List<Skin>();
@@ -89,9 +85,8 @@ namespace Spine
         public Skin DefaultSkin = new Skin("default");
 
         // The first bone is the root and the parent of the others.
-        public SkeletonData(string name, IEnumerable<string> boneNames, IDictionary<string, float> animationDurations)
+        public SkeletonData(IEnumerable<string> boneNames, IDictionary<string, float> animationDurations)
         {
-            Name = name;
             Skins.Add(DefaultSkin);
             foreach (string bone in boneNames) Bones.Add(new BoneData(bone, Bones.FirstOrDefault()));
             foreach (var pair in animationDurations) Animations.Add(new Animation(pair.Key, pair.Value));
@@ -122,19 +117,19 @@ namespace Spine
         {
             Data = data;
             foreach (BoneData b in data.Bones) Bones.Add(new Bone(b, b.Parent == null ? null : Bones.First(p => p.Data == b.Parent)));
-            Slots = data.Slots.Select(s => new Slot(s, FindBone(s.BoneData.Name))).ToList();
+            Slots = data.Slots.Select(s => new Slot(s)).ToList();
         }
 
         public Bone FindBone(string name) => Bones.FirstOrDefault(b => b.Data.Name == name);
 
-        // A slot the placeholder data lacks is added on the root bone, so named slots always exist.
+        // A slot the placeholder data lacks is added, so named slots always exist.
         public Slot FindSlot(string name)
         {
             Slot found = Slots.FirstOrDefault(s => s.Data.Name == name);
             if (found != null) return found;
             SlotData data = Data.FindSlot(name);
-            if (data == null) Data.Slots.Add(data = new SlotData(Data.Slots.Count, name, Data.Bones[0]));
-            Slots.Add(found = new Slot(data, FindBone(data.BoneData.Name)));
+            if (data == null) Data.Slots.Add(data = new SlotData(Data.Slots.Count, name));
+            Slots.Add(found = new Slot(data));
             return found;
         }
 

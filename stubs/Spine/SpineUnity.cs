@@ -18,7 +18,7 @@ namespace Spine.Unity
 
         SkeletonData _data;
 
-        public SkeletonData GetSkeletonData(bool quiet) => _data ?? (_data = new SkeletonData(name, boneNames,
+        public SkeletonData GetSkeletonData(bool quiet) => _data ?? (_data = new SkeletonData(boneNames,
             animationNames.Zip(animationDurations, (n, d) => new KeyValuePair<string, float>(n, d)).ToDictionary(p => p.Key, p => p.Value)));
 
         public AnimationStateData GetAnimationStateData() => new AnimationStateData(GetSkeletonData(false)) { DefaultMix = defaultMix };
@@ -34,7 +34,6 @@ namespace Spine.Unity
         Skeleton _skeleton;
 
         public SkeletonDataAsset SkeletonDataAsset => skeletonDataAsset;
-        public bool valid => _skeleton != null;
 
         // Built on first use (anew in a copy made by Instantiate); without an asset, a blank one is used.
         public Skeleton Skeleton
@@ -90,7 +89,6 @@ namespace Spine.Unity
             }
         }
 
-        public AnimationState state => AnimationState;
 
         // The state's default mix comes from the asset; the serialized start animation plays.
         public override void Initialize(bool overwrite)

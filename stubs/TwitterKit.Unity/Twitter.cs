@@ -9,15 +9,10 @@ namespace TwitterKit.Unity
 {
     public class ApiError
     {
-        public int code;
         public string message;
     }
 
-    public class TwitterAuthToken
-    {
-        public string token;
-        public string secret;
-    }
+    public class TwitterAuthToken { }
 
     public class TwitterSession
     {
@@ -38,7 +33,7 @@ namespace TwitterKit.Unity
         public static string StandInAccountName { get; set; }
         public static bool StandInCancelsCompose { get; set; }
         public static void StandInLogIn(string userName) =>
-            Session = new TwitterSession { id = 20001, userName = userName, authToken = new TwitterAuthToken { token = "standin-token", secret = "standin-secret" } };
+            Session = new TwitterSession { id = 20001, userName = userName, authToken = new TwitterAuthToken() };
         public static void StandInLogOut() => Session = null;
 
         public static void Init() => IsInitialized = true;
@@ -47,7 +42,7 @@ namespace TwitterKit.Unity
         {
             if (StandInAccountName == null)
             {
-                Later(() => failureCallback?.Invoke(new ApiError { code = 1, message = "Login cancelled by the player" }));
+                Later(() => failureCallback?.Invoke(new ApiError { message = "Login cancelled by the player" }));
                 return;
             }
             StandInLogIn(StandInAccountName);
@@ -61,7 +56,7 @@ namespace TwitterKit.Unity
             string path = Uri.TryCreate(imageUri, UriKind.Absolute, out Uri uri) ? uri.LocalPath : imageUri;
             string error = session?.authToken == null ? "Not signed in to Twitter" : !File.Exists(path) ? "Image not found: " + imageUri : null;
             if (StandInCancelsCompose) Later(() => cancelCallback?.Invoke());
-            else if (error != null) Later(() => failureCallback?.Invoke(new ApiError { code = 2, message = error }));
+            else if (error != null) Later(() => failureCallback?.Invoke(new ApiError { message = error }));
             else
             {
                 string tweetId = (session.id * 1000 + ++_tweets).ToString();

@@ -2,5 +2,5 @@
 // its members, so only the failure reasons live here: nothing is ever bought through it (unpaid).
 namespace UnityEngine.Purchasing
 {
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum PurchaseFailureReason { }
 }

@@ -41,7 +41,6 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
 
         internal Object CloneShallow()
         {
@@ -58,12 +57,7 @@ namespace UnityEngine
         internal bool _activeSelf = true;
         internal bool _isAsset;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool asset, bool rect = false)
         {
             this.name = name;
@@ -146,21 +140,6 @@ namespace UnityEngine
                 foreach (GameObject g in child.gameObject.Tree(includeInactive)) yield return g;
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool found = false;
-            foreach (MonoBehaviour mb in _components.OfType<MonoBehaviour>().ToList())
-            {
-                MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, value == null ? 0 : 1) ?? Engine.FindMethod(mb.GetType(), methodName, value == null ? 1 : 0);
-                object[] args = m == null || m.GetParameters().Length == 0 ? null : new[] { value };
-                if (m == null || args != null && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) continue;
-                found = true;
-                Engine.Invoke(mb, m, args);
-            }
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
         /// <summary>Finds an active object by name, or by path "A/B/C" (a leading '/' means from a root).</summary>
         public static GameObject Find(string name)
         {
@@ -176,8 +155,6 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public class Component : Object
     {
         internal GameObject _go;
@@ -186,8 +163,6 @@ namespace UnityEngine
         public override string name { get => _go.name; set => _go.name = value; }
         public string tag { get => _go.tag; set => _go.tag = value; }
         public T GetComponent<T>() => _go.GetComponent<T>();
-        public Component GetComponent(Type type) => _go.GetComponent(type);
-        public T[] GetComponents<T>() => _go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => _go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => _go.GetComponentInParent<T>();

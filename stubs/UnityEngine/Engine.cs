@@ -15,28 +15,28 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly List<(Object obj, float at)> Pending = new List<(Object, float)>();
-        private static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
         private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         /// <summary>The most derived method of that name (private ones too), as Unity looks up messages.</summary>
-        internal static MethodInfo FindMethod(Type type, string name, int argCount = 0)
+        internal static MethodInfo FindMethod(Type type, string name)
         {
-            if (_methods.TryGetValue((type, name, argCount), out MethodInfo found)) return found;
+            if (_methods.TryGetValue((type, name), out MethodInfo found)) return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                found = t.GetMethods(Declared).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == argCount);
-            return _methods[(type, name, argCount)] = found;
+                found = t.GetMethods(Declared).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
+            return _methods[(type, name)] = found;
         }
 
         internal static object Call(MonoBehaviour mb, string message)
         {
             MethodInfo m = FindMethod(mb.GetType(), message);
-            return m == null ? null : Invoke(mb, m, null);
+            return m == null ? null : Invoke(mb, m);
         }
 
         /// <summary>Runs a message; like the engine, an exception is logged and the frame goes on.</summary>
-        internal static object Invoke(object target, MethodInfo m, object[] args)
+        internal static object Invoke(object target, MethodInfo m)
         {
-            try { return m.Invoke(target, args); }
+            try { return m.Invoke(target, null); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             return null;
         }

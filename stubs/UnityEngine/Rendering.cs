@@ -17,7 +17,7 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
+    public enum RenderTextureFormat { ARGB32 = 0 }
 
     public class RenderTexture : Texture
     {
@@ -33,7 +33,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
@@ -42,29 +41,25 @@ namespace UnityEngine
             new Vector3(rect.width, rect.height) / pixelsPerUnit);
 
         /// <summary>pivot is relative (0..1) to the rect, as in Unity.</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite
         {
             name = texture?.name ?? "",
-            texture = texture,
             rect = rect,
             pivot = Vector2.Scale(pivot, rect.size),
-            pixelsPerUnit = pixelsPerUnit
+            pixelsPerUnit = 100f
         };
     }
 
-    public class Material : Object
-    {
-        public Color color { get; set; } = Color.white;
-    }
+    public class Material : Object { }
 
     public class Font : Object
     {
         public Material material { get; set; }
     }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum TextAlignment { Left, Center, Right }
+    public enum FontStyle { Normal }
+    public enum TextAnchor { UpperLeft }
+    public enum TextAlignment { Left }
 
     public class Renderer : Component
     {
@@ -72,7 +67,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
         public Material material { get => _material ?? (_material = new Material()); set => _material = value; }
         public Bounds bounds => new Bounds(transform.position + Vector3.Scale(LocalBounds.center, transform.lossyScale),
             Vector3.Scale(LocalBounds.size, transform.lossyScale));
@@ -147,21 +141,12 @@ namespace UnityEngine
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder { get; set; }
-    }
-
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1f;
-    }
+    public class Canvas : Behaviour { }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
     public class Collider2D : Behaviour { }

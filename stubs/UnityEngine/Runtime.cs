@@ -52,15 +52,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxEditor = 16 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxEditor = 16 }
 
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-        Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-        Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18
-    }
+    public enum SystemLanguage { Afrikaans }
 
     /// <summary>Runs as the editor on Linux; paths come from the host (EngineDriver).</summary>
     public static class Application
@@ -135,21 +129,18 @@ namespace UnityEngine
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            if (url.Contains("://") && !url.StartsWith("file://")) error = "Cannot connect to destination host";
-            else if (File.Exists(path)) bytes = File.ReadAllBytes(path);
-            else error = "Couldn't open file " + path;
+            if ((!url.Contains("://") || url.StartsWith("file://")) && File.Exists(path)) bytes = File.ReadAllBytes(path);
         }
         public bool isDone => true;
-        public string error { get; }
         public byte[] bytes { get; } = new byte[0];
     }
 
     /// <summary>The Java bridge exists on Android devices only; elsewhere, as in the editor, it throws.</summary>
     public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args) =>
+        public AndroidJavaObject(string className) =>
             throw new PlatformNotSupportedException("AndroidJavaObject " + className + ": Java classes exist on Android devices only");
-        public T CallStatic<T>(string methodName, params object[] args) => throw new PlatformNotSupportedException("Android only");
+        public T CallStatic<T>(string methodName) => throw new PlatformNotSupportedException("Android only");
     }
 
     public class AndroidJavaClass : AndroidJavaObject

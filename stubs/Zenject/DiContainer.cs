@@ -71,8 +71,6 @@ namespace Zenject
 
         public T Resolve<T>() => (T)Resolve(typeof(T));
         public object Resolve(Type type) => ResolveValue(type, null, false, null, type.Name);
-        public T ResolveId<T>(object id) => (T)ResolveValue(typeof(T), id, false, null, typeof(T).Name);
-        public T TryResolve<T>() where T : class => (T)ResolveValue(typeof(T), null, true, null, typeof(T).Name);
 
         // Extra arguments (a factory's parameters) are matched first, by type, each used once.
         internal object ResolveValue(Type type, object id, bool optional, Args args, string where)
@@ -181,7 +179,6 @@ namespace Zenject
     {
         internal readonly DiContainer Container;
         internal readonly Type ContractType;
-        internal Type ConcreteType;
         internal object Id, Instance;
         internal BindMode Mode;
         internal bool Single, HasInstance, IsNonLazy;
@@ -192,7 +189,7 @@ namespace Zenject
         internal Binding(DiContainer container, Type contractType)
         {
             Container = container;
-            ContractType = ConcreteType = contractType;
+            ContractType = contractType;
         }
 
         internal object Get(Args args)
@@ -204,8 +201,8 @@ namespace Zenject
                 if (Single) { Instance = o; HasInstance = true; }
                 if (o is FactoryBase factory) factory.Product = Product;
             };
-            if (Mode == BindMode.New) return Container.Construct(ConcreteType, args, keep);
-            return Container.Spawn(Mode == BindMode.ComponentInNewPrefab ? Prefab : null, GameObjectName, ConcreteType, args, keep);
+            if (Mode == BindMode.New) return Container.Construct(ContractType, args, keep);
+            return Container.Spawn(Mode == BindMode.ComponentInNewPrefab ? Prefab : null, GameObjectName, ContractType, args, keep);
         }
     }
 
@@ -218,14 +215,12 @@ namespace Zenject
         BindingBuilder<TContract> Set(Action<Binding> change) { change(_binding); return this; }
 
         public BindingBuilder<TContract> WithId(object id) => Set(b => b.Id = id);
-        public BindingBuilder<TContract> To<TConcrete>() where TConcrete : TContract => Set(b => b.ConcreteType = typeof(TConcrete));
         public BindingBuilder<TContract> FromNew() => Set(b => b.Mode = BindMode.New);
         public BindingBuilder<TContract> FromInstance(TContract instance) => Set(b => { b.Mode = BindMode.Instance; b.Instance = instance; b.HasInstance = true; });
         public BindingBuilder<TContract> FromNewComponentOnNewGameObject() => Set(b => b.Mode = BindMode.NewComponentOnNewGameObject);
         public BindingBuilder<TContract> FromComponentInNewPrefab(Object prefab) => Set(b => { b.Mode = BindMode.ComponentInNewPrefab; b.Prefab = prefab; });
         public BindingBuilder<TContract> WithGameObjectName(string name) => Set(b => b.GameObjectName = name);
         public BindingBuilder<TContract> AsSingle() => Set(b => b.Single = true);
-        public BindingBuilder<TContract> AsTransient() => Set(b => b.Single = false);
         public void NonLazy() => _binding.IsNonLazy = true;
     }
 }

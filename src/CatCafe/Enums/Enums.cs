@@ -7,9 +7,9 @@ namespace CatCafe.Enums
 
     public enum Currency { SC, HC, Tokens, Hearts, KittenCurrency, XP, EventCurrency, RealCurrency }
 
-    public enum ItemType { GenericCurrency, CatUpgradeItem, Cat, Furniture, Delivery }
+    public enum ItemType { GenericCurrency }
 
-    public enum CatTrait { Friendly, Capricious, Curious, Smart, Sleepy, Assertive, Gentle, Chill, Cuddly, Shy, Adventurous }
+    public enum CatTrait { Friendly, Curious, Shy }
 
     public enum PersonalityType { Introvert, Extrovert, Ambivert }
 
@@ -17,17 +17,17 @@ namespace CatCafe.Enums
 
     public enum Ethnicity { America, China, Ethiopia, India, Norway }
 
-    public enum DeliveryType { Normal, Free, Event, Shop }
+    public enum DeliveryType { Normal }
 
     public enum FurnitureType { Normal, Rug, Wall, FloorObject }
 
-    public enum ShelfItemType { Cats, Furniture, Items, Deliveries }
+    public enum ShelfItemType { }
 
-    public enum GoalType { Collect, Event, Photo }
+    public enum GoalType { Collect, Photo }
 
     public enum MinigameType { None, Brush, Drink, Pawprints, Salad, Sundae, Smoothie, Ad, Waffle, CatTreat, CatToy, ThrowCatTreat }
 
-    public enum MovementType { Walk, Run }
+    public enum MovementType { }
 
     public enum TimedEventType { KittenEvent }
 

@@ -10,8 +10,6 @@ namespace CatCafe.Localization
     /// </summary>
     public class LocalizedText : MonoBehaviour
     {
-        public string Key;
-
         private LocalizationManager _localizationManager;
 
         [Inject]
@@ -27,7 +25,6 @@ namespace CatCafe.Localization
 
         public void SetKeyAndUpdate(string key)
         {
-            Key = key;
             GetComponent<Text>().text = _localizationManager.GetString(key);
         }
     }

@@ -15,7 +15,6 @@ namespace CatCafe.Managers
         public DataProvider<CatItemData> CatsDB;
         public DataProvider<CatUpgradeItemData> CatUpgradeItemDB;
         public DataProvider<FurnitureItemData> FurnitureDB;
-        public DataProvider<GoalItemData> GoalDB;
         public DataProvider<TrackedEventData> TrackedEventDB;
         public DataProvider<ItemData> CustomerOccupationDB;
 
@@ -29,7 +28,6 @@ namespace CatCafe.Managers
             CatsDB = Load<CatItemData>("Data/Cats");
             CatUpgradeItemDB = Load<CatUpgradeItemData>("Data/CatUpgradeItems");
             FurnitureDB = Load<FurnitureItemData>("Data/Furniture");
-            GoalDB = Load<GoalItemData>("Data/Goals");
             TrackedEventDB = Load<TrackedEventData>("Data/TrackedEvents");
             CustomerOccupationDB = Load<ItemData>("Data/Occupations");
 
