@@ -36,7 +36,7 @@ public static class Program
             case "wait": EngineDriver.Run(Number(words[1])); break;
             case "call": Print(Call(words[1], words[2], words.Skip(3).ToArray())); break;
             case "tap": EngineDriver.Tap(Object(words[1])); break;
-            case "drag": EngineDriver.Drag(Scenes.Find(words[1]), new Vector2(Number(words[2]), Number(words[3]))); break;
+            case "drag": EngineDriver.Drag(Object(words[1]), new Vector2(Number(words[2]), Number(words[3]))); break;
             case "key": EngineDriver.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); EngineDriver.Frame(); break;
             case "show": Console.WriteLine(EngineDriver.Describe(Object(words[1]))); break;
             case "load" when words[1] == "login": Scenes.LoadLogin(); break;

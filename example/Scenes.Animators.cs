@@ -18,9 +18,7 @@ public static partial class Scenes
         Add<CatAnimator>("World/Cat");
         Skeleton("World/Cat/Skeleton", "0", "1", "2");
         Add<SpriteRenderer>("World/Cat/Shadow");
-        Add<CatNameRenderer>("World/Cat/NameTag");
-        Add<TextMesh>("World/Cat/NameTag/FrontText").font = new Font();
-        Add<ShadowedTextMesh>("World/Cat/NameTag/FrontText");
+        NameTag<CatNameRenderer>("World/Cat/NameTag");
 
         Add<KittenBehaviour>("World/Kitten").ItemInstance = new KittenInstance { ItemID = "KITTEN_001" };
         Object("World/Kitten").transform.position = new Vector2(3f, -1f);
@@ -53,6 +51,14 @@ public static partial class Scenes
         SkeletonAnimation skeleton = Add<SkeletonAnimation>(path);
         foreach (string part in parts) Add<MeshRenderer>(path + "/" + part);
         return skeleton;
+    }
+
+    // A name tag renderer with its shadowed front text.
+    static void NameTag<T>(string path) where T : Component
+    {
+        Add<T>(path);
+        Add<TextMesh>(path + "/FrontText").font = new Font();
+        Add<ShadowedTextMesh>(path + "/FrontText");
     }
 
     // A placed piece: its behaviour holds the saved instance; the sprite with its foreground, the

@@ -1,7 +1,6 @@
 // The cat info panel with its buttons and heart meter, and the cat cards that open it, with the
 // children their code looks up by name.
 using Spine.Unity;
-using UnityEngine;
 using UnityEngine.UI;
 using CatCafe.UI.CatInfo;
 using CatCafe.UI.CatInventory;
@@ -25,16 +24,9 @@ public static partial class Scenes
 
         for (int i = 0; i < 3; i++)
         {
-            GameObject card = Object("UI/CatInventory/CatCard" + i);
-            if (card.GetComponent<CatInventoryCards>() == null)
-            {
-                Add<SkeletonAnimation>("UI/CatInventory/CatCard" + i + "/CatSkeleton").AnimationName = "Idle";
-                card.AddComponent<CatInventoryCards>();
-            }
-            if (card.GetComponent<CatInfoOpenButton>() == null)
-            {
-                card.AddComponent<CatInfoOpenButton>();
-            }
+            Add<SkeletonAnimation>("UI/CatInventory/CatCard" + i + "/CatSkeleton").AnimationName = "Idle";
+            Add<CatInventoryCards>("UI/CatInventory/CatCard" + i);
+            Add<CatInfoOpenButton>("UI/CatInventory/CatCard" + i);
         }
     }
 }

@@ -20,9 +20,7 @@ public static partial class Scenes
         {
             Add<MeshRenderer>("World/Customer/" + part);
         }
-        Add<CustomerNameRenderer>("World/Customer/NameTag");
-        Add<TextMesh>("World/Customer/NameTag/FrontText").font = new Font();
-        Add<ShadowedTextMesh>("World/Customer/NameTag/FrontText");
+        NameTag<CustomerNameRenderer>("World/Customer/NameTag");
         Add<SpriteRenderer>("World/Customer/NameTag/InfoIcon");
         Add<CustomerTimer>("World/Customer/Timer");
         Add<TextMesh>("World/Customer/Timer/TimerText");
@@ -36,12 +34,8 @@ public static partial class Scenes
         Add<TextMesh>("UI/DragHint/Text").GetComponent<MeshRenderer>().enabled = false;
         Add<RectTransform>("UI/ItemSelection/FurnitureScrollView/FurnitureCard").position = new Vector2(-2f, -4f);
         Add<RectTransform>("UI/ItemSelection/CatScrollView/CatCard").position = new Vector2(2f, -4f);
-        foreach (string counter in new[] { "UI/HUD/HeartsText", "UI/HUD/FurnitureText" })
-        {
-            if (Object(counter).GetComponent<Text>() == null) Add<Text>(counter);
-        }
-        Object("UI/HUD/HeartsText").transform.position = new Vector2(-4f, 6f);
-        Object("UI/HUD/FurnitureText").transform.position = new Vector2(4f, 6f);
+        Add<Text>("UI/HUD/HeartsText").transform.position = new Vector2(-4f, 6f);
+        Add<Text>("UI/HUD/FurnitureText").transform.position = new Vector2(4f, 6f);
 
         BubbleChildren(installer.ThoughtBubblePrefab.gameObject, "DefaultView/AttentionIcon", "DefaultView/TraitMatchIcon");
         BubbleChildren(installer.VIPThoughtBubblePrefab.gameObject, "AttentionIcon", "VIPView/Trait1", "VIPView/Trait2", "VIPView/Trait3");

@@ -25,17 +25,14 @@ public static partial class Scenes
         Add<ModalDevButton>("UI/ModalDialogues/DevButton");
 
         const string levelUp = "UI/ModalDialogues/LevelUp";
-        if (Find(levelUp) == null)
+        Add<Text>(levelUp + "/Container/Level").gameObject.AddComponent<LocalizedText>();
+        foreach (string box in new[] { "Box", "Box2", "Box3" })
         {
-            Add<Text>(levelUp + "/Container/Level").gameObject.AddComponent<LocalizedText>();
-            foreach (string box in new[] { "Box", "Box2", "Box3" })
-            {
-                Add<Text>(levelUp + "/Container/Boxes/" + box + "/ItemName");
-                Add<Image>(levelUp + "/Container/Boxes/" + box + "/ItemImage");
-            }
-            for (int i = 1; i < 15; i++) Add<Image>(levelUp + "/Container/Glow" + i);
-            Object(levelUp + "/Pole");
+            Add<Text>(levelUp + "/Container/Boxes/" + box + "/ItemName");
+            Add<Image>(levelUp + "/Container/Boxes/" + box + "/ItemImage");
         }
+        for (int i = 1; i < 15; i++) Add<Image>(levelUp + "/Container/Glow" + i);
+        Object(levelUp + "/Pole");
         LevelUpModalPanel levelUpPanel = Panel<LevelUpModalPanel>("LevelUp");
         levelUpPanel.OffScreenPosition = -1200;
         container.ModalLevelUpDialoguePanel = levelUpPanel;
@@ -43,28 +40,21 @@ public static partial class Scenes
 
     /// <summary>
     /// An inactive panel of type T with its title and description texts and a confirm and deny
-    /// button that close the dialogue with their answer; what another area made already is kept.
+    /// button that close the dialogue with their answer.
     /// </summary>
     static T Panel<T>(string name) where T : ModalDialoguePanel
     {
         string path = "UI/ModalDialogues/" + name;
         foreach (string text in new[] { "Title", "Description", "Description2" })
         {
-            Ensure<Text>(path + "/" + text);
-            Ensure<LocalizedText>(path + "/" + text);
+            Add<Text>(path + "/" + text).gameObject.AddComponent<LocalizedText>();
         }
         foreach (string answer in new[] { "Deny", "Confirm" })
         {
-            if (Object(path + "/" + answer).GetComponent<ModalDialogueButton>() != null) continue;
             ModalDialogueButton close = Add<ModalDialogueButton>(path + "/" + answer);
-            Ensure<Button>(path + "/" + answer).onClick.AddListener(() => close.CloseModal(answer == "Confirm"));
+            Add<Button>(path + "/" + answer).onClick.AddListener(() => close.CloseModal(answer == "Confirm"));
         }
         Object(path).SetActive(false);
-        return Ensure<T>(path);
-    }
-
-    static C Ensure<C>(string path) where C : Component
-    {
-        return Object(path).GetComponent<C>() ?? Add<C>(path);
+        return Add<T>(path);
     }
 }

@@ -25,13 +25,10 @@ public static partial class Scenes
         Object("UI/CatInventoryButton/CatPaw");
         Add<ParticleSystem>("UI/CatInventoryButton/Particle System");
 
-        GameObject hint = Object("UI/SoftGuidance/CatHint");
-        if (hint.GetComponent<SoftGuidanceHint>() == null)
-        {
-            hint.AddComponent<SoftGuidanceHint>();
-            hint.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
-            hint.GetComponent<RectTransform>().sizeDelta = new Vector2(50f, 50f);
-        }
+        Add<SoftGuidanceHint>("UI/SoftGuidance/CatHint");
+        Image hint = Add<Image>("UI/SoftGuidance/CatHint");
+        hint.color = new Color(1f, 1f, 1f, 0f);
+        hint.rectTransform.sizeDelta = new Vector2(50f, 50f);
 
         Object("UI/ItemSelection/FurnitureScrollView");
         Object("UI/ItemSelection/CatScrollView");

@@ -32,24 +32,16 @@ public static partial class Scenes
         foreach (string button in new[] { "AcceptButton", "CancelButton" }) Add<Button>("UI/LoginMessageBox/" + button);
         Add<ModalDialogueLoginScreen>("UI/LoginMessageBox");
 
-        if (installer.FloatyTextPrefab.GetComponentInChildren<Text>(true) == null)
-        {
-            installer.FloatyTextPrefab.gameObject.AddComponent<RectTransform>();
-            var label = new GameObject("Text");
-            label.transform.SetParent(installer.FloatyTextPrefab.transform, false);
-            label.AddComponent<Text>();
-        }
+        installer.FloatyTextPrefab.gameObject.AddComponent<RectTransform>();
+        Child(installer.FloatyTextPrefab.gameObject, "Text").AddComponent<Text>();
 
         Object("UI/LoadingPaws").SetActive(false);
         for (int i = 1; i <= 3; i++) Add<Image>("UI/LoadingPaws/Paw" + i);
         Add<LoadingPaws>("UI/LoadingPaws");
 
-        if (Object("UI/HUD/StatusPanel/XP").GetComponent<AnimatedProgressBar>() == null)
-        {
-            Add<Image>("UI/HUD/StatusPanel/XP/StaticBar");
-            Add<Image>("UI/HUD/StatusPanel/XP/GreenBar");
-            Add<AnimatedProgressBar>("UI/HUD/StatusPanel/XP");
-        }
+        Add<Image>("UI/HUD/StatusPanel/XP/StaticBar");
+        Add<Image>("UI/HUD/StatusPanel/XP/GreenBar");
+        Add<AnimatedProgressBar>("UI/HUD/StatusPanel/XP");
         Add<Image>("UI/HUD/StatusPanel/XP/Glow").gameObject.AddComponent<ImageEbbing>();
 
         Add<Text>("UI/TapToContinue/Label");
@@ -76,10 +68,10 @@ public static partial class Scenes
         Add<SkeletonAnimation>(path + "/Container/DummyCustomer");
         if (isVIP)
         {
+            Add<RectTransform>(window + "/LargeDescription/Paragraphs");
             for (int i = 0; i < 4; i++)
             {
                 string paragraph = window + "/LargeDescription/Paragraphs/Paragraph" + i;
-                Add<RectTransform>(window + "/LargeDescription/Paragraphs");
                 Add<Image>(paragraph);
                 Add<Text>(paragraph + "/Text").gameObject.AddComponent<LocalizedText>();
                 string slot = body + "/VIPPass/Preferences/Trait" + i;

@@ -20,14 +20,13 @@ namespace CatCafe
 
         static readonly string[] VIP_NAMES = { "Cherry", "Sarah", "Riley", "JunSeo", "Jordan", "Suzy", "Shelby" };
 
-        public bool IncentivisedShare;
-
         InventoryManager _inventoryManager;
         WorldManager _worldManager;
         CatManager _catManager;
         DataManager _dataManager;
         TimeManager _timeManager;
         GameLoadManager _gameLoadManager;
+        bool _incentivisedShare;
 
         [Inject]
         public void Initialise(InventoryManager inventoryManager, WorldManager worldManager, CatManager catManager,
@@ -49,7 +48,7 @@ namespace CatCafe
         public void GiveHeartsHandler() { _inventoryManager.ModifyCurrency(Currency.Hearts, CURRENCY_GIFT); }
         public void SkipTimeButtonHandler() { _timeManager.SkipTime(TimeSpan.FromHours(1)); }
         public void GoToCustomerViewerHandler() { SceneManager.LoadScene("CustomerViewer"); }
-        public void ToggleIncentivisedShare() { IncentivisedShare = !IncentivisedShare; }
+        public void ToggleIncentivisedShare() { _incentivisedShare = !_incentivisedShare; }
 
         public void GiveItemsHandler()
         {

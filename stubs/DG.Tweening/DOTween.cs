@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
     public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, OutQuad, InOutQuad, InBack, OutBack }
 
-    public static class Easing
+    static class Easing
     {
         public static float Evaluate(Ease ease, float t)
         {

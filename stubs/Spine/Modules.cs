@@ -46,18 +46,10 @@ namespace Spine.Unity.Modules.AttachmentTools
         {
             var clone = new Skin(newSkinName);
             var sources = new List<Skin>();
-            if (includeDefaultSkin)
-            {
-                sources.Add(skeleton.Data.DefaultSkin);
-            }
-            if (skeleton.Skin != null)
-            {
-                sources.Add(skeleton.Skin);
-            }
+            if (includeDefaultSkin) sources.Add(skeleton.Data.DefaultSkin);
+            if (skeleton.Skin != null) sources.Add(skeleton.Skin);
             foreach (var entry in sources.SelectMany(s => s.Attachments))
-            {
                 clone.SetAttachment(entry.Key.Key, entry.Key.Value, cloneAttachments ? entry.Value.Copy() : entry.Value);
-            }
             return clone;
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for the Spine runtime (namespace Spine): skeleton data, skeleton, bones, slots, skins and
-// attachments. There is no art: skins, slots, attachments and animations a skeleton is asked for are
-// made on demand, each animation lasting SkeletonData.DefaultAnimationDuration unless its data says.
+// attachments. There is no art: a root bone only; skins, slots, attachments and animations a skeleton
+// is asked for are made on demand, each animation lasting DefaultAnimationDuration.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,22 +9,20 @@ namespace Spine
     public class BoneData
     {
         public string Name { get; private set; }
-        public BoneData Parent { get; private set; }
 
-        public BoneData(string name, BoneData parent) { Name = name; Parent = parent; }
+        public BoneData(string name) { Name = name; }
     }
 
     public class Bone
     {
         public BoneData Data { get; private set; }
-        public Bone Parent { get; private set; }
         public float X, Y;
 
-        public Bone(BoneData data, Bone parent) { Data = data; Parent = parent; }
+        public Bone(BoneData data) { Data = data; }
 
-        // Skeleton space: the local offsets added up the parent chain (no rotation or scale here).
-        public float WorldX => X + (Parent == null ? 0 : Parent.WorldX);
-        public float WorldY => Y + (Parent == null ? 0 : Parent.WorldY);
+        // Skeleton space: the root bone's offsets are its world position.
+        public float WorldX => X;
+        public float WorldY => Y;
     }
 
     public class SlotData
@@ -76,7 +74,7 @@ namespace Spine
 
     public class SkeletonData
     {
-        public static float DefaultAnimationDuration = 1f;
+        const float DefaultAnimationDuration = 1f;
 
         public List<BoneData> Bones = new List<BoneData>();
         public List<SlotData> Slots = new List<SlotData>();
@@ -84,12 +82,10 @@ namespace Spine
         public List<Animation> Animations = new List<Animation>();
         public Skin DefaultSkin = new Skin("default");
 
-        // The first bone is the root and the parent of the others.
-        public SkeletonData(IEnumerable<string> boneNames, IDictionary<string, float> animationDurations)
+        public SkeletonData()
         {
             Skins.Add(DefaultSkin);
-            foreach (string bone in boneNames) Bones.Add(new BoneData(bone, Bones.FirstOrDefault()));
-            foreach (var pair in animationDurations) Animations.Add(new Animation(pair.Key, pair.Value));
+            Bones.Add(new BoneData("root"));
         }
 
         public SlotData FindSlot(string name) => Slots.FirstOrDefault(s => s.Name == name);
@@ -107,7 +103,7 @@ namespace Spine
     public class Skeleton
     {
         public SkeletonData Data { get; private set; }
-        public List<Bone> Bones { get; private set; } = new List<Bone>();
+        public List<Bone> Bones { get; private set; }
         public List<Slot> Slots { get; private set; }
         public Skin Skin;
         public bool FlipX;
@@ -116,7 +112,7 @@ namespace Spine
         public Skeleton(SkeletonData data)
         {
             Data = data;
-            foreach (BoneData b in data.Bones) Bones.Add(new Bone(b, b.Parent == null ? null : Bones.First(p => p.Data == b.Parent)));
+            Bones = data.Bones.Select(b => new Bone(b)).ToList();
             Slots = data.Slots.Select(s => new Slot(s)).ToList();
         }
 

@@ -3,23 +3,18 @@
 // drawn; the renderer keeps its skeleton and MeshRenderer. Also the SpineSlot/SpineAttachment attributes.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace Spine.Unity
 {
-    // The placeholder art: the host may name the bones and give animation durations (seconds).
+    // The placeholder art: one skeleton data per asset, made on first use.
     public class SkeletonDataAsset : ScriptableObject
     {
-        public string[] boneNames = { "root" };
-        public List<string> animationNames = new List<string>();
-        public List<float> animationDurations = new List<float>();
         public float defaultMix;
 
         SkeletonData _data;
 
-        public SkeletonData GetSkeletonData(bool quiet) => _data ?? (_data = new SkeletonData(boneNames,
-            animationNames.Zip(animationDurations, (n, d) => new KeyValuePair<string, float>(n, d)).ToDictionary(p => p.Key, p => p.Value)));
+        public SkeletonData GetSkeletonData(bool quiet) => _data ?? (_data = new SkeletonData());
 
         public AnimationStateData GetAnimationStateData() => new AnimationStateData(GetSkeletonData(false)) { DefaultMix = defaultMix };
     }

@@ -27,8 +27,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectsOfType(typeof(T)).FirstOrDefault();
         internal static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -40,41 +39,29 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
-
-        internal Object CloneShallow()
-        {
-            var copy = (Object)MemberwiseClone();
-            copy._id = ++_nextId;
-            copy._name = _name + "(Clone)";
-            return copy;
-        }
+        public static GameObject Instantiate(GameObject original) => Engine.Clone(original);
     }
 
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
         internal bool _activeSelf = true;
-        internal bool _isAsset;
 
         public GameObject(string name) : this(name, false) { }
-        internal GameObject(string name, bool asset, bool rect = false)
+        internal GameObject(string name, bool rect)
         {
             this.name = name;
-            _isAsset = asset;
             Attach(rect ? new RectTransform() : new Transform());
-            if (!asset) Engine.Objects.Add(this);
+            Engine.Objects.Add(this);
         }
 
         public Transform transform => (Transform)_components[0];
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => _activeSelf;
-        public bool activeInHierarchy => ActiveChain;
-        internal bool ActiveChain => !_destroyed && _activeSelf && (transform._parent == null || transform._parent.gameObject.ActiveChain);
-        internal bool IsAsset => transform.root.gameObject._isAsset;
+        public bool activeInHierarchy => Live;
         /// <summary>Active in the scene: only such objects get messages.</summary>
-        internal bool Live => ActiveChain && !IsAsset;
+        internal bool Live => !_destroyed && _activeSelf && (transform._parent == null || transform._parent.gameObject.Live);
 
         public void SetActive(bool value)
         {
@@ -127,29 +114,29 @@ namespace UnityEngine
             for (Transform t = transform; t != null; t = t._parent)
             {
                 T c = t.gameObject.GetComponent<T>();
-                if (c != null && t.gameObject.ActiveChain) return c;
+                if (c != null && t.gameObject.Live) return c;
             }
             return default;
         }
 
         internal IEnumerable<GameObject> Tree(bool includeInactive)
         {
-            if (!includeInactive && !ActiveChain) yield break;
+            if (!includeInactive && !Live) yield break;
             yield return this;
             foreach (Transform child in transform._children.ToList())
                 foreach (GameObject g in child.gameObject.Tree(includeInactive)) yield return g;
         }
 
-        /// <summary>Finds an active object by name, or by path "A/B/C" (a leading '/' means from a root).</summary>
+        /// <summary>Finds an active object by name, or by path "A/B/C".</summary>
         public static GameObject Find(string name)
         {
-            string[] parts = name.TrimStart('/').Split('/');
+            string[] parts = name.Split('/');
             foreach (GameObject g in Engine.Objects.Where(o => o.Live && o.name == parts[parts.Length - 1]))
             {
                 Transform t = g.transform;
                 int i = parts.Length - 2;
                 for (; i >= 0 && t._parent != null && t._parent.name == parts[i]; i--) t = t._parent;
-                if (i < 0 && (!name.StartsWith("/") || t._parent == null)) return g;
+                if (i < 0) return g;
             }
             return null;
         }
@@ -260,7 +247,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get => _parent; set => SetParent(value); }
-        public Transform root => _parent == null ? this : _parent.root;
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();

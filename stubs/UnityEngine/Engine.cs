@@ -82,9 +82,6 @@ namespace UnityEngine
                     Objects.Remove(g);
                     g.transform._destroyed = g._destroyed = true;
                     break;
-                case Transform _:
-                    Debug.LogError("Destroying the transform component is not permitted.");
-                    break;
                 case Component c:
                     Kill(c);
                     c.gameObject._components.Remove(c);
@@ -111,12 +108,10 @@ namespace UnityEngine
                 if (!c._done) c.Step();
         }
 
-        /// <summary>Instantiate: a GameObject (or a component's object) is copied with its components,
-        /// their serialized fields and its children; references into the copied tree point at the copies.</summary>
-        internal static Object Clone(Object original, Transform parent)
+        /// <summary>Instantiate: a GameObject is copied with its components, their serialized fields
+        /// and its children; references into the copied tree point at the copies.</summary>
+        internal static GameObject Clone(GameObject src)
         {
-            if (!(original is GameObject) && !(original is Component)) return original.CloneShallow();
-            GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             var copies = new List<(Component from, Component to)>();
             GameObject root = CloneTree(src, map, copies);
@@ -128,14 +123,13 @@ namespace UnityEngine
                 foreach (FieldInfo f in CopiedFields(from.GetType()))
                     f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
             }
-            if (parent != null) root.transform.SetParent(parent, false);
             root.SetActive(src._activeSelf);
-            return map[original];
+            return root;
         }
 
         private static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<(Component, Component)> copies)
         {
-            var g = new GameObject(src.name, false, src.transform is RectTransform) { _activeSelf = src._activeSelf, tag = src.tag };
+            var g = new GameObject(src.name, src.transform is RectTransform) { _activeSelf = src._activeSelf, tag = src.tag };
             map[src] = g;
             map[src.transform] = g.transform;
             g.transform.CopyFrom(src.transform);
@@ -206,9 +200,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float _seconds;
         public WaitForSeconds(float seconds) { _seconds = seconds; }
@@ -223,7 +215,7 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour _owner;
         internal readonly IEnumerator _root;

@@ -77,40 +77,34 @@ namespace UnityEngine
             Time.Reset();
         }
 
-        /// <summary>Input.GetKeyDown(key) and GetKey(key) are true during the next frame.</summary>
+        /// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
         public static void PressKey(KeyCode key) => Input.Pressed.Add(key);
 
-        /// <summary>Pointer down, up and click at once, each to the nearest object (itself or a parent) with
-        /// an enabled handler, as the event system does; a Button clicks when interactable.</summary>
+        /// <summary>Pointer down and click at once, each to the nearest object (itself or a parent) with
+        /// an enabled handler, as the event system does.</summary>
         public static void Tap(GameObject go)
         {
             if (!CanPoint(go)) return;
-            var data = new PointerEventData(EventSystem.current) { position = ScreenPoint(go) };
+            var data = new PointerEventData { position = ScreenPoint(go) };
             Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-            Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
         }
 
-        /// <summary>Pointer down, begin drag, then five drag steps of delta/5 (screen pixels) with a frame
-        /// after each, then pointer up and end drag.</summary>
+        /// <summary>Pointer down, then five drag steps of delta/5 (screen pixels) with a frame after each,
+        /// then end drag.</summary>
         public static void Drag(GameObject go, Vector2 delta)
         {
             if (!CanPoint(go)) return;
-            var data = new PointerEventData(EventSystem.current) { position = ScreenPoint(go) };
-            GameObject pressed = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data)) ?? go;
+            var data = new PointerEventData { position = ScreenPoint(go) };
+            Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             data.pointerDrag = Execute<IDragHandler>(go, h => { }) ?? go;
-            Execute<IInitializePotentialDragHandler>(data.pointerDrag, h => h.OnInitializePotentialDrag(data));
-            Execute<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
             const int steps = 5;
             for (int i = 0; i < steps; i++)
             {
-                data.delta = delta / steps;
-                data.position += data.delta;
+                data.position += delta / steps;
                 Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
                 Frame();
             }
-            data.delta = Vector2.zero;
-            Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
             Execute<IEndDragHandler>(data.pointerDrag, h => h.OnEndDrag(data));
         }
 
@@ -166,7 +160,7 @@ namespace UnityEngine
                     case Image i: sb.Append($" Image {i.sprite?.name ?? "none"} {i.color}" + $" fill {i.fillAmount:0.###}" + (i.enabled ? "" : " (disabled)")); break;
                     case RawImage r: sb.Append($" RawImage {r.texture?.name ?? "none"} {r.color}"); break;
                     case SpriteRenderer s: sb.Append($" Sprite {s.sprite?.name ?? "none"} {s.color}" + (s.enabled ? "" : " (disabled)")); break;
-                    case Button b: sb.Append(b.interactable ? " Button" : " Button (not interactable)"); break;
+                    case Button _: sb.Append(" Button"); break;
                 }
             }
             return sb.ToString();

@@ -21,8 +21,7 @@ namespace UnityEngine
         public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint) =>
             obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Settings);
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, Settings);
+        public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, Settings);
         public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, Settings);
 
         private class FieldResolver : DefaultContractResolver

@@ -207,9 +207,9 @@ namespace UnityEngine
         [SerializeField] private Vector3 m_Extent;
         public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extent = size * 0.5f; }
 
-        public Vector3 center { get => m_Center; set => m_Center = value; }
-        public Vector3 extents { get => m_Extent; set => m_Extent = value; }
-        public Vector3 size { get => m_Extent * 2f; set => m_Extent = value * 0.5f; }
+        public Vector3 center => m_Center;
+        public Vector3 extents => m_Extent;
+        public Vector3 size => m_Extent * 2f;
         public Vector3 min => m_Center - m_Extent;
         public Vector3 max => m_Center + m_Extent;
 

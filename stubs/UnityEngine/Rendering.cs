@@ -63,11 +63,10 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        private Material _material;
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public Material material { get => _material ?? (_material = new Material()); set => _material = value; }
+        public Material material { get; set; }
         public Bounds bounds => new Bounds(transform.position + Vector3.Scale(LocalBounds.center, transform.lossyScale),
             Vector3.Scale(LocalBounds.size, transform.lossyScale));
         internal virtual Bounds LocalBounds => GetComponent<TextMesh>()?.LocalBounds ?? new Bounds();

@@ -54,7 +54,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxEditor = 16 }
 
-    public enum SystemLanguage { Afrikaans }
+    public enum SystemLanguage { }
 
     /// <summary>Runs as the editor on Linux; paths come from the host (EngineDriver).</summary>
     public static class Application
@@ -78,9 +78,9 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape = 27 }
 
-    /// <summary>Keys come from EngineDriver.PressKey: down (and held) for the next frame only.</summary>
+    /// <summary>Keys come from EngineDriver.PressKey: down for the next frame only.</summary>
     public static class Input
     {
         internal static readonly HashSet<KeyCode> Pressed = new HashSet<KeyCode>();
@@ -102,24 +102,21 @@ namespace UnityEngine
         public string text { get; }
     }
 
-    /// <summary>Text assets are read from EngineDriver.ResourcesPath (path + .json/.txt/.bytes);
-    /// art (sprites, prefabs, textures, ...) is a blank placeholder named after the path's last part.</summary>
+    /// <summary>Text assets are read from EngineDriver.ResourcesPath (path + .json); art (sprites,
+    /// skeleton data) is a blank placeholder named after the path's last part.</summary>
     public static class Resources
     {
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path, Type type)
+        public static T Load<T>(string path) where T : Object
         {
             string name = path.Split('/').Last();
-            if (type == typeof(TextAsset))
+            if (typeof(T) == typeof(TextAsset))
             {
-                string file = new[] { ".json", ".txt", ".bytes" }.Select(e => Path.Combine(EngineDriver.ResourcesPath, path + e)).FirstOrDefault(File.Exists);
-                return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = name };
+                string file = Path.Combine(EngineDriver.ResourcesPath, path + ".json");
+                return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = name } as T : null;
             }
-            if (type == typeof(GameObject)) return new GameObject(name, true);
-            Object asset = type == typeof(Sprite) ? Sprite.Create(new Texture2D(1, 1), new Rect(), Vector2.zero)
-                : type == typeof(Texture2D) ? new Texture2D(1, 1) : (Object)Activator.CreateInstance(type, true);
+            Object asset = typeof(T) == typeof(Sprite) ? Sprite.Create(new Texture2D(1, 1), new Rect(), Vector2.zero) : (Object)Activator.CreateInstance(typeof(T), true);
             asset.name = name;
-            return asset;
+            return (T)asset;
         }
     }
 

@@ -11,11 +11,7 @@ using Args = System.Collections.Generic.List<System.Collections.Generic.KeyValue
 namespace Zenject
 {
     [AttributeUsage(AttributeTargets.Constructor | AttributeTargets.Method | AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Parameter)]
-    public class InjectAttribute : Attribute
-    {
-        public object Id { get; set; }
-        public bool Optional { get; set; }
-    }
+    public class InjectAttribute : Attribute { }
 
     public class ZenjectException : Exception
     {
@@ -59,33 +55,34 @@ namespace Zenject
             return new BindingBuilder<TValue>(product);
         }
 
-        Binding Find(Type type, object id)
+        // Bindings made WithId are not found here: nothing asks for an id.
+        Binding Find(Type type)
         {
             for (DiContainer c = this; c != null; c = c.ParentContainer)
             {
-                Binding found = c._bindings.FirstOrDefault(b => b.ContractType == type && Equals(b.Id, id));
+                Binding found = c._bindings.FirstOrDefault(b => b.ContractType == type && b.Id == null);
                 if (found != null) return found;
             }
             return null;
         }
 
         public T Resolve<T>() => (T)Resolve(typeof(T));
-        public object Resolve(Type type) => ResolveValue(type, null, false, null, type.Name);
+        public object Resolve(Type type) => ResolveValue(type, false, null, type.Name);
 
         // Extra arguments (a factory's parameters) are matched first, by type, each used once.
-        internal object ResolveValue(Type type, object id, bool optional, Args args, string where)
+        internal object ResolveValue(Type type, bool optional, Args args, string where)
         {
-            int index = args == null || id != null ? -1 : args.FindIndex(a => type.IsAssignableFrom(a.Key));
+            int index = args == null ? -1 : args.FindIndex(a => type.IsAssignableFrom(a.Key));
             if (index >= 0)
             {
                 object value = args[index].Value;
                 args.RemoveAt(index);
                 return value;
             }
-            Binding binding = Find(type, id);
+            Binding binding = Find(type);
             if (binding != null) return binding.Get(NoArgs);
             if (optional) return type.IsValueType ? Activator.CreateInstance(type) : null;
-            throw new ZenjectException("Unable to resolve " + type.Name + (id == null ? "" : " with id '" + id + "'") + " while building " + where);
+            throw new ZenjectException("Unable to resolve " + type.Name + " while building " + where);
         }
 
         public void Inject(object injectable) => Inject(injectable, NoArgs);
@@ -100,9 +97,9 @@ namespace Zenject
             foreach (Type t in chain)
             {
                 foreach (FieldInfo f in t.GetFields(Members))
-                    if (f.GetCustomAttribute<InjectAttribute>() is InjectAttribute a) f.SetValue(injectable, ResolveValue(f.FieldType, a.Id, a.Optional, args, where));
+                    if (f.IsDefined(typeof(InjectAttribute))) f.SetValue(injectable, ResolveValue(f.FieldType, false, args, where));
                 foreach (PropertyInfo p in t.GetProperties(Members))
-                    if (p.GetCustomAttribute<InjectAttribute>() is InjectAttribute a) p.SetValue(injectable, ResolveValue(p.PropertyType, a.Id, a.Optional, args, where));
+                    if (p.IsDefined(typeof(InjectAttribute))) p.SetValue(injectable, ResolveValue(p.PropertyType, false, args, where));
             }
             // An overridden [Inject] method runs once (the override, by virtual dispatch).
             foreach (MethodInfo m in chain.SelectMany(t => t.GetMethods(Members)).Where(m => m.IsDefined(typeof(InjectAttribute)))
@@ -112,8 +109,7 @@ namespace Zenject
 
         object[] ResolveParameters(ParameterInfo[] parameters, Args args, string where) => parameters.Select(p =>
         {
-            InjectAttribute a = p.GetCustomAttribute<InjectAttribute>();
-            object value = ResolveValue(p.ParameterType, a?.Id, p.HasDefaultValue || (a != null && a.Optional), args, where);
+            object value = ResolveValue(p.ParameterType, p.HasDefaultValue, args, where);
             return value == null && p.HasDefaultValue ? p.DefaultValue : value;
         }).ToArray();
 
@@ -123,7 +119,7 @@ namespace Zenject
             var args = new Args(extraArgs);
             ConstructorInfo ctor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .OrderByDescending(c => c.IsDefined(typeof(InjectAttribute))).ThenByDescending(c => c.IsPublic)
-                .ThenByDescending(c => c.GetParameters().Length).FirstOrDefault() ?? throw new ZenjectException("No constructor to build " + type.Name);
+                .ThenByDescending(c => c.GetParameters().Length).First();
             object obj = ctor.Invoke(ResolveParameters(ctor.GetParameters(), args, type.Name));
             beforeInject(obj);
             Inject(obj, args);
@@ -145,14 +141,13 @@ namespace Zenject
             }
             else
             {
-                GameObject source = prefab as GameObject ?? ((Component)prefab).gameObject;
+                GameObject source = ((Component)prefab).gameObject;
                 bool wasActive = source.activeSelf;
                 source.SetActive(false);
                 go = Object.Instantiate(source);
                 source.SetActive(wasActive);
-                if (name != null) go.name = name;
-                result = go.GetComponentsInChildren<Component>(true).FirstOrDefault(componentType.IsInstanceOfType)
-                    ?? throw new ZenjectException("Prefab " + source.name + " has no " + componentType.Name);
+                go.name = name;
+                result = go.GetComponentsInChildren<Component>(true).First(componentType.IsInstanceOfType);
             }
             beforeInject(result);
             foreach (MonoBehaviour behaviour in go.GetComponentsInChildren<MonoBehaviour>(true)) Inject(behaviour, behaviour == result ? args : NoArgs);

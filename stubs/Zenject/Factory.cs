@@ -11,10 +11,6 @@ namespace Zenject
 
         protected object Make(params KeyValuePair<Type, object>[] args)
         {
-            if (Product == null)
-            {
-                throw new ZenjectException(GetType().Name + " was not made by a BindFactory binding");
-            }
             return Product.Get(new List<KeyValuePair<Type, object>>(args));
         }
 

@@ -219,8 +219,6 @@ namespace CatCafe.Tests
             var tag = Get<CatNameRenderer>("World/Cat/NameTag");
             GameObject text = Scenes.Find("World/Cat/NameTag/FrontText");
             tag.SetText("Mittens");
-            // The drag hint (D8) is injected asleep and finds no renderers; left out of this run.
-            Installer.DragHint.OnDestroy();
             Resolve<FurnitureManager>().SetFurnitureMode(true);
             tag.TryShow();
             Assert.False(text.activeSelf);

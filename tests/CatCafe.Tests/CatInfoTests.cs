@@ -61,7 +61,7 @@ namespace CatCafe.Tests
             Assert.True(Resolve<CatInfoController>().IsShowing);
             Assert.Equal(Vector3.one, Scenes.Find(Info).transform.localScale);
             Assert.Equal("CAT_003", Scenes.Find(Info).GetComponent<CatInfoContainer>()._catInstance.ItemID);
-            Assert.Equal("LEVEL 0", Scenes.Find(Info + "/Level").GetComponent<Text>().text);
+            Assert.Equal("LEVEL 0", TextAt(Info + "/Level"));
         }
 
         [Fact]
@@ -110,7 +110,7 @@ namespace CatCafe.Tests
             Assert.Equal(0, cat.HeartsForLevel);
             Assert.Equal(xp + 40, Inventory.GetCurrency(Currency.XP));
             Assert.NotNull(GameObject.Find("CollectibleXP"));
-            Assert.Equal("LEVEL 2", Scenes.Find(Info + "/Level").GetComponent<Text>().text);
+            Assert.Equal("LEVEL 2", TextAt(Info + "/Level"));
         }
 
         [Fact]

@@ -17,11 +17,6 @@ namespace CatCafe.Tests
         const string Modals = "UI/ModalDialogues/";
         readonly List<bool> _answers = new List<bool>();
 
-        static string TextOf(string path)
-        {
-            return Scenes.Find(Modals + path).GetComponent<Text>().text;
-        }
-
         [Fact]
         public void NotificationShowsLocalisedTitleAndDenyAnswersFalse()
         {
@@ -30,9 +25,9 @@ namespace CatCafe.Tests
             EngineDriver.Run(4f);
             GameObject panel = Scenes.Find(Modals + "Notification");
             Assert.Equal(1f, panel.transform.localScale.x);
-            Assert.Equal("Not enough coins", TextOf("Notification/Title"));
-            Assert.Equal("You can buy more in the shop.", TextOf("Notification/Description"));
-            Assert.Equal("Plain words", TextOf("Notification/Description2"));
+            Assert.Equal("Not enough coins", TextAt(Modals + "Notification/Title"));
+            Assert.Equal("You can buy more in the shop.", TextAt(Modals + "Notification/Description"));
+            Assert.Equal("Plain words", TextAt(Modals + "Notification/Description2"));
             Assert.True(Scenes.Find(Modals + "Notification/Deny").activeSelf);
             Assert.Equal(new Vector2(-40, 0), ((RectTransform)Scenes.Find(Modals + "Notification/Confirm").transform).anchoredPosition);
 
@@ -51,7 +46,7 @@ namespace CatCafe.Tests
             EngineDriver.Run(0.5f);
             Resolve<ModalDialogueManager>().CreateNotificationDialogue("Hello", "", false, _answers.Add);
             EngineDriver.Run(4f);
-            Assert.Equal("Hello", TextOf("Notification/Title"));
+            Assert.Equal("Hello", TextAt(Modals + "Notification/Title"));
             Assert.False(Scenes.Find(Modals + "Notification/Deny").activeSelf);
             var confirm = (RectTransform)Scenes.Find(Modals + "Notification/Confirm").transform;
             Assert.Equal(new Vector2(.5f, 0), confirm.anchorMin);
@@ -76,8 +71,8 @@ namespace CatCafe.Tests
             Installer.ModalDialogueContainer.ModalNotificationDialoguePanel = panel;
 
             Resolve<ModalDialogueManager>().CreateNotificationDialogue("NOT_ENOUGH_SC", "PURCHASE_MORE_CURRENCY", false, _answers.Add);
-            Assert.Equal("NOT_ENOUGH_SC", TextOf("Plain/Title"));
-            Assert.Equal("You can buy more in the shop.", TextOf("Plain/Description"));
+            Assert.Equal("NOT_ENOUGH_SC", TextAt(Modals + "Plain/Title"));
+            Assert.Equal("You can buy more in the shop.", TextAt(Modals + "Plain/Description"));
         }
 
         [Fact]
@@ -94,8 +89,8 @@ namespace CatCafe.Tests
             saved.LoadState();
             Assert.Contains(saved.Errors, e => e.Condition == "Spilt milk");
             Assert.True(Scenes.Find(Modals + "ErrorViewer").activeSelf);
-            Assert.Equal(saved.Errors[0].TypeOfError + ": " + saved.Errors[0].Condition, TextOf("ErrorViewer/Title"));
-            Assert.Equal(saved.Errors[0].StackTrace, TextOf("ErrorViewer/Description"));
+            Assert.Equal(saved.Errors[0].TypeOfError + ": " + saved.Errors[0].Condition, TextAt(Modals + "ErrorViewer/Title"));
+            Assert.Equal(saved.Errors[0].StackTrace, TextAt(Modals + "ErrorViewer/Description"));
         }
 
         [Fact]
@@ -106,11 +101,11 @@ namespace CatCafe.Tests
             for (int i = 0; i < 3; i++)
             {
                 EngineDriver.Run(4f);
-                Assert.Equal("Title: " + i, TextOf("Notification/Title"));
-                Assert.Equal("Description: " + i, TextOf("Notification/Description"));
+                Assert.Equal("Title: " + i, TextAt(Modals + "Notification/Title"));
+                Assert.Equal("Description: " + i, TextAt(Modals + "Notification/Description"));
                 Program.Call(Modals + "Notification/Confirm", "ModalDialogueButton.CloseModal", "true");
                 EngineDriver.Run(1f);
-                Assert.Equal("Title: " + i, TextOf("Notification/Title"));
+                Assert.Equal("Title: " + i, TextAt(Modals + "Notification/Title"));
             }
             EngineDriver.Run(4f);
             Assert.False(Scenes.Find(Modals + "Notification").activeSelf);
@@ -141,8 +136,8 @@ namespace CatCafe.Tests
             EngineDriver.Run(1f);
             Assert.Equal(new Vector3(0, 490, 0), container.localPosition);
             Assert.Equal(0f, container.eulerAngles.z, 2);
-            Assert.Equal("LEVEL 5", TextOf("LevelUp/Container/Level"));
-            Assert.Equal("2 HC", TextOf("LevelUp/Container/Boxes/Box2/ItemName"));
+            Assert.Equal("LEVEL 5", TextAt(Modals + "LevelUp/Container/Level"));
+            Assert.Equal("2 HC", TextAt(Modals + "LevelUp/Container/Boxes/Box2/ItemName"));
 
             EngineDriver.PressKey(KeyCode.Escape);
             EngineDriver.Run(1f);

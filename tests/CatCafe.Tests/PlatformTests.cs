@@ -26,8 +26,7 @@ namespace CatCafe.Tests
 
         public PlatformTests()
         {
-            EngineDriver.Reset();
-            EngineDriver.PersistentDataPath = Path.Combine(Path.GetTempPath(), "CatCafeTests", Guid.NewGuid().ToString());
+            GameTest.ResetEngine();
             _image = Path.Combine(Application.persistentDataPath, "photo.png");
             File.WriteAllBytes(_image, new byte[] { 1, 2, 3 });
         }

@@ -91,8 +91,7 @@ namespace CatCafe.Tests
             GamePauseManager pause = Resolve<GamePauseManager>();
             Scenes.ProjectContext.GetComponent<GlobalSettings>().SaveLocally = false;
             var events = new List<string>();
-            var logs = new List<string>();
-            Application.logMessageReceived += (message, trace, type) => logs.Add(message);
+            List<string> logs = Logs();
             pause.OnGamePaused += () => events.Add("paused");
             pause.OnGameResumed += () => events.Add("resumed");
             pause.TriggerOnGamePaused();
@@ -111,8 +110,7 @@ namespace CatCafe.Tests
             WorldManager world = Resolve<WorldManager>();
             var goal = new GoalInstance { EventType = TrackedEvent.BioOpened, Amount = 3 };
             world.World.Goals.AddInstance(goal);
-            var logs = new List<string>();
-            Application.logMessageReceived += (message, trace, type) => logs.Add(message);
+            List<string> logs = Logs();
 
             statistics.SendEvent(TrackedEvent.TopupCatItems);
             statistics.SendEvent(TrackedEvent.BioOpened);

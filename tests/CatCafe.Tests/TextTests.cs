@@ -20,8 +20,6 @@ namespace CatCafe.Tests
 {
     public class TextTests : GameTest
     {
-        static string TextAt(string path) => Scenes.Find(path).GetComponent<Text>().text;
-
         /// <summary>
         /// A customer in the world with its animator, opened in a bio dialogue of the given type.
         /// </summary>
@@ -92,8 +90,7 @@ namespace CatCafe.Tests
         {
             EngineDriver.Run(0.2f);
             int completed = 0;
-            var logs = new List<string>();
-            Application.logMessageReceived += (message, trace, type) => logs.Add(message);
+            List<string> logs = Logs();
             Scenes.Find("UI/GDPR").GetComponent<ModalDialogueGDPR>().ShowGDPRWindow(() => completed++);
             EngineDriver.Frame();
             Assert.Equal("Privacy policy", TextAt("UI/GDPR/Title"));

@@ -17,10 +17,7 @@ namespace CatCafe.Animators
 
         protected void Update()
         {
-            if (_renderer != null)
-            {
-                _renderer.sortingOrder = AnimatorBase.CalculateSortingOrderFromCoordinate(transform.position);
-            }
+            _renderer.sortingOrder = AnimatorBase.CalculateSortingOrderFromCoordinate(transform.position);
         }
 
         public virtual void SetRendererTint(Color color)

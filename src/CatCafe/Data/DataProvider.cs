@@ -18,7 +18,7 @@ namespace CatCafe.Data
 
         public DataProvider(List<T> items)
         {
-            Items = items ?? new List<T>();
+            Items = items;
         }
 
         /// <summary>
@@ -29,18 +29,14 @@ namespace CatCafe.Data
             return Items.FirstOrDefault(i => i.ID == id);
         }
 
-        /// <summary>
-        /// An empty table gives null.
-        /// </summary>
         public T GetRandomItem()
         {
-            return Items.Count == 0 ? null : Items[UnityEngine.Random.Range(0, Items.Count)];
+            return Items[UnityEngine.Random.Range(0, Items.Count)];
         }
 
         public string GetRandomItemID()
         {
-            T item = GetRandomItem();
-            return item == null ? null : item.ID;
+            return GetRandomItem().ID;
         }
     }
 }

@@ -3,21 +3,20 @@ using UnityEngine;
 namespace CatCafe.Data
 {
     /// <summary>
-    /// A sprite held in a bundle (a folder under Resources), loaded on first read; null when the
-    /// bundle has no sprite of that name.
+    /// A sprite held in a bundle (a folder under Resources), loaded when read; null when the bundle
+    /// has no sprite of that name.
     /// </summary>
     public class SpriteStorage
     {
-        public readonly string Bundle;
-        public readonly string SpriteName;
-        private Sprite _sprite;
+        private readonly string _bundle;
+        private readonly string _spriteName;
 
         public SpriteStorage(string bundle, string spriteName)
         {
-            Bundle = bundle;
-            SpriteName = spriteName;
+            _bundle = bundle;
+            _spriteName = spriteName;
         }
 
-        public Sprite Sprite => _sprite != null ? _sprite : (_sprite = Resources.Load<Sprite>(Bundle + "/" + SpriteName));
+        public Sprite Sprite => Resources.Load<Sprite>(_bundle + "/" + _spriteName);
     }
 }

@@ -8,6 +8,5 @@ namespace CatCafe.Instances
     [Serializable]
     public class PooledEarnedDeliveryInstance
     {
-        public string DeliveryID;
     }
 }

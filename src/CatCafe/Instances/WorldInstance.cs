@@ -6,34 +6,22 @@ using UnityEngine;
 namespace CatCafe.Instances
 {
     /// <summary>
-    /// The whole saved game: the inventory, everything placed in the world, the trackers, and the
-    /// count of each tracked event. Unity does not save a Dictionary, so the counts round-trip
-    /// through the two key and value lists.
+    /// The saved game: the inventory, the cats, customers, stored furniture, goals, shop items,
+    /// timed events, the free delivery tracker, and the count of each tracked event. Unity does not
+    /// save a Dictionary, so the counts round-trip through the two key and value lists.
     /// </summary>
     [Serializable]
     public class WorldInstance : ISerializationCallbackReceiver
     {
         public InventoryInstance Inventory = new InventoryInstance();
         public CatProvider Cats = new CatProvider();
-        public KittenProvider Kittens = new KittenProvider();
         public CustomerProvider Customers = new CustomerProvider();
         public VIPCustomerProvider VIPCustomers = new VIPCustomerProvider();
-        public CatInteractionsProvider CatInteractions = new CatInteractionsProvider();
-        public KittenInteractionsProvider KittenInteractions = new KittenInteractionsProvider();
-        public CollectibleProvider Collectibles = new CollectibleProvider();
-        public FurnitureProvider Furniture = new FurnitureProvider();
         public FurnitureStorageProvider FurnitureStorage = new FurnitureStorageProvider();
         public GoalProvider Goals = new GoalProvider();
         public ShopItemProvider ShopItems = new ShopItemProvider();
-        public TimedShopPackProvider TimedShopPacks = new TimedShopPackProvider();
         public TimedEventInstanceProvider TimedEvents = new TimedEventInstanceProvider();
-        public ExpansionAreaInstanceProvider ExpansionAreas = new ExpansionAreaInstanceProvider();
-        public EnvironmentCustomisationInstance EnvironmentCustomisation = new EnvironmentCustomisationInstance();
         public FreeDeliveryTrackerInstance FreeDeliveryTracker = new FreeDeliveryTrackerInstance();
-        public EarnedDeliveryTrackerInstance EarnedDeliveryTracker = new EarnedDeliveryTrackerInstance();
-        public FCMInstance FCM = new FCMInstance();
-        public IGEventTrackerInstance IGEventTracker = new IGEventTrackerInstance();
-        public AccountInformationInstance AccountInformation = new AccountInformationInstance();
         public Dictionary<TrackedEvent, long> EventCounts = new Dictionary<TrackedEvent, long>();
 
         [SerializeField] private List<TrackedEvent> _eventCountKeys = new List<TrackedEvent>();

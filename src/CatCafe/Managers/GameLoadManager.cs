@@ -36,11 +36,12 @@ namespace CatCafe.Managers
             startableManager.GameStarted();
         }
 
-        public WorldInstance LoadWorld()
+        public void LoadWorld()
         {
             if (!File.Exists(SavePath))
             {
-                return NewWorld();
+                NewWorld();
+                return;
             }
             WorldInstance world = JsonUtility.FromJson<WorldInstance>(File.ReadAllText(SavePath));
             // Data is not saved, so each cat is joined to its row again.
@@ -49,18 +50,16 @@ namespace CatCafe.Managers
                 cat.Data = _dataManager.CatsDB.GetByID(cat.ItemID);
             }
             _worldManager.SetWorld(world);
-            return world;
         }
 
         /// <summary>
         /// Replaces the world with a fresh one, as on a first start; the old save is deleted.
         /// </summary>
-        public WorldInstance NewWorld()
+        public void NewWorld()
         {
             if (File.Exists(SavePath))
                 File.Delete(SavePath);
             _worldManager.SetWorld(new WorldInstance());
-            return _worldManager.World;
         }
 
         public void SaveWorld()
