@@ -38,6 +38,8 @@ public static class Program
             case "tap": EngineDriver.Tap(Object(words[1])); break;
             case "drag": EngineDriver.Drag(Object(words[1]), new Vector2(Number(words[2]), Number(words[3]))); break;
             case "key": EngineDriver.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); EngineDriver.Frame(); break;
+            case "pause": EngineDriver.ApplicationPause(true); break;
+            case "resume": EngineDriver.ApplicationPause(false); break;
             case "show": Console.WriteLine(EngineDriver.Describe(Object(words[1]))); break;
             case "load" when words[1] == "login": Scenes.LoadLogin(); break;
             case "load" when words[1] == "game": Scenes.LoadGame(); break;

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -75,6 +76,18 @@ namespace UnityEngine
             Input.Pressed.Clear();
             Input.Down.Clear();
             Time.Reset();
+        }
+
+        /// <summary>OnApplicationPause(paused) to every active behaviour, as the engine sends when the app
+        /// goes to the background and comes back.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (MonoBehaviour b in Engine.Objects.Where(g => g.Live).SelectMany(g => g._components.OfType<MonoBehaviour>()).ToList())
+            {
+                var m = b.isActiveAndEnabled ? b.GetType().GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+                try { m?.Invoke(b, new object[] { paused }); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            }
         }
 
         /// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
