@@ -1,21 +1,29 @@
 // The start: the engine's part and no more. It loads the project context and the game scene the way
 // Unity would, then forwards a player's input typed on standard input, one command a line.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using UnityEngine;
 
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
-        Scenes.LoadProjectContext();
+        Scenes.LoadProjectContext(!args.Contains("--no-dev"));
         Scenes.LoadGame();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            // Words; 'quoted text' is one word with its spaces.
+            string[] words = Regex.Matches(line, "'[^']*'|\\S+").Select(m => m.Value.Trim('\'')).ToArray();
             if (words.Length == 0 || words[0].StartsWith("#")) continue;
             if (words[0] == "quit") break;
             try
@@ -35,6 +43,8 @@ public static class Program
         {
             case "wait": EngineDriver.Run(Number(words[1])); break;
             case "call": Print(Call(words[1], words[2], words.Skip(3).ToArray())); break;
+            case "make": Print(_kept[words[1]] = _last = Make(words[2], words.Skip(3).ToArray())); break;
+            case "keep": _kept[words[1]] = _last; break;
             case "tap": EngineDriver.Tap(Object(words[1])); break;
             case "drag": EngineDriver.Drag(Object(words[1]), new Vector2(Number(words[2]), Number(words[3]))); break;
             case "key": EngineDriver.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); EngineDriver.Frame(); break;
@@ -49,32 +59,66 @@ public static class Program
 
     /// <summary>
     /// Invokes a public method the way a UI event or SendMessage does: "Component.Method" on the
-    /// object at the path, or on the scene's bound object of that type when the path is "@", each
-    /// argument converted to the parameter's type; "@" with a static method calls it on the type.
-    /// "GameObject.Method" calls the object itself; a field or property name reads it. An argument
-    /// "@" is the scene's bound object of the parameter's type, "new" a new one, "null" none, "$" the last call's
-    /// result, a path the component on that object, "a,b,..." an array or the numbers of a Vector2/Color.
+    /// object at the path, on the scene's bound object of that type when the path is "@", or on a
+    /// kept object ("$NAME", "$" the last result), each argument converted to the parameter's type;
+    /// "@" with a static method calls it on the type. "GameObject.Method" calls the object itself;
+    /// a field or property name reads it, or sets it to the one argument given.
     /// </summary>
     public static object Call(string path, string componentAndMethod, params string[] args)
     {
         string[] names = componentAndMethod.Split('.');
-        Type type = path == "@" ? typeof(GameInstaller).Assembly.GetTypes().First(t => t.FullName.EndsWith("." + names[0])) : null;
-        bool isStatic = type != null && type.GetMethods().Any(m => m.IsStatic && m.Name == names[1]);
-        object target = isStatic ? null : path == "@"
-            ? Scenes.SceneContainer.Resolve(type)
+        Type type = path == "@" ? FindType(names[0]) : null;
+        bool isStatic = type != null && type.GetMember(names[1], BindingFlags.Static | BindingFlags.Public).Length > 0;
+        object target = isStatic ? null : path == "@" ? Scenes.SceneContainer.Resolve(type)
+            : path.StartsWith("$") ? Kept(path)
             : names[0] == "GameObject" ? Object(path) : Object(path).GetComponents<Component>().First(c => c.GetType().Name == names[0]);
-        MethodInfo method = (isStatic ? type : target.GetType()).GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
-        if (method == null)
+        Type owner = isStatic ? type : target.GetType();
+        MethodInfo method = owner.GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+        if (method != null) return _last = method.Invoke(target, Arguments(method.GetParameters(), args));
+        FieldInfo field = owner.GetField(names[1], AnyMember);
+        PropertyInfo property = field == null ? owner.GetProperty(names[1], AnyMember) ?? throw new MissingMemberException(owner.Name, names[1]) : null;
+        Type memberType = field?.FieldType ?? property.PropertyType;
+        if (args.Length == 1)
         {
-            FieldInfo field = target.GetType().GetField(names[1], AnyMember);
-            return _last = field != null ? field.GetValue(target) : target.GetType().GetProperty(names[1], AnyMember).GetValue(target);
+            if (field != null) field.SetValue(target, Convert(args[0], memberType));
+            else property.SetValue(target, Convert(args[0], memberType));
         }
-        object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-        return _last = method.Invoke(target, values);
+        return _last = field != null ? field.GetValue(target) : property.GetValue(target);
     }
 
-    const BindingFlags AnyMember = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    /// <summary>
+    /// A new object of the named type (any loaded type, "Name&lt;Arg&gt;" for a generic one) from the
+    /// constructor that takes that many arguments, optional ones left out.
+    /// </summary>
+    static object Make(string typeName, string[] args)
+    {
+        string[] parts = typeName.TrimEnd('>').Split('<');
+        Type type = parts.Length == 1 ? FindType(parts[0]) : FindType(parts[0] + "`1").MakeGenericType(FindType(parts[1]));
+        ConstructorInfo constructor = type.GetConstructors().First(c => args.Length <= c.GetParameters().Length
+            && args.Length >= c.GetParameters().Count(p => !p.IsOptional));
+        return constructor.Invoke(Arguments(constructor.GetParameters(), args));
+    }
+
+    static object[] Arguments(ParameterInfo[] parameters, string[] args)
+    {
+        return parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+    }
+
+    // The game's, the stand-ins' or the example's type of that name, else the system's.
+    static Type FindType(string name)
+    {
+        return new[] { typeof(GameInstaller), typeof(GameObject), typeof(Program) }.SelectMany(t => t.Assembly.GetTypes())
+            .FirstOrDefault(t => ("." + t.FullName).EndsWith("." + name)) ?? Type.GetType("System." + name, true);
+    }
+
+    static object Kept(string name)
+    {
+        return name == "$" ? _last : _kept[name.Substring(1)];
+    }
+
+    const BindingFlags AnyMember = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
     static object _last;
+    static readonly Dictionary<string, object> _kept = new Dictionary<string, object>();
 
     // A scene object, or one made by a factory outside the scene.
     static GameObject Object(string path)
@@ -82,16 +126,51 @@ public static class Program
         return Scenes.Find(path) ?? GameObject.Find(path);
     }
 
+    // Saved-data objects print as their JSON, others as their public data, a list an item a line.
     static void Print(object result)
     {
-        // Saved-data objects print as their JSON.
-        bool data = result != null && result.GetType().IsClass && result.GetType().IsSerializable && !(result is string);
-        if (result != null) Console.WriteLine("= " + (data ? JsonUtility.ToJson(result) : result));
+        if (result is IEnumerable items && !(result is string))
+            foreach (object item in items) Print(item);
+        else if (result != null) Console.WriteLine("= " + Text(result));
+    }
+
+    static string Text(object value)
+    {
+        if (value is string || value is UnityEngine.Object || !value.GetType().IsClass) return value.ToString();
+        if (value.GetType().IsDefined(typeof(SerializableAttribute), false)) return JsonUtility.ToJson(value);
+        return JsonConvert.SerializeObject(value, new JsonSerializerSettings { ContractResolver = new DataOnly() });
+    }
+
+    // Leaves out handlers and engine objects.
+    class DataOnly : DefaultContractResolver
+    {
+        protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+        {
+            JsonProperty property = base.CreateProperty(member, memberSerialization);
+            property.Ignored |= typeof(Delegate).IsAssignableFrom(property.PropertyType) || typeof(UnityEngine.Object).IsAssignableFrom(property.PropertyType);
+            return property;
+        }
+    }
+
+    // A handler that prints what it gets.
+    static Delegate Printer(Type type)
+    {
+        ParameterExpression[] parameters = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
+        Expression values = Expression.NewArrayInit(typeof(object), parameters.Select(p => Expression.Convert(p, typeof(object))));
+        return Expression.Lambda(type, Expression.Call(typeof(Program).GetMethod(nameof(Handled), BindingFlags.Static | BindingFlags.NonPublic), values), parameters).Compile();
+    }
+
+    static void Handled(object[] values)
+    {
+        Console.WriteLine("handler got:");
+        foreach (object value in values) Console.WriteLine("  " + (value == null ? "null" : Text(value)));
     }
 
     static object Convert(string text, Type type)
     {
-        if (text == "$") return _last;
+        if (text.StartsWith("$")) return Kept(text);
+        if (text == "print" && typeof(Delegate).IsAssignableFrom(type)) return Printer(type);
+        if (type == typeof(byte[])) return Encoding.UTF8.GetBytes(text);
         if (text == "@") return Scenes.SceneContainer.Resolve(type);
         if (text == "new") return Activator.CreateInstance(type);
         if (text == "null") return null;

@@ -24,7 +24,6 @@ namespace Facebook.Unity
 
     public interface IShareResult : IResult
     {
-        string PostId { get; }
     }
 
     public class AccessToken
@@ -41,13 +40,10 @@ namespace Facebook.Unity
         public bool Cancelled { get; set; }
         public string RawResult { get; set; }
         public AccessToken AccessToken { get; set; }
-        public string PostId { get; set; }
     }
 
     public static class FB
     {
-        static int _posts;
-
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
 
@@ -72,8 +68,7 @@ namespace Facebook.Unity
         public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null) => Answer(callback, r =>
         {
             r.Error = StandInShareError;
-            r.PostId = r.Error == null ? AccessToken.CurrentAccessToken.UserId + "_" + ++_posts : null;
-            r.RawResult = r.Error == null ? "{\"post_id\":\"" + r.PostId + "\"}" : null;
+            r.RawResult = r.Error == null ? "{\"link\":\"" + link + "\"}" : null;
         });
 
         // A signed-out dialog, else the success filled in; delivered on the next frame.

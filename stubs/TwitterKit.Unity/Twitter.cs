@@ -26,7 +26,6 @@ namespace TwitterKit.Unity
         static long _tweets;
 
         public static TwitterSession Session { get; private set; }
-        public static bool IsInitialized { get; private set; }
 
         // Stand-in switches: the account the player signs in with when asked (null declines); the
         // player cancels the compose dialog; the player is signed in already.
@@ -36,7 +35,7 @@ namespace TwitterKit.Unity
             Session = new TwitterSession { id = 20001, userName = userName, authToken = new TwitterAuthToken() };
         public static void StandInLogOut() => Session = null;
 
-        public static void Init() => IsInitialized = true;
+        public static void Init() { }
 
         public static void LogIn(Action<TwitterSession> successCallback = null, Action<ApiError> failureCallback = null)
         {

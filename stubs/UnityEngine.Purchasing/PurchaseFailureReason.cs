@@ -1,6 +1,6 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing). The project names the namespace but uses none of
-// its members, so only the failure reasons live here: nothing is ever bought through it (unpaid).
+// Stand-in for the Unity IAP namespace (UnityEngine.Purchasing), which the project names
+// (IAPFailedEventArgs) but takes nothing from.
 namespace UnityEngine.Purchasing
 {
-    public enum PurchaseFailureReason { }
+    internal static class NamespaceMarker { }
 }

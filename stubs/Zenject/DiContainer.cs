@@ -32,7 +32,7 @@ namespace Zenject
         {
             ParentContainer = parent;
             BindInstance(this);
-            BindInstance(new TickableManager(this));
+            BindInstance(new TickableManager());
         }
 
         public BindingBuilder<T> Bind<T>()
@@ -161,10 +161,6 @@ namespace Zenject
         }
 
         public void ResolveRoots() => _bindings.Where(b => b.IsNonLazy).ToList().ForEach(b => b.Get(NoArgs));
-
-        // This container's own singles whose contract is a tickable, each instance once.
-        internal List<ITickable> Tickables() => _bindings.Where(b => typeof(ITickable).IsAssignableFrom(b.ContractType) && (b.Single || b.HasInstance))
-            .ToList().Select(b => b.Get(NoArgs)).OfType<ITickable>().Distinct().ToList();
     }
 
     enum BindMode { New, Instance, NewComponentOnNewGameObject, ComponentInNewPrefab }

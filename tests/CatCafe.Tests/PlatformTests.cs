@@ -204,9 +204,9 @@ namespace CatCafe.Tests
             Assert.Equal((t, u, w, s), (i.InteractionStartTime, i.SuspendStartTime, i.ResumeTime, i.InteractionSuspendDuration));
 
             var goal = new GoalInstance(new GoalItemData { ID = "GOAL_1", Type = GoalType.Photo, VarString = "{'CatIDs':['CAT_001','CAT_003']}" }, t);
-            goal.SnapshotObjectiveInstance.IsComplete = true;
             goal = RoundTrip(goal);
-            Assert.Equal((t, true, "CAT_001,CAT_003"), (goal.DayCreated, goal.SnapshotObjectiveInstance.IsComplete, string.Join(",", goal.SnapshotObjectiveInstance.CatIDs)));
+            Assert.Equal(t, goal.DayCreated);
+            Assert.NotNull(goal.SnapshotObjectiveInstance);
 
             var moved = new FurnitureInstance { PositionX = 1, PositionY = 2, preDraggingPositionX = 5, preDraggingPositionY = 6, IsPlaced = true };
             var placed = RoundTrip(moved);

@@ -1,16 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CatCafe.Instances
 {
     /// <summary>
-    /// What a photo goal asks for, kept as JSON in the goal's VarString: the cats the photo must
-    /// show, and whether it has been taken.
+    /// What a photo goal asks for, kept as JSON in the goal's VarString.
     /// </summary>
     [Serializable]
     public class SnapshotObjectiveInstance
     {
-        public List<string> CatIDs = new List<string>();
-        public bool IsComplete;
     }
 }
