@@ -1,5 +1,5 @@
-// The customer bio panels (plain and VIP), the GDPR window, the login message box, the floaty text
-// prefab's label, loading paws, an ebbing glow and ebbing text, with the children they look up by name.
+// The customer bio panels (plain and VIP), the GDPR window, the floaty text prefab's label, loading
+// paws, an ebbing glow and ebbing text, with the children they look up by name.
 using CatCafe.Effects;
 using CatCafe.Localization;
 using CatCafe.UI;
@@ -26,12 +26,6 @@ public static partial class Scenes
         foreach (string text in new[] { "Title", "Description", "Toggle/Label" }) Add<Text>("UI/GDPR/" + text);
         Add<ModalDialogueGDPR>("UI/GDPR");
 
-        Object("UI/LoginMessageBox").SetActive(false);
-        foreach (string image in new[] { "ErrorBackground", "ModalBackground" }) Add<Image>("UI/LoginMessageBox/" + image);
-        foreach (string text in new[] { "Title", "Description" }) Add<Text>("UI/LoginMessageBox/" + text);
-        foreach (string button in new[] { "AcceptButton", "CancelButton" }) Add<Button>("UI/LoginMessageBox/" + button);
-        Add<ModalDialogueLoginScreen>("UI/LoginMessageBox");
-
         installer.FloatyTextPrefab.gameObject.AddComponent<RectTransform>();
         Child(installer.FloatyTextPrefab.gameObject, "Text").AddComponent<Text>();
 
@@ -49,15 +43,15 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// An inactive bio panel: window, body texts, portrait camera and skeleton, close button, and
-    /// on a VIP panel four paragraphs (bullet image with its text) and four trait slots.
+    /// A bio panel, active while the scene is injected: window, body texts, portrait camera and
+    /// skeleton, close button, and on a VIP panel four paragraphs (bullet image with its text) and
+    /// four trait slots.
     /// </summary>
     static CustomerBioPanel BioPanel(string name, bool isVIP)
     {
         string path = "UI/ModalDialogues/" + name;
         string window = path + "/Container/Window";
         string body = window + "/Body";
-        Object(path).SetActive(false);
         Add<Text>(body + "/NameValue");
         Add<Text>(body + "/Occupation");
         Add<RawImage>(window + "/Mask/Profile");

@@ -48,6 +48,8 @@ public class GameInstaller : MonoInstaller<GameInstaller>
     GameLoadManager _gameLoadManager;
     [Inject]
     StatisticsManager _statisticsManager;
+    [Inject]
+    GamePauseManager _gamePauseManager;
 
     public override void InstallBindings()
     {
@@ -110,11 +112,23 @@ public class GameInstaller : MonoInstaller<GameInstaller>
 
     /// <summary>
     /// Once the scene's objects are up, the tracked events are listed, the world is loaded and the
-    /// game starts.
+    /// game starts; from then on the world is saved whenever the game pauses.
     /// </summary>
     void Start()
     {
         _statisticsManager.SetupEventLists();
+        _gamePauseManager.OnGamePaused += _gameLoadManager.SaveWorld;
         _gameLoadManager.LoadGame(StartableManager);
+    }
+
+    /// <summary>
+    /// The engine's message when the app goes to the background (true) and comes back (false).
+    /// </summary>
+    void OnApplicationPause(bool paused)
+    {
+        if (paused)
+            _gamePauseManager.TriggerOnGamePaused();
+        else
+            _gamePauseManager.TriggerOnGameResumed();
     }
 }

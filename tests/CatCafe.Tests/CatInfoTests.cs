@@ -162,7 +162,7 @@ namespace CatCafe.Tests
             Resolve<WorldManager>().World.ShopItems.AddInstance(new ShopItemInstance { ItemID = "ITEM_001" });
             TopUp();
             TopUp();
-            Assert.Equal(100 - 2 * 5 - 2 * 10, SC);
+            Assert.Equal(100 - 2 * 5 - 2 * 20, SC);
             Assert.Equal(2, Item("ITEM_002"));
         }
 

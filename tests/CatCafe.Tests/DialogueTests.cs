@@ -94,6 +94,16 @@ namespace CatCafe.Tests
         }
 
         [Fact]
+        public void AfterReloadsOnlyTheLiveErrorHandlerSavesAnError()
+        {
+            Scenes.LoadGame();
+            Scenes.LoadGame();
+            List<string> logs = Logs();
+            Debug.LogError("Spilt milk");
+            Assert.Single(logs, l => l.StartsWith("Saved state"));
+        }
+
+        [Fact]
         public void ManyDialoguesOpenOneAfterAnother()
         {
             EngineDriver.Run(0.5f);
@@ -115,9 +125,9 @@ namespace CatCafe.Tests
         public void LevelUpBannerSlidesInSwingsBlinksAndCloses()
         {
             EngineDriver.Run(0.5f);
-            Resolve<ModalDialogueController>().QueueModalDialogue(new LevelUpModalBase
+            Resolve<ModalDialogueController>().QueueModalDialogue(new LevelUpModalBase(5)
             {
-                Level = 5, ModalType = ModalDialogueType.LevelUp, OnDialogueDismissed = _answers.Add,
+                OnDialogueDismissed = _answers.Add,
                 RewardDescription1 = "100 SC", RewardDescription2 = "2 HC", RewardDescription3 = "Sofa"
             });
             Transform container = Scenes.Find(Modals + "LevelUp/Container").transform;

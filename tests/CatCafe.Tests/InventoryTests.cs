@@ -119,6 +119,26 @@ namespace CatCafe.Tests
         }
 
         [Fact]
+        public void XpGiftRaisesTheLevelCreditsItsRewardsMovesTheEdgeAndQueuesTheBanner()
+        {
+            EngineDriver.Run(1f);
+            InventoryManager inventory = Resolve<InventoryManager>();
+            long sc = inventory.GetCurrency(Currency.SC);
+            inventory.ModifyCurrency(Currency.XP, 50);
+            EngineDriver.Run(1f);
+            Assert.Equal(1, inventory.GetPlayerLevel());
+            Assert.False(Scenes.Find("UI/ModalDialogues/LevelUp").activeSelf);
+
+            EngineDriver.Tap(Scenes.Find("UI/DevMenu/GiveXPButton"));
+            EngineDriver.Run(3f);
+            Assert.Equal(5, inventory.GetPlayerLevel());
+            Assert.Equal(sc + 10 + 20 + 30 + 50, inventory.GetCurrency(Currency.SC));
+            Assert.Equal("LEVEL 2", TextAt("UI/ModalDialogues/LevelUp/Container/Level"));
+            Assert.Equal("1 HC", TextAt("UI/ModalDialogues/LevelUp/Container/Boxes/Box2/ItemName"));
+            Assert.Equal("Unlocks at level 10", TextAt("World/WorldBoundary/LockBehaviour/Canvas/LevelText"));
+        }
+
+        [Fact]
         public void DevMenuStaysHiddenWithoutDeveloperFeatures()
         {
             EngineDriver.Reset();

@@ -103,6 +103,30 @@ namespace CatCafe.Tests
         }
 
         [Fact]
+        public void PausingTheAppSavesTheWorldForTheNextLoad()
+        {
+            EngineDriver.Run(1f);
+            List<string> logs = Logs();
+            Resolve<InventoryManager>().ModifyCurrency(Currency.SC, 1000);
+            EngineDriver.ApplicationPause(true);
+            EngineDriver.ApplicationPause(false);
+            Assert.Contains(logs, l => l.StartsWith("Game was paused for "));
+            Scenes.LoadGame();
+            EngineDriver.Frame();
+            Assert.Equal(1005, Resolve<InventoryManager>().GetCurrency(Currency.SC));
+        }
+
+        [Fact]
+        public void AnUnfinishedGoalOfTheSavedWorldMovesFromTheStart()
+        {
+            Resolve<WorldManager>().World.Goals.AddInstance(new GoalInstance { EventType = TrackedEvent.BioOpened, Amount = 3 });
+            Resolve<GameLoadManager>().SaveWorld();
+            EngineDriver.Frame();
+            Resolve<StatisticsManager>().SendEvent(TrackedEvent.BioOpened);
+            Assert.Equal(1, Resolve<WorldManager>().World.Goals.Items[0].currentAmount);
+        }
+
+        [Fact]
         public void TrackedEventsGoWhereTheDataAndGoalListSay()
         {
             EngineDriver.Run(0.2f);

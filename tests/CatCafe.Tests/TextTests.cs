@@ -105,6 +105,7 @@ namespace CatCafe.Tests
         [Fact]
         public void LoginMessageAcceptRunsItsActionOnceAndAFollowUpStaysOpen()
         {
+            Scenes.LoadLogin();
             var box = Scenes.Find("UI/LoginMessageBox").GetComponent<ModalDialogueLoginScreen>();
             int accepted = 0;
             box.Show("Oops", "No connection", () => { accepted++; box.Show("Retry", "Try again", null, false, false); }, true, true);
@@ -121,12 +122,24 @@ namespace CatCafe.Tests
         [Fact]
         public void LoginMessageCancelRunsOnlyTheCancelAction()
         {
+            Scenes.LoadLogin();
             var box = Scenes.Find("UI/LoginMessageBox").GetComponent<ModalDialogueLoginScreen>();
             var log = new List<string>();
             box.Show("Sign out?", "", () => log.Add("accept"), () => log.Add("cancel"), true, false);
             EngineDriver.Tap(Scenes.Find("UI/LoginMessageBox/CancelButton"));
             Assert.Equal(new[] { "cancel" }, log);
             Assert.False(Scenes.Find("UI/LoginMessageBox").activeSelf);
+        }
+
+        [Fact]
+        public void CatNameTagShownAfterAPeekIsOpaque()
+        {
+            EngineDriver.Run(0.1f);
+            var tag = Scenes.Find("World/Cat/NameTag").GetComponent<CatNameRenderer>();
+            tag.PeekAtWidget(0.5f);
+            EngineDriver.Run(4f);
+            tag.TryShow();
+            Assert.Equal(1f, tag.Text.BaseColor.a);
         }
 
         [Fact]

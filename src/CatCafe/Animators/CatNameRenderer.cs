@@ -66,6 +66,7 @@ namespace CatCafe.Animators
         {
             if (Text != null)
             {
+                SetWidgetAlpha(active ? 1f : 0);
                 Text.gameObject.SetActive(active);
             }
         }

@@ -17,6 +17,7 @@ namespace CatCafe.Managers
         public DataProvider<FurnitureItemData> FurnitureDB;
         public DataProvider<TrackedEventData> TrackedEventDB;
         public DataProvider<ItemData> CustomerOccupationDB;
+        public DataProvider<LevelData> LevelDB;
 
         public CustomerEthnicityToColorsManager EthnicitiesToColorsManager { get; private set; }
 
@@ -30,6 +31,7 @@ namespace CatCafe.Managers
             FurnitureDB = Load<FurnitureItemData>("Data/Furniture");
             TrackedEventDB = Load<TrackedEventData>("Data/TrackedEvents");
             CustomerOccupationDB = Load<ItemData>("Data/Occupations");
+            LevelDB = Load<LevelData>("Data/Levels");
 
             // One file holds every name list, keyed by the CustomerNameManager field it fills.
             var names = JsonConvert.DeserializeObject<Dictionary<string, List<CustomerNameData>>>(Resources.Load<TextAsset>("Data/CustomerNames").text);

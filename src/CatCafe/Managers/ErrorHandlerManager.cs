@@ -16,13 +16,17 @@ namespace CatCafe.Managers
         ModalDialogueController _modalDialogueController;
         readonly ErrorInstance _errorInstance = new ErrorInstance();
         int _errorIndex = -1;
+        // Each load of the game scene makes a new manager; only the live one keeps the log.
+        static Application.LogCallback _logHandler;
 
         [Inject]
         public void Initialise(ModalDialogueController modalDialogueController)
         {
             _modalDialogueController = modalDialogueController;
             _errorInstance.LoadState();
-            Application.logMessageReceived += HandleLogMessage;
+            Application.logMessageReceived -= _logHandler;
+            _logHandler = HandleLogMessage;
+            Application.logMessageReceived += _logHandler;
         }
 
         void HandleLogMessage(string condition, string stackTrace, LogType type)

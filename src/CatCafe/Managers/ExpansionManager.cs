@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using CatCafe.Behaviours;
+using CatCafe.Data;
 using UnityEngine;
 using Zenject;
 
@@ -20,12 +21,17 @@ namespace CatCafe.Managers
 
         private InventoryManager _inventoryManager;
         private WorldBounds _worldBounds;
+        // Each load of the game scene makes a new manager; only the live one follows the level.
+        private static Action<int, LevelData> _levelUpHandler;
 
         [Inject]
         public void Initialise(InventoryManager inventoryManager, WorldBounds worldBounds)
         {
             _inventoryManager = inventoryManager;
             _worldBounds = worldBounds;
+            _inventoryManager.OnPlayerLevelUp -= _levelUpHandler;
+            _levelUpHandler = (level, levelData) => UpdateWorldArea();
+            _inventoryManager.OnPlayerLevelUp += _levelUpHandler;
         }
 
         public Rect TotalUnlockedArea

@@ -1,3 +1,4 @@
+using CatCafe.Enums;
 using UnityEngine;
 
 namespace CatCafe.UI
@@ -10,5 +11,10 @@ namespace CatCafe.UI
         public int Level;
         public Sprite RewardSprite1, RewardSprite2, RewardSprite3;
         public string RewardDescription1, RewardDescription2, RewardDescription3;
+
+        public LevelUpModalBase(int level) : base(false, ModalDialogueType.LevelUp, null)
+        {
+            Level = level;
+        }
     }
 }

@@ -109,18 +109,15 @@ namespace CatCafe.UI.CatInfo
 			long item1Price = 0;
 			long item2Price = 0;
 			var item1OnSale = _shopManager.CheckShopContainsItem(item1.ID);
-			// Only item 1 is checked against the shop; both items then use sale price or both use
-			// base price together.
 			if (item1OnSale)
 			{
 				item1Price = item1Needed * item1.SalePrice;
-				item2Price = item2Needed * item2.SalePrice;
 			}
 			else
 			{
 				item1Price = item1Needed * item1.BasePrice;
-				item2Price = item2Needed * item2.BasePrice;
 			}
+			item2Price = item2Needed * (_shopManager.CheckShopContainsItem(item2.ID) ? item2.SalePrice : item2.BasePrice);
 			cost = item1Price + item2Price;
 
 			// Nothing to buy means cost 0, and the purchase is skipped rather than spending

@@ -116,14 +116,14 @@ namespace CatCafe.UI.ModalDialogue
                 _paragraphs = _largeDescription.SearchForNamedChild("Paragraphs");
                 // Image, Text and LocalizedText arrays are matched by index, so the hierarchy
                 // needs one of each per paragraph, in the same order.
-                _bulletPoints = _paragraphs.GetComponentsInChildren<Image>(true);
-                _descriptions = _paragraphs.GetComponentsInChildren<Text>(true);
-                _localizedDescriptions = _paragraphs.GetComponentsInChildren<LocalizedText>(true);
+                _bulletPoints = _paragraphs.GetComponentsInChildren<Image>();
+                _descriptions = _paragraphs.GetComponentsInChildren<Text>();
+                _localizedDescriptions = _paragraphs.GetComponentsInChildren<LocalizedText>();
 
                 var gridColumn = body.SearchForNamedChild("VIPPass/Preferences");
-                _preferences = gridColumn.GetComponentsInChildren<Text>(true);
-                _localizedPreferences = gridColumn.GetComponentsInChildren<LocalizedText>(true);
-                _traitImages = gridColumn.GetComponentsInChildren<Image>(true);
+                _preferences = gridColumn.GetComponentsInChildren<Text>();
+                _localizedPreferences = gridColumn.GetComponentsInChildren<LocalizedText>();
+                _traitImages = gridColumn.GetComponentsInChildren<Image>();
                 _unlockPromptRoot = _largeDescription.SearchForNamedChild<RectTransform>("UnlockPrompt");
                 _aboutText = _largeDescription.SearchForNamedChild<Text>("About");
                 _ribbon = _window.SearchForNamedChild<Image>("Ribbon");
