@@ -123,7 +123,7 @@ public static class Program
     // A scene object, or one made by a factory outside the scene.
     static GameObject Object(string path)
     {
-        return Scenes.Find(path) ?? GameObject.Find(path);
+        return Scenes.Find(path) ?? GameObject.Find(path) ?? throw new ArgumentException("no object at " + path);
     }
 
     // Saved-data objects print as their JSON, others as their public data, a list an item a line.

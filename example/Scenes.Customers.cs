@@ -1,6 +1,6 @@
-// A customer with its skeleton, name tag and timer, the door, the drag hint's arrow and text (hidden),
-// the furniture and cat cards, the HUD counters, and the children that the thought bubble and
-// collectable prefabs look up by name.
+// The customer prefab with its skeleton, name tag and timer, the door, the drag hint's arrow and
+// text (hidden), the furniture and cat cards, the HUD counters, and the children that the thought
+// bubble and collectable prefabs look up by name.
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
@@ -13,19 +13,21 @@ public static partial class Scenes
 {
     static partial void AddCustomerObjects(GameInstaller installer)
     {
-        Add<CustomerBehaviour>("World/Customer");
-        Add<CustomerAnimator>("World/Customer");
-        Add<SkeletonAnimation>("World/Customer/Base");
+        GameObject customer = installer.CustomerPrefab.gameObject;
+        customer.AddComponent<CustomerAnimator>();
+        Child(customer, "Base").AddComponent<SkeletonAnimation>();
         foreach (string part in new[] { "R_Arm", "L_Arm", "Back", "Shadow" })
         {
-            Add<MeshRenderer>("World/Customer/" + part);
+            Child(customer, part).AddComponent<MeshRenderer>();
         }
-        NameTag<CustomerNameRenderer>("World/Customer/NameTag");
-        Add<SpriteRenderer>("World/Customer/NameTag/InfoIcon");
-        Add<CustomerTimer>("World/Customer/Timer");
-        Add<TextMesh>("World/Customer/Timer/TimerText");
+        Child(customer, "NameTag").AddComponent<CustomerNameRenderer>();
+        Child(customer, "NameTag/FrontText").AddComponent<TextMesh>().font = new Font();
+        Child(customer, "NameTag/FrontText").AddComponent<ShadowedTextMesh>();
+        Child(customer, "NameTag/InfoIcon").AddComponent<SpriteRenderer>();
+        Child(customer, "Timer").AddComponent<CustomerTimer>();
+        Child(customer, "Timer/TimerText").AddComponent<TextMesh>();
 
-        Add<DoorAnimator>("World/Door");
+        installer.DoorAnimator = Add<DoorAnimator>("World/Door");
         Add<SpriteRenderer>("World/Door/Door").sprite = Resources.Load<Sprite>("Sprites/Environment/RedDoor_1");
 
         SpriteRenderer arrow = Add<SpriteRenderer>("UI/DragHint/Arrow");

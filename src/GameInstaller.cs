@@ -38,7 +38,9 @@ public class GameInstaller : MonoInstaller<GameInstaller>
     public DragHint DragHint;
     public FurnitureRoot FurnitureRoot;
     public ItemSelectionScrollViewManager ItemSelectionScrollViewManager;
+    public DoorAnimator DoorAnimator;
 
+    public CustomerBehaviour CustomerPrefab;
     public ThoughtBubble ThoughtBubblePrefab;
     public VIPThoughtBubble VIPThoughtBubblePrefab;
     public CollectableUIBehaviour CollectableUIPrefab;
@@ -68,6 +70,7 @@ public class GameInstaller : MonoInstaller<GameInstaller>
         Container.BindInstance<DragHint>(DragHint).AsSingle();
         Container.BindInstance<FurnitureRoot>(FurnitureRoot).AsSingle();
         Container.BindInstance<ItemSelectionScrollViewManager>(ItemSelectionScrollViewManager).AsSingle();
+        Container.BindInstance<DoorAnimator>(DoorAnimator).AsSingle();
 
         Container.Bind<StartOfGameManager>().FromNew().AsSingle();
         Container.Bind<CatManager>().FromNew().AsSingle();
@@ -103,6 +106,7 @@ public class GameInstaller : MonoInstaller<GameInstaller>
         Container.Bind<ModalDialogueController>().FromNew().AsSingle();
 
         // Every instance made by a factory is a fresh copy of its prefab.
+        Container.BindFactory<CustomerBehaviour, CustomerBehaviour.Factory>().FromComponentInNewPrefab(CustomerPrefab).WithGameObjectName("Customer");
         Container.BindFactory<ThoughtBubble, ThoughtBubble.Factory>().FromComponentInNewPrefab(ThoughtBubblePrefab).WithGameObjectName("ThoughtBubble");
         Container.BindFactory<VIPThoughtBubble, VIPThoughtBubble.Factory>().FromComponentInNewPrefab(VIPThoughtBubblePrefab).WithGameObjectName("VIPThoughtBubble");
         Container.BindFactory<CollectableUIBehaviour, CollectableUIBehaviour.Factory>().FromComponentInNewPrefab(CollectableUIPrefab).WithGameObjectName("CollectableUI");

@@ -159,7 +159,7 @@ namespace CatCafe
 		/// </summary>
 		void IntroduceVIPCustomer(string name)
 		{
-			VIPCustomerInstance vip = new VIPCustomerInstance { ItemID = name };
+			VIPCustomerInstance vip = new VIPCustomerInstance { ItemID = name, HasRandomInstanceGenerated = true };
 			vip.RandomCustomerInstance = new RandomCustomerInstance { FirstName = name, IsVIP = true };
 			_worldManager.World.VIPCustomers.AddInstance(vip);
 		}

@@ -40,12 +40,16 @@ namespace UnityEngine
         }
 
         public static GameObject Instantiate(GameObject original) => Engine.Clone(original);
+
+        /// <summary>The root object stays when a scene is loaded.</summary>
+        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target)._keptOnLoad = true;
     }
 
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
         internal bool _activeSelf = true;
+        internal bool _keptOnLoad;
 
         public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool rect)

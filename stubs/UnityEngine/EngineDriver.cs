@@ -90,6 +90,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As a scene load: every root object goes at the end of the frame, but those kept with
+        /// DontDestroyOnLoad.</summary>
+        public static void UnloadScene()
+        {
+            foreach (GameObject g in Engine.Objects.Where(g => g.transform._parent == null && !g._keptOnLoad).ToList()) Object.Destroy(g);
+        }
+
         /// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
         public static void PressKey(KeyCode key) => Input.Pressed.Add(key);
 

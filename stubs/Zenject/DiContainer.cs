@@ -26,6 +26,9 @@ namespace Zenject
 
         public DiContainer ParentContainer { get; private set; }
 
+        /// <summary>Where new GameObjects made by this container's bindings are put (a context's own object).</summary>
+        public Transform DefaultParent { get; set; }
+
         public DiContainer() : this(null) { }
 
         public DiContainer(DiContainer parent)
@@ -149,6 +152,7 @@ namespace Zenject
                 go.name = name;
                 result = go.GetComponentsInChildren<Component>(true).First(componentType.IsInstanceOfType);
             }
+            if (DefaultParent != null) go.transform.SetParent(DefaultParent, false);
             beforeInject(result);
             foreach (MonoBehaviour behaviour in go.GetComponentsInChildren<MonoBehaviour>(true)) Inject(behaviour, behaviour == result ? args : NoArgs);
             go.SetActive(true);

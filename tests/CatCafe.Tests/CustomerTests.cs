@@ -23,11 +23,12 @@ namespace CatCafe.Tests
             EngineDriver.Run(0.1f);
         }
 
+        // The customer who comes in at the game's start.
+        GameObject Arrived => GameObject.Find("Customer");
+
         CustomerAnimator Customer()
         {
-            Program.Call("World/Customer", "CustomerAnimator.SetupManagers", "@", "@", "@", "@", "@", "@", "@");
-            Program.Call("World/Customer", "CustomerAnimator.SetupAnimator");
-            return Scenes.Find("World/Customer").GetComponent<CustomerAnimator>();
+            return Arrived.GetComponent<CustomerAnimator>();
         }
 
         // Every name in the boys' or girls' lists of all origins.
@@ -62,6 +63,23 @@ namespace CatCafe.Tests
         }
 
         [Fact]
+        public void ACustomerComesInThroughTheDoorAndWaitsInTheCafe()
+        {
+            SpriteRenderer door = Scenes.Find("World/Door/Door").GetComponent<SpriteRenderer>();
+            Assert.Equal("RedDoor_1_Open", door.sprite.name);
+            EngineDriver.Run(10f);
+            Assert.Equal("RedDoor_1", door.sprite.name);
+            CustomerInstance customer = Assert.Single(Resolve<WorldManager>().GetAllCustomersInWorld());
+            Vector2 position = customer.Behaviour.transform.position;
+            Assert.True(customer.Arrived);
+            Assert.IsType<CustomerAI>(customer.Behaviour.AI);
+            Assert.Equal(new Vector2(customer.PositionX, customer.PositionY), position);
+            Assert.True(Resolve<WorldBounds>().IsPointInBounds(position));
+            Assert.Equal(customer.RandomCustomerInstance.FirstName, Arrived.transform.Find("NameTag/FrontText").GetComponent<TextMesh>().text);
+            Assert.True(Vector2.Distance(GameObject.Find("ThoughtBubble").transform.position, position) < 0.1f);
+        }
+
+        [Fact]
         public void LaterCustomersVaryAndWomenGetGirlsNames()
         {
             CustomerAnimator animator = Customer();
@@ -78,6 +96,7 @@ namespace CatCafe.Tests
                 Assert.Contains(look.FirstName, Names(look.IsFemale));
                 Assert.InRange(look.Age, 21, 39);
                 Assert.DoesNotContain(look.Components, c => c.PartID == "PART_VIP_HAT");
+                Assert.DoesNotContain(look.Components, c => c.PartID == (look.IsFemale ? "PART_TOP_SHIRT" : "PART_TOP_DRESS"));
             }
         }
 
@@ -94,20 +113,20 @@ namespace CatCafe.Tests
         [Fact]
         public void NameTagFadesInAndOutAndTimerCountsDown()
         {
-            var tag = Scenes.Find("World/Customer/NameTag").GetComponent<CustomerNameRenderer>();
+            var tag = Arrived.transform.Find("NameTag").GetComponent<CustomerNameRenderer>();
             tag.SetText("Jake");
             tag.SetToVIPTag(true);
             tag.PeekAtWidget(2f);
             EngineDriver.Run(1f);
-            var text = Scenes.Find("World/Customer/NameTag/FrontText").GetComponent<TextMesh>();
+            var text = Arrived.transform.Find("NameTag/FrontText").GetComponent<TextMesh>();
             Assert.Equal("Jake", text.text);
             Assert.True(text.color.a >= 1f);
             Assert.Equal(ColourReference.GetColour(ColourEnum.PinkColourText).r, text.color.r);
             EngineDriver.Run(3f);
             Assert.False(text.gameObject.activeSelf);
 
-            var timer = Scenes.Find("World/Customer/Timer").GetComponent<CustomerTimer>();
-            var timerText = Scenes.Find("World/Customer/Timer/TimerText").GetComponent<TextMesh>();
+            var timer = Arrived.transform.Find("Timer").GetComponent<CustomerTimer>();
+            var timerText = Arrived.transform.Find("Timer/TimerText").GetComponent<TextMesh>();
             timer.SetInteractionTime(Resolve<TimeManager>().GetTime().AddSeconds(90));
             EngineDriver.Run(0.5f);
             Assert.True(timerText.gameObject.activeSelf);
@@ -123,7 +142,7 @@ namespace CatCafe.Tests
         [Fact]
         public void ThoughtBubbleFollowsHidesInModesAndForwardsTaps()
         {
-            var customer = Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>();
+            var customer = Arrived.GetComponent<CustomerBehaviour>();
             ThoughtBubble bubble = Resolve<ThoughtBubble.Factory>().Create(customer);
             bubble.SetTarget(customer.transform);
             customer.MoveToPoint(new Vector2(2f, 1f), 4f);
@@ -147,7 +166,7 @@ namespace CatCafe.Tests
         [Fact]
         public void KilledBubblesLeaveModeChangesWorking()
         {
-            var customer = Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>();
+            var customer = Arrived.GetComponent<CustomerBehaviour>();
             Resolve<ThoughtBubble.Factory>().Create(customer).Kill();
             Resolve<VIPThoughtBubble.Factory>().Create(customer).Kill();
             EngineDriver.Run(0.1f);
@@ -161,7 +180,7 @@ namespace CatCafe.Tests
         [Fact]
         public void VIPBubbleShowsTraitsOrTheAlert()
         {
-            VIPThoughtBubble bubble = Resolve<VIPThoughtBubble.Factory>().Create(Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>());
+            VIPThoughtBubble bubble = Resolve<VIPThoughtBubble.Factory>().Create(Arrived.GetComponent<CustomerBehaviour>());
             EngineDriver.Run(0.1f);
             bubble.SetupTraits(new[] { CatTrait.Shy }, Color.white);
             SpriteRenderer[] slots = bubble.transform.Find("ThoughtBubbleRenderer/VIPView").GetComponentsInChildren<SpriteRenderer>();
@@ -174,7 +193,7 @@ namespace CatCafe.Tests
         [Fact]
         public void InteractionKnowsItsCustomerStartAndLocation()
         {
-            var behaviour = Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>();
+            var behaviour = Arrived.GetComponent<CustomerBehaviour>();
             behaviour.transform.position = new Vector2(1.5f, -2f);
             var ai = new CustomerAI(Customer(), behaviour);
             var customer = new CustomerInstance { Behaviour = behaviour };
@@ -242,9 +261,8 @@ namespace CatCafe.Tests
             Assert.True(arrow.enabled);
             Assert.False(text.enabled);
 
-            var behaviour = Scenes.Find("World/Customer").GetComponent<CustomerBehaviour>();
+            var behaviour = Arrived.GetComponent<CustomerBehaviour>();
             behaviour.IsSelected = true;
-            Resolve<WorldManager>().World.Customers.AddInstance(new CustomerInstance { Behaviour = behaviour });
             Scenes.Find("UI/ItemSelection/FurnitureScrollView").SetActive(false);
             hint.SetWidgetActive(true);
             Assert.Equal(new Vector3(2f, -4f, 0f), hint.transform.position);

@@ -1,3 +1,5 @@
+using Zenject;
+
 namespace CatCafe.Behaviours
 {
     /// <summary>
@@ -5,5 +7,8 @@ namespace CatCafe.Behaviours
     /// </summary>
     public class CustomerBehaviour : BehaviourBase
     {
+        public class Factory : Factory<CustomerBehaviour>
+        {
+        }
     }
 }

@@ -76,13 +76,11 @@ namespace CatCafe.CustomerGenerator
 
 			if (female)
 			{
-				// Clashing with its own sex tag keeps out parts of that tag, by how PickOne
-				// matches clashes.
-				clashList.Add(new string[] {"FEMALE"});
+				clashList.Add(new string[] {"MALE"});
 			}
 			else
 			{
-				clashList.Add(new string[] {"MALE"});
+				clashList.Add(new string[] {"FEMALE"});
 			}
 
 			if (_customerEthnicity == Ethnicity.America)

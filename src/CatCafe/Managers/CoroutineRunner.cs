@@ -46,8 +46,10 @@ namespace CatCafe.Managers
 			{
 				customerToRunCoroutine = coroutineToRun;
 				coroutinesToRun.Add(coroutineToRun);
-				// Starts a loader even if one is running, so two loaders may drain the same queue.
-				StartCoroutine(LoadCoroutines());
+				if (!loadingPanels)
+				{
+					StartCoroutine(LoadCoroutines());
+				}
 			}
 		}
 
