@@ -1,6 +1,6 @@
-// A cat, a kitten with its box and a collectible, each with the skeleton and renderer children their
-// animators look up by name; the furniture root with an interactive box, TV and butterfly (asleep
-// until set up, as a spawned piece is); a cell and the debug shapes.
+// A cat, the cat and kitten prefabs, the kitten's box and a collectible, each with the skeleton and
+// renderer children their animators look up by name; the furniture root with an interactive box, TV
+// and butterfly (asleep until set up, as a spawned piece is); a cell and the debug shapes.
 using Spine.Unity;
 using UnityEngine;
 using CatCafe;
@@ -20,13 +20,12 @@ public static partial class Scenes
         Add<SpriteRenderer>("World/Cat/Shadow");
         NameTag<CatNameRenderer>("World/Cat/NameTag");
 
-        Add<KittenBehaviour>("World/Kitten").ItemInstance = new KittenInstance { ItemID = "KITTEN_001" };
-        Object("World/Kitten").transform.position = new Vector2(3f, -1f);
-        Add<KittenAnimator>("World/Kitten");
-        Skeleton("World/Kitten/Skeleton", "Base", "Head", "L_Ear");
-        Add<SpriteRenderer>("World/Kitten/Shadow");
+        installer.CatPrefab = Prefab<CatAnimator>("Cat");
+        Body<BehaviourBase>(installer.CatPrefab.gameObject, "0", "1", "2");
+        installer.KittenPrefab = Prefab<KittenAnimator>("Kitten");
+        Body<KittenBehaviour>(installer.KittenPrefab.gameObject, "Base", "Head", "L_Ear");
         Add<BehaviourBase>("World/KittenBox");
-        Add<KittenBoxAnimator>("World/KittenBox");
+        installer.KittenBox = Add<KittenBoxAnimator>("World/KittenBox");
         Add<SpriteRenderer>("World/KittenBox/Sprite").sprite = Resources.Load<Sprite>("Sprites/KittenBox/Kitten_Box_Closed");
 
         Add<CollectibleBehaviour>("World/Collectible");
@@ -51,6 +50,15 @@ public static partial class Scenes
         SkeletonAnimation skeleton = Add<SkeletonAnimation>(path);
         foreach (string part in parts) Add<MeshRenderer>(path + "/" + part);
         return skeleton;
+    }
+
+    // A cat's or kitten's prefab: its behaviour, the skeleton with the renderer parts, and the shadow.
+    static void Body<T>(GameObject prefab, params string[] parts) where T : BehaviourBase
+    {
+        prefab.AddComponent<T>();
+        Child(prefab, "Skeleton").AddComponent<SkeletonAnimation>();
+        foreach (string part in parts) Child(prefab, "Skeleton/" + part).AddComponent<MeshRenderer>();
+        Child(prefab, "Shadow").AddComponent<SpriteRenderer>();
     }
 
     // A name tag renderer with its shadowed front text.

@@ -39,17 +39,22 @@ public class GameInstaller : MonoInstaller<GameInstaller>
     public FurnitureRoot FurnitureRoot;
     public ItemSelectionScrollViewManager ItemSelectionScrollViewManager;
     public DoorAnimator DoorAnimator;
+    public KittenBoxAnimator KittenBox;
 
     public CustomerBehaviour CustomerPrefab;
     public ThoughtBubble ThoughtBubblePrefab;
     public VIPThoughtBubble VIPThoughtBubblePrefab;
     public CollectableUIBehaviour CollectableUIPrefab;
     public FloatyTextBehaviour FloatyTextPrefab;
+    public CatAnimator CatPrefab;
+    public KittenAnimator KittenPrefab;
 
     [Inject]
     GameLoadManager _gameLoadManager;
     [Inject]
     StatisticsManager _statisticsManager;
+    [Inject]
+    CatManager _catManager;
     [Inject]
     GamePauseManager _gamePauseManager;
 
@@ -71,6 +76,7 @@ public class GameInstaller : MonoInstaller<GameInstaller>
         Container.BindInstance<FurnitureRoot>(FurnitureRoot).AsSingle();
         Container.BindInstance<ItemSelectionScrollViewManager>(ItemSelectionScrollViewManager).AsSingle();
         Container.BindInstance<DoorAnimator>(DoorAnimator).AsSingle();
+        Container.BindInstance<KittenBoxAnimator>(KittenBox).AsSingle();
 
         Container.Bind<StartOfGameManager>().FromNew().AsSingle();
         Container.Bind<CatManager>().FromNew().AsSingle();
@@ -111,18 +117,23 @@ public class GameInstaller : MonoInstaller<GameInstaller>
         Container.BindFactory<VIPThoughtBubble, VIPThoughtBubble.Factory>().FromComponentInNewPrefab(VIPThoughtBubblePrefab).WithGameObjectName("VIPThoughtBubble");
         Container.BindFactory<CollectableUIBehaviour, CollectableUIBehaviour.Factory>().FromComponentInNewPrefab(CollectableUIPrefab).WithGameObjectName("CollectableUI");
         Container.BindFactory<FloatyTextBehaviour, FloatyTextBehaviour.Factory>().FromComponentInNewPrefab(FloatyTextPrefab).WithGameObjectName("FloatyText");
+        Container.BindFactory<CatAnimator, CatAnimator.Factory>().FromComponentInNewPrefab(CatPrefab).WithGameObjectName("Cat");
+        Container.BindFactory<KittenAnimator, KittenAnimator.Factory>().FromComponentInNewPrefab(KittenPrefab).WithGameObjectName("Kitten");
+        Container.BindFactory<CatAnimator, BehaviourBase, CatAI, CatAI.Factory>().FromNew();
         Container.BindFactory<KittenAnimator, KittenBehaviour, KittenAI, KittenAI.Factory>().FromNew();
     }
 
     /// <summary>
-    /// Once the scene's objects are up, the tracked events are listed, the world is loaded and the
-    /// game starts; from then on the world is saved whenever the game pauses.
+    /// Once the scene's objects are up, the tracked events are listed, the world is loaded, the
+    /// game starts and the world's cats and kitten come in; from then on the world is saved whenever
+    /// the game pauses.
     /// </summary>
     void Start()
     {
         _statisticsManager.SetupEventLists();
         _gamePauseManager.OnGamePaused += _gameLoadManager.SaveWorld;
         _gameLoadManager.LoadGame(StartableManager);
+        _catManager.CreateCatsAndKittenInWorld();
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace CatCafe.Tests
     /// <summary>Section E1–E5: animators, kitten, furniture, widgets, sprites.</summary>
     public class AnimatorTests : GameTest
     {
-        static T Get<T>(string path) => Scenes.Find(path).GetComponent<T>();
+        static T Get<T>(string path) => (Scenes.Find(path) ?? GameObject.Find(path)).GetComponent<T>();
         static Spine.TrackEntry Track(string skeleton, int track = 0) => Get<SkeletonAnimation>(skeleton).AnimationState.GetCurrent(track);
         static string Playing(string skeleton) => Track(skeleton)?.Animation.Name;
 
@@ -90,43 +90,64 @@ namespace CatCafe.Tests
             Assert.Null(Track("World/Cat/Skeleton", 1));
         }
 
-        [Fact]
-        public void KittenSprintsRestsThreeSecondsAndRetreatsWhenEventEnds()
+        /// <summary>
+        /// The world as it is now is saved, so the game's start (the first frame) loads it.
+        /// </summary>
+        void StartWithSavedWorld()
         {
-            EngineDriver.Run(0.1f);
-            var kittenEvent = new TimedEventInstance { EventType = TimedEventType.KittenEvent, IsEventActive = true };
-            Resolve<WorldManager>().World.TimedEvents.AddInstance(kittenEvent);
-            var behaviour = Get<KittenBehaviour>("World/Kitten");
-            Get<KittenAnimator>("World/Kitten").SetupAnimator("Calico");
-            KittenAI ai = Resolve<KittenAI.Factory>().Create(Get<KittenAnimator>("World/Kitten"), behaviour);
+            Resolve<GameLoadManager>().SaveWorld();
+            EngineDriver.Frame();
+        }
+
+        [Fact]
+        public void SavedCatComesInTickingWalksThenRestsAndSortsByItsY()
+        {
+            Resolve<WorldManager>().AddCat(new CatInstance { ItemID = "CAT_001", PositionX = 1f, PositionY = 2f });
+            Resolve<WorldManager>().AddCat(new CatInstance { ItemID = "CAT_002", Level = 0 });
+            StartWithSavedWorld();
+            Assert.Null(GameObject.Find("CAT_002"));
+            Assert.Equal(-2100, Get<MeshRenderer>("CAT_001/Skeleton/0").sortingOrder);
+            Assert.Equal("Stretch", Playing("CAT_001/Skeleton"));
+            CatAI ai = Assert.IsType<CatAI>(Get<BehaviourBase>("CAT_001").AI);
+
+            EngineDriver.Frame();
+            Assert.Equal(CatAction.MoveToPoint, ai.CurrentAction);
+            Assert.Equal(AnimationMode.Walking, Get<CatAnimator>("CAT_001").GetCurrentMode());
+            RunUntil(() => ai.CurrentAction == CatAction.Wait);
+            EngineDriver.Frame();
+            Assert.Equal(AnimationMode.Idle, Get<CatAnimator>("CAT_001").GetCurrentMode());
+            Assert.Equal(AnimatorBase.CalculateSortingOrderFromCoordinate(Get<BehaviourBase>("CAT_001").transform.position),
+                Get<MeshRenderer>("CAT_001/Skeleton/0").sortingOrder);
+        }
+
+        [Fact]
+        public void KittenComesOutOfItsBoxSprintsRestsThreeSecondsAndRetreatsWhenEventEnds()
+        {
+            Resolve<WorldManager>().World.TimedEvents.AddInstance(new TimedEventInstance { EventType = TimedEventType.KittenEvent, IsEventActive = true });
+            StartWithSavedWorld();
+            Assert.Equal("Kitten_Box_Open", Get<SpriteRenderer>("World/KittenBox/Sprite").sprite.name);
+            var behaviour = Get<KittenBehaviour>("Kitten");
+            KittenAI ai = Assert.IsType<KittenAI>(behaviour.AI);
             Scenes.Set(ai, "_sprintCount", 1);
 
-            EngineDriver.Run(0.1f);
+            EngineDriver.Frame();
             Assert.Equal(CatAction.MoveToPoint, ai.CurrentAction);
-            Assert.Equal("Run", Playing("World/Kitten/Skeleton"));
+            Assert.Equal("Run", Playing("Kitten/Skeleton"));
             RunUntil(() => ai.CurrentAction == CatAction.Wait);
             Assert.Equal((Vector2)behaviour.transform.position, ai.TargetPoint);
             EngineDriver.Run(2.8f);
-            Assert.Equal(AnimationMode.Idle, Get<KittenAnimator>("World/Kitten").GetCurrentMode());
+            Assert.Equal(AnimationMode.Idle, Get<KittenAnimator>("Kitten").GetCurrentMode());
             Assert.Equal(CatAction.Wait, ai.CurrentAction);
             EngineDriver.Run(0.3f);
             Assert.Equal(CatAction.MoveToPoint, ai.CurrentAction);
 
-            kittenEvent.IsEventActive = false;
+            Resolve<WorldManager>().GetTimedEventInstanceForEventType(TimedEventType.KittenEvent).IsEventActive = false;
             RunUntil(() => ai.CurrentAction == CatAction.Retreat);
             Assert.False(behaviour.DragEnabled);
-            Assert.Equal("Walk", Playing("World/Kitten/Skeleton"));
+            Assert.Equal("Walk", Playing("Kitten/Skeleton"));
             RunUntil(() => behaviour.HasReachedTarget);
             Assert.Equal(Vector3.zero, behaviour.transform.position);
-        }
-
-        [Fact]
-        public void KittenBoxOpensAndCloses()
-        {
-            var box = new KittenBoxAI(Get<KittenBoxAnimator>("World/KittenBox"), Get<BehaviourBase>("World/KittenBox"));
-            box.PlayOpenBoxAnimation();
-            Assert.Equal("Kitten_Box_Open", Get<SpriteRenderer>("World/KittenBox/Sprite").sprite.name);
-            box.PlayCloseBoxAnimation();
+            ((KittenBoxAI)Get<BehaviourBase>("World/KittenBox").AI).PlayCloseBoxAnimation();
             Assert.Equal("Kitten_Box_Closed", Get<SpriteRenderer>("World/KittenBox/Sprite").sprite.name);
         }
 

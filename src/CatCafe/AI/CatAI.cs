@@ -5,13 +5,14 @@ using CatCafe.Behaviours;
 using CatCafe.Enums;
 using CatCafe.Managers;
 using UnityEngine;
+using Zenject;
 using Random = UnityEngine.Random;
 
 namespace CatCafe.AI
 {
     /// <summary>
     /// Cat loop: while the action is Unsure a new one is picked; each action runs as a coroutine
-    /// on the behaviour and hands control back by setting Unsure.
+    /// on the behaviour and hands control back by setting Unsure. After each walk the cat rests.
     /// </summary>
     public class CatAI : AIBase
     {
@@ -86,7 +87,7 @@ namespace CatCafe.AI
             }
             else
             {
-                SetCurrentAction(FindRandomValidPoint() ? CatAction.MoveToPoint : CatAction.Wait);
+                SetCurrentAction(!_isTired && FindRandomValidPoint() ? CatAction.MoveToPoint : CatAction.Wait);
             }
         }
 
@@ -173,12 +174,14 @@ namespace CatCafe.AI
                 yield return 0;
             }
 
+            _isTired = true;
             CurrentAction = CatAction.Unsure;
         }
 
         private IEnumerator RunWaitThenDecide(float seconds)
         {
             yield return new WaitForSeconds(seconds);
+            _isTired = false;
             CurrentAction = CatAction.Unsure;
         }
 
@@ -208,6 +211,10 @@ namespace CatCafe.AI
             yield return new WaitForSeconds(3f);
             _scratchPost.IsReserved = false;
             CurrentAction = CatAction.Unsure;
+        }
+
+        public class Factory : Factory<CatAnimator, BehaviourBase, CatAI>
+        {
         }
     }
 }

@@ -317,7 +317,7 @@ namespace CatCafe.Animators
         public static int CalculateSortingOrderFromCoordinate(Vector2 position)
         {
             // Lower and further left sorts in front: y counts 1000 per unit, x 100. For example
-            // (1, 2) gives -1000 - 200 = -1200.
+            // (1, 2) gives -2000 - 100 = -2100.
             return -(int) (position.y * 1000f) - (int) (position.x * 100f);
         }
     }

@@ -5,6 +5,7 @@ using System.Linq;
 using Spine;
 using Spine.Unity;
 using UnityEngine;
+using Zenject;
 
 namespace CatCafe.Animators
 {
@@ -503,6 +504,10 @@ namespace CatCafe.Animators
                 LEarRenderer.sortingOrder =
                     CalculateSortingOrderFromCoordinate(baseTransform.position) + (LEarRendererOffset + _sortingLayerOffset);
             }
+        }
+
+        public class Factory : Factory<CatAnimator>
+        {
         }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Talbefen.Extensions;
+using Zenject;
 
 namespace CatCafe.Animators
 {
@@ -50,6 +51,10 @@ namespace CatCafe.Animators
                 HeadRenderer.sortingOrder = -(int)(transform.position.y * 100) + 1;
                 LEarRenderer.sortingOrder = -(int)(transform.position.y * 100) + 0;
             }
+        }
+
+        public class Factory : Factory<KittenAnimator>
+        {
         }
     }
 }

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zenject;
+using CatCafe.AI;
+using CatCafe.Animators;
 using CatCafe.Behaviours;
 using CatCafe.Data;
 using CatCafe.Enums;
@@ -11,7 +13,7 @@ namespace CatCafe.Managers
 {
     /// <summary>
     /// Cat upgrade costs and rewards, which grow with the level and the rarity, and whether any cat
-    /// in the world can be upgraded now.
+    /// in the world can be upgraded now; puts the cats and the kitten in the scene.
     /// </summary>
     public class CatManager
     {
@@ -22,12 +24,24 @@ namespace CatCafe.Managers
 
         DataManager _dataManager;
         WorldManager _worldManager;
+        CatAnimator.Factory _catFactory;
+        CatAI.Factory _catAIFactory;
+        KittenAnimator.Factory _kittenFactory;
+        KittenAI.Factory _kittenAIFactory;
+        KittenBoxAnimator _kittenBox;
 
         [Inject]
-        public void Initialise(DataManager dataManager, WorldManager worldManager)
+        public void Initialise(DataManager dataManager, WorldManager worldManager, CatAnimator.Factory catFactory,
+            CatAI.Factory catAIFactory, KittenAnimator.Factory kittenFactory, KittenAI.Factory kittenAIFactory,
+            KittenBoxAnimator kittenBox)
         {
             _dataManager = dataManager;
             _worldManager = worldManager;
+            _catFactory = catFactory;
+            _catAIFactory = catAIFactory;
+            _kittenFactory = kittenFactory;
+            _kittenAIFactory = kittenAIFactory;
+            _kittenBox = kittenBox;
         }
 
         /// <summary>
@@ -85,15 +99,43 @@ namespace CatCafe.Managers
         }
 
         /// <summary>
-        /// Makes sure the cat is in the world's save and puts an object for it in the scene.
+        /// Makes sure the cat is in the world's save and puts a copy of the cat prefab, named by its ID
+        /// and wearing the skin of that name, in the scene, driven by a CatAI.
         /// </summary>
         public void CreateCatInWorldFromInstance(CatInstance catInstance)
         {
             _worldManager.AddCat(catInstance);
-            BehaviourBase cat = new GameObject(catInstance.ItemID).AddComponent<BehaviourBase>();
+            CatAnimator animator = _catFactory.Create();
+            animator.name = catInstance.ItemID;
+            BehaviourBase cat = animator.GetComponent<BehaviourBase>();
             cat.transform.position = new Vector2(catInstance.PositionX, catInstance.PositionY);
             cat.ItemInstance = catInstance;
             catInstance.Behaviour = cat;
+            animator.SetupAnimator(catInstance.ItemID);
+            _catAIFactory.Create(animator, cat);
+        }
+
+        /// <summary>
+        /// At the game's start: the adopted cats of the loaded world come in and, while the kitten
+        /// event is on, the kitten comes out of its opened box.
+        /// </summary>
+        public void CreateCatsAndKittenInWorld()
+        {
+            foreach (CatInstance cat in _worldManager.GetAllCats().Where(c => c.Level > 0))
+            {
+                CreateCatInWorldFromInstance(cat);
+            }
+
+            TimedEventInstance kittenEvent = _worldManager.GetTimedEventInstanceForEventType(TimedEventType.KittenEvent);
+            if (kittenEvent != null && kittenEvent.IsEventActive)
+            {
+                new KittenBoxAI(_kittenBox, _kittenBox.GetComponent<BehaviourBase>()).PlayOpenBoxAnimation();
+                KittenAnimator kitten = _kittenFactory.Create();
+                KittenBehaviour behaviour = kitten.GetComponent<KittenBehaviour>();
+                behaviour.ItemInstance = new KittenInstance();
+                kitten.SetupAnimator("default");
+                _kittenAIFactory.Create(kitten, behaviour);
+            }
         }
 
         int RarityFactor(ItemRarity rarity)
