@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, OutQuad, InOutQuad, InBack, OutBack }
+    public enum Ease { Linear, InSine, OutSine, InOutSine, OutQuad, InOutQuad, InBack, OutBack }
 
     static class Easing
     {

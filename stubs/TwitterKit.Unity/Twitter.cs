@@ -17,7 +17,6 @@ namespace TwitterKit.Unity
     public class TwitterSession
     {
         public long id;
-        public string userName;
         public TwitterAuthToken authToken;
     }
 
@@ -31,8 +30,8 @@ namespace TwitterKit.Unity
         // player cancels the compose dialog; the player is signed in already.
         public static string StandInAccountName { get; set; }
         public static bool StandInCancelsCompose { get; set; }
-        public static void StandInLogIn(string userName) =>
-            Session = new TwitterSession { id = 20001, userName = userName, authToken = new TwitterAuthToken() };
+        public static void StandInLogIn() =>
+            Session = new TwitterSession { id = 20001, authToken = new TwitterAuthToken() };
         public static void StandInLogOut() => Session = null;
 
         public static void Init() { }
@@ -44,7 +43,7 @@ namespace TwitterKit.Unity
                 Later(() => failureCallback?.Invoke(new ApiError { message = "Login cancelled by the player" }));
                 return;
             }
-            StandInLogIn(StandInAccountName);
+            StandInLogIn();
             TwitterSession session = Session;
             Later(() => successCallback?.Invoke(session));
         }

@@ -11,10 +11,6 @@ namespace CatCafe.Data
         public string id;
         public long amount;
 
-        public UpgradeItemProxy()
-        {
-        }
-
         public UpgradeItemProxy(string id, long amount)
         {
             this.id = id;

@@ -10,13 +10,6 @@ namespace CatCafe.Events
 	{
 		public ShopEventArgs(string shopPackID, ShopItemInstance shopItem, TransactionReceiptInstance receipt)
 		{
-			ShopPackID = shopPackID;
-			ShopItem = shopItem;
-			PaymentReceipt = receipt;
 		}
-
-		public string ShopPackID { get; protected set; }
-		public ShopItemInstance ShopItem { get; protected set; }
-		public TransactionReceiptInstance PaymentReceipt { get; protected set; }
 	}
 }
