@@ -88,14 +88,15 @@ public static class Program
 
     /// <summary>
     /// A new object of the named type (any loaded type, "Name&lt;Arg&gt;" for a generic one) from the
-    /// constructor that takes that many arguments, optional ones left out.
+    /// constructor that takes that many arguments, else one whose optional ones are left out.
     /// </summary>
     static object Make(string typeName, string[] args)
     {
         string[] parts = typeName.TrimEnd('>').Split('<');
         Type type = parts.Length == 1 ? FindType(parts[0]) : FindType(parts[0] + "`1").MakeGenericType(FindType(parts[1]));
-        ConstructorInfo constructor = type.GetConstructors().First(c => args.Length <= c.GetParameters().Length
-            && args.Length >= c.GetParameters().Count(p => !p.IsOptional));
+        ConstructorInfo constructor = type.GetConstructors().Where(c => args.Length <= c.GetParameters().Length)
+            .OrderBy(c => c.GetParameters().Count(p => !p.IsOptional) == args.Length ? 0 : 1)
+            .First(c => args.Length >= c.GetParameters().Count(p => !p.IsOptional));
         return constructor.Invoke(Arguments(constructor.GetParameters(), args));
     }
 
