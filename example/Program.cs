@@ -60,7 +60,8 @@ public static class Program
     /// <summary>
     /// Invokes a public method the way a UI event or SendMessage does: "Component.Method" on the
     /// object at the path, on the scene's bound object of that type when the path is "@", or on a
-    /// kept object ("$NAME", "$" the last result), each argument converted to the parameter's type;
+    /// kept object ("$NAME", "$" the last result), each argument converted to the parameter's type
+    /// (optional ones may be left out);
     /// "@" with a static method calls it on the type. "GameObject.Method" calls the object itself;
     /// a field or property name reads it, or sets it to the one argument given.
     /// </summary>
@@ -73,7 +74,7 @@ public static class Program
             : path.StartsWith("$") ? Kept(path)
             : names[0] == "GameObject" ? Object(path) : Object(path).GetComponents<Component>().First(c => c.GetType().Name == names[0]);
         Type owner = isStatic ? type : target.GetType();
-        MethodInfo method = owner.GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+        MethodInfo method = owner.GetMethods().Where(m => m.Name == names[1]).OrderBy(m => m.GetParameters().Length).FirstOrDefault(m => Takes(m, args.Length));
         if (method != null) return _last = method.Invoke(target, Arguments(method.GetParameters(), args));
         FieldInfo field = owner.GetField(names[1], AnyMember);
         PropertyInfo property = field == null ? owner.GetProperty(names[1], AnyMember) ?? throw new MissingMemberException(owner.Name, names[1]) : null;
@@ -94,10 +95,16 @@ public static class Program
     {
         string[] parts = typeName.TrimEnd('>').Split('<');
         Type type = parts.Length == 1 ? FindType(parts[0]) : FindType(parts[0] + "`1").MakeGenericType(FindType(parts[1]));
-        ConstructorInfo constructor = type.GetConstructors().Where(c => args.Length <= c.GetParameters().Length)
-            .OrderBy(c => c.GetParameters().Count(p => !p.IsOptional) == args.Length ? 0 : 1)
-            .First(c => args.Length >= c.GetParameters().Count(p => !p.IsOptional));
+        ConstructorInfo constructor = type.GetConstructors().OrderBy(c => c.GetParameters().Count(p => !p.IsOptional) == args.Length ? 0 : 1)
+            .First(c => Takes(c, args.Length));
         return constructor.Invoke(Arguments(constructor.GetParameters(), args));
+    }
+
+    // Takes that many arguments, its optional parameters left out.
+    static bool Takes(MethodBase method, int count)
+    {
+        ParameterInfo[] parameters = method.GetParameters();
+        return count <= parameters.Length && count >= parameters.Count(p => !p.IsOptional);
     }
 
     static object[] Arguments(ParameterInfo[] parameters, string[] args)
@@ -142,13 +149,14 @@ public static class Program
         return JsonConvert.SerializeObject(value, new JsonSerializerSettings { ContractResolver = new DataOnly() });
     }
 
-    // Leaves out handlers and engine objects.
+    // Leaves out handlers, engine objects and the computed properties of values (a vector's normalized).
     class DataOnly : DefaultContractResolver
     {
         protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
         {
             JsonProperty property = base.CreateProperty(member, memberSerialization);
-            property.Ignored |= typeof(Delegate).IsAssignableFrom(property.PropertyType) || typeof(UnityEngine.Object).IsAssignableFrom(property.PropertyType);
+            property.Ignored |= typeof(Delegate).IsAssignableFrom(property.PropertyType) || typeof(UnityEngine.Object).IsAssignableFrom(property.PropertyType)
+                || member is PropertyInfo && member.DeclaringType.IsValueType;
             return property;
         }
     }

@@ -142,8 +142,12 @@ public class GameInstaller : MonoInstaller<GameInstaller>
     void OnApplicationPause(bool paused)
     {
         if (paused)
+        {
             _gamePauseManager.TriggerOnGamePaused();
+        }
         else
+        {
             _gamePauseManager.TriggerOnGameResumed();
+        }
     }
 }

@@ -160,37 +160,38 @@ namespace CatCafe.Tests
             return furniture;
         }
 
-        CatInstance CatWithAI()
+        // A cat of the game, made as adoption makes it, with its CatAI.
+        CatAI GameCat()
         {
-            CatAnimator animator = SetUpCat();
-            var behaviour = Get<BehaviourBase>("World/Cat");
-            new AIBase(animator, behaviour);
-            animator.SetFaceRight(false);
-            return new CatInstance { ItemID = "CAT_001", Behaviour = behaviour };
+            Resolve<CatManager>().CreateCatInWorldFromInstance(new CatInstance { ItemID = "CAT_001", Level = 1 });
+            return (CatAI)Get<BehaviourBase>("CAT_001").AI;
         }
 
         [Fact]
-        public void CatInBoxFacesRightPlaysBoxAnimationsAndSortsBetweenItsParts()
+        public void GameCatInBoxStaysAtItsSpotPlaysBoxAnimationsAndSortsBetweenItsParts()
         {
             var box = SetUpFurniture<InteractiveBox>("Box");
             Scenes.Find("World/Furniture/Box").transform.position = new Vector2(1f, 2f);
-            CatInstance cat = CatWithAI();
-            box.StartCatInteraction(cat);
+            CatAI ai = GameCat();
+            ai.UseFurniture(box);
             EngineDriver.Frame();
-            var catAnimator = Get<CatAnimator>("World/Cat");
-            Assert.True(catAnimator.GetIsFacingRight());
-            Assert.Equal("Int_Box_Pre", Playing("World/Cat/Skeleton"));
-            Assert.Equal("Int_Box_Idle", Track("World/Cat/Skeleton").Next.Animation.Name);
+            Assert.True(Get<CatAnimator>("CAT_001").GetIsFacingRight());
+            Assert.Equal("Int_Box_Pre", Playing("CAT_001/Skeleton"));
+            Assert.Equal("Int_Box_Idle", Track("CAT_001/Skeleton").Next.Animation.Name);
             Assert.Equal("Int_Box_Pre", Playing("World/Furniture/Box/FurnitureRenderer/FurnitureSkeleton"));
-            Assert.False(Get<SpriteRenderer>("World/Cat/Shadow").enabled);
-            Assert.Equal(-2099, Get<MeshRenderer>("World/Cat/Skeleton/0").sortingOrder);
+            Assert.False(Get<SpriteRenderer>("CAT_001/Shadow").enabled);
+            Assert.Equal(-2099, Get<MeshRenderer>("CAT_001/Skeleton/0").sortingOrder);
             Assert.Equal(-2095, Get<SkeletonAnimation>("World/Furniture/Box/FurnitureRenderer/FurnitureSkeleton")
                 .GetComponent<Spine.Unity.Modules.SkeletonRenderSeparator>().partsRenderers[1].MeshRenderer.sortingOrder);
+            EngineDriver.Run(6f);
+            Assert.Equal(Scenes.Find("World/Furniture/Box/Interaction").transform.position, Get<BehaviourBase>("CAT_001").transform.position);
+            Assert.Equal(CatAction.UpOnSurface, ai.CurrentAction);
+            Assert.Equal("Int_Box_Idle", Playing("CAT_001/Skeleton"));
 
             box.StopCatInteraction();
-            EngineDriver.Frame();
-            Assert.True(Get<SpriteRenderer>("World/Cat/Shadow").enabled);
-            Assert.False(box.IsInteractingWithCat);
+            EngineDriver.Run(0.1f);
+            Assert.True(Get<SpriteRenderer>("CAT_001/Shadow").enabled);
+            Assert.NotEqual(CatAction.UpOnSurface, ai.CurrentAction);
         }
 
         [Fact]
@@ -202,20 +203,21 @@ namespace CatCafe.Tests
             Assert.Equal("Commercial", Playing(tvSkeleton));
             tv.ToggleCommercial();
             Assert.Equal("Off", Playing(tvSkeleton));
-            CatInstance cat = CatWithAI();
-            tv.StartCatInteraction(cat);
+            CatAI ai = GameCat();
+            ai.UseFurniture(tv);
             EngineDriver.Frame();
-            Assert.Equal("Int_Tv", Playing("World/Cat/Skeleton"));
+            Assert.Equal("Int_Tv", Playing("CAT_001/Skeleton"));
             Assert.Equal("Commercial", Playing(tvSkeleton));
             tv.StopCatInteraction();
             Assert.Equal("Off", Playing(tvSkeleton));
 
             var butterfly = SetUpFurniture<InteractiveButterfly>("Butterfly");
             Assert.Equal("Gothic", butterfly.SkeletonAnimation.Skeleton.Skin.Name);
-            butterfly.StartCatInteraction(cat);
+            Get<CatAnimator>("CAT_001").SetFaceRight(false);
+            ai.UseFurniture(butterfly);
             EngineDriver.Frame();
-            Assert.True(Get<CatAnimator>("World/Cat").GetIsFacingRight());
-            Assert.Equal("Int_Butterfly", Playing("World/Cat/Skeleton"));
+            Assert.True(Get<CatAnimator>("CAT_001").GetIsFacingRight());
+            Assert.Equal("Int_Butterfly", Playing("CAT_001/Skeleton"));
         }
 
         [Fact]

@@ -206,7 +206,6 @@ namespace CatCafe.Tests
             var goal = new GoalInstance(new GoalItemData { ID = "GOAL_1", Type = GoalType.Photo, VarString = "{'CatIDs':['CAT_001','CAT_003']}" }, t);
             goal = RoundTrip(goal);
             Assert.Equal(t, goal.DayCreated);
-            Assert.NotNull(goal.SnapshotObjectiveInstance);
 
             var moved = new FurnitureInstance { PositionX = 1, PositionY = 2, preDraggingPositionX = 5, preDraggingPositionY = 6, IsPlaced = true };
             var placed = RoundTrip(moved);

@@ -3,6 +3,7 @@ using System.Linq;
 using CatCafe.Animators;
 using CatCafe.Behaviours;
 using CatCafe.Enums;
+using CatCafe.Instances;
 using CatCafe.Managers;
 using UnityEngine;
 using Zenject;
@@ -210,6 +211,33 @@ namespace CatCafe.AI
             Animator.SetMode(AnimationMode.Scratching);
             yield return new WaitForSeconds(3f);
             _scratchPost.IsReserved = false;
+            CurrentAction = CatAction.Unsure;
+        }
+
+        /// <summary>
+        /// The cat's side of a furniture interaction: it stops at the furniture's interaction spot and
+        /// keeps the furniture's poses, with no ticks of its own and no other action, until the
+        /// interaction stops.
+        /// </summary>
+        public void UseFurniture(InteractiveFurnitureAnimatorBase furniture)
+        {
+            SetCurrentAction(CatAction.UpOnSurface);
+            _currentRunningCoroutine = Behaviour.StartCoroutine(RunFurnitureInteraction(furniture));
+        }
+
+        private IEnumerator RunFurnitureInteraction(InteractiveFurnitureAnimatorBase furniture)
+        {
+            Behaviour.StopMoving();
+            Behaviour.transform.position = furniture.FurnitureInteraction.transform.position;
+            Animator.DisableAnimatorTicks();
+            furniture.StartCatInteraction((CatInstance)Behaviour.ItemInstance);
+            while (furniture.IsInteractingWithCat)
+            {
+                yield return 0;
+            }
+
+            Animator.ResumeCoroutines();
+            Animator.SetMode(AnimationMode.Idle);
             CurrentAction = CatAction.Unsure;
         }
 

@@ -19,6 +19,7 @@ namespace CatCafe.UI.Panel
         public Text FurnitureText;
 
         [Inject] private InventoryManager _inventoryManager;
+        [Inject] private DataManager _dataManager;
         [Inject] private StartableManager _startableManager;
         private AnimatedProgressBar _xpBar;
 
@@ -41,13 +42,15 @@ namespace CatCafe.UI.Panel
         }
 
         /// <summary>
-        /// Also called when XP changes: the XP bar shows the XP as a share of the next level's need,
-        /// full once there is no next level.
+        /// Also called when XP changes: the XP bar shows how far the XP has come from the level
+        /// reached toward the next level's need, full once there is no next level.
         /// </summary>
         public void GameStarted()
         {
             LevelData next = _inventoryManager.GetNextLevel();
-            _xpBar.StaticBar.fillAmount = next == null ? 1f : (float)_inventoryManager.GetCurrency(Currency.XP) / next.XP;
+            LevelData reached = _dataManager.LevelDB.GetByID(_inventoryManager.GetPlayerLevel().ToString());
+            long from = reached == null ? 0 : reached.XP;
+            _xpBar.StaticBar.fillAmount = next == null ? 1f : (float)(_inventoryManager.GetCurrency(Currency.XP) - from) / (next.XP - from);
         }
     }
 }
