@@ -68,6 +68,21 @@ namespace CatCafe.Tests
         }
 
         [Fact]
+        public void CustomerEntryWaitsForTheRunningLoader()
+        {
+            var log = new List<string>();
+            Installer.enabled = false;
+            CoroutineRunner runner = Resolve<CoroutineRunner>();
+            runner.AddCoroutineToLoad(Step(log, "a"));
+            EngineDriver.Run(0.05f);
+            runner.StartLoadingCustomerToEnter(Step(log, "customer"));
+            EngineDriver.Run(0.05f);
+            Assert.Equal(new[] { "a start" }, log);
+            EngineDriver.Run(0.5f);
+            Assert.Equal(new[] { "a start", "a end", "customer start", "customer end" }, log);
+        }
+
+        [Fact]
         public void OnlyOneCustomerEntryIsHeldUntilCleared()
         {
             var log = new List<string>();
