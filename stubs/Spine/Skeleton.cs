@@ -116,8 +116,6 @@ namespace Spine
             Slots = data.Slots.Select(s => new Slot(s)).ToList();
         }
 
-        public Bone FindBone(string name) => Bones.FirstOrDefault(b => b.Data.Name == name);
-
         // A slot the placeholder data lacks is added, so named slots always exist.
         public Slot FindSlot(string name)
         {

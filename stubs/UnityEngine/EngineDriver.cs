@@ -51,6 +51,11 @@ namespace UnityEngine
             Engine.StepCoroutines();
             Send(live, "LateUpdate");
             OnFrame?.Invoke(Time.deltaTime);
+            if (_unloading)
+            {
+                _unloading = false;
+                foreach (GameObject g in Engine.Objects.Where(g => g.transform._parent == null && !g._keptOnLoad).ToList()) Object.Destroy(g);
+            }
             Engine.FlushDestroy();
         }
 
@@ -90,12 +95,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>As a scene load: every root object goes at the end of the frame, but those kept with
-        /// DontDestroyOnLoad.</summary>
-        public static void UnloadScene()
-        {
-            foreach (GameObject g in Engine.Objects.Where(g => g.transform._parent == null && !g._keptOnLoad).ToList()) Object.Destroy(g);
-        }
+        /// <summary>As a scene load: every root object goes at the end of the next frame, those made in that
+        /// frame too, but those kept with DontDestroyOnLoad.</summary>
+        public static void UnloadScene() => _unloading = true;
+
+        private static bool _unloading;
 
         /// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
         public static void PressKey(KeyCode key) => Input.Pressed.Add(key);

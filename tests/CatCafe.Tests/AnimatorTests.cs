@@ -192,6 +192,10 @@ namespace CatCafe.Tests
             EngineDriver.Run(0.1f);
             Assert.True(Get<SpriteRenderer>("CAT_001/Shadow").enabled);
             Assert.NotEqual(CatAction.UpOnSurface, ai.CurrentAction);
+            RunUntil(() => ai.CurrentAction == CatAction.Wait);
+            EngineDriver.Frame();
+            Assert.Equal(AnimatorBase.CalculateSortingOrderFromCoordinate(Get<BehaviourBase>("CAT_001").transform.position),
+                Get<MeshRenderer>("CAT_001/Skeleton/0").sortingOrder);
         }
 
         [Fact]
@@ -208,16 +212,18 @@ namespace CatCafe.Tests
             EngineDriver.Frame();
             Assert.Equal("Int_Tv", Playing("CAT_001/Skeleton"));
             Assert.Equal("Commercial", Playing(tvSkeleton));
-            tv.StopCatInteraction();
-            Assert.Equal("Off", Playing(tvSkeleton));
-
             var butterfly = SetUpFurniture<InteractiveButterfly>("Butterfly");
             Assert.Equal("Gothic", butterfly.SkeletonAnimation.Skeleton.Skin.Name);
             Get<CatAnimator>("CAT_001").SetFaceRight(false);
+            tv.StopCatInteraction();
+            Assert.Equal("Off", Playing(tvSkeleton));
+            // Handed on in the frame the TV stops.
             ai.UseFurniture(butterfly);
             EngineDriver.Frame();
             Assert.True(Get<CatAnimator>("CAT_001").GetIsFacingRight());
             Assert.Equal("Int_Butterfly", Playing("CAT_001/Skeleton"));
+            EngineDriver.Run(1f);
+            Assert.Equal(CatAction.UpOnSurface, ai.CurrentAction);
         }
 
         [Fact]
@@ -253,7 +259,7 @@ namespace CatCafe.Tests
             Assert.True(text.activeSelf);
             Assert.Equal("Mittens", text.transform.Find("ShadowText").GetComponent<TextMesh>().text);
 
-            Spine.Bone bone = Get<SkeletonAnimation>("World/Cat/Skeleton").Skeleton.FindBone("root");
+            Spine.Bone bone = Get<SkeletonAnimation>("World/Cat/Skeleton").Skeleton.Bones.Find(b => b.Data.Name == "root");
             bone.X = 0.5f;
             tag.StartFollowBehaviour(Get<BehaviourBase>("World/Cat"), bone, new Vector2(0f, 1f));
             EngineDriver.Frame();

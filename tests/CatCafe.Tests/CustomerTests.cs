@@ -76,6 +76,9 @@ namespace CatCafe.Tests
             Assert.Equal(new Vector2(customer.PositionX, customer.PositionY), position);
             Assert.True(Resolve<WorldBounds>().IsPointInBounds(position));
             Assert.Equal(customer.RandomCustomerInstance.FirstName, Arrived.transform.Find("NameTag/FrontText").GetComponent<TextMesh>().text);
+            Resolve<FurnitureManager>().SetFurnitureMode(true);
+            Resolve<FurnitureManager>().SetFurnitureMode(false);
+            Assert.True(Arrived.transform.Find("NameTag/FrontText").gameObject.activeSelf);
             Assert.True(Vector2.Distance(GameObject.Find("ThoughtBubble").transform.position, position) < 0.1f);
         }
 

@@ -136,6 +136,9 @@ namespace CatCafe.Tests
             Assert.Equal("LEVEL 2", TextAt("UI/ModalDialogues/LevelUp/Container/Level"));
             Assert.Equal("1 HC", TextAt("UI/ModalDialogues/LevelUp/Container/Boxes/Box2/ItemName"));
             Assert.Equal("Unlocks at level 10", TextAt("World/WorldBoundary/LockBehaviour/Canvas/LevelText"));
+            inventory.ModifyCurrency(Currency.XP, 10000);
+            Assert.Equal(10, inventory.GetPlayerLevel());
+            Assert.False(Scenes.Find("World/WorldBoundary/LockBehaviour/Canvas").activeSelf);
         }
 
         [Fact]

@@ -132,6 +132,19 @@ namespace CatCafe.Tests
         }
 
         [Fact]
+        public void TwoLoadsInARowLeaveOnlyTheLastScenesObjects()
+        {
+            Resolve<WorldManager>().AddCat(new CatInstance { ItemID = "CAT_001", Level = 1 });
+            Resolve<GameLoadManager>().SaveWorld();
+            // Each scene left makes the saved cat as it starts, in its last frame.
+            Scenes.LoadGame();
+            Scenes.LoadGame();
+            EngineDriver.Frame();
+            GameObject.Find("CAT_001").name = "Counted";
+            Assert.Null(GameObject.Find("CAT_001"));
+        }
+
+        [Fact]
         public void AnUnfinishedGoalOfTheSavedWorldMovesFromTheStart()
         {
             Resolve<WorldManager>().World.Goals.AddInstance(new GoalInstance { EventType = TrackedEvent.BioOpened, Amount = 3 });

@@ -221,6 +221,8 @@ namespace CatCafe.AI
         /// </summary>
         public void UseFurniture(InteractiveFurnitureAnimatorBase furniture)
         {
+            // A piece that stopped in this frame still has its run going: it stops here too.
+            CurrentAction = CatAction.Unsure;
             SetCurrentAction(CatAction.UpOnSurface);
             _currentRunningCoroutine = Behaviour.StartCoroutine(RunFurnitureInteraction(furniture));
         }
@@ -230,12 +232,17 @@ namespace CatCafe.AI
             Behaviour.StopMoving();
             Behaviour.transform.position = furniture.FurnitureInteraction.transform.position;
             Animator.DisableAnimatorTicks();
+            // The cat sorts by its own position until a piece gives it the piece's depth, and again after.
+            Animator.ReferenceBehaviour = null;
+            Animator.ResetRendererSortingOrders();
             furniture.StartCatInteraction((CatInstance)Behaviour.ItemInstance);
             while (furniture.IsInteractingWithCat)
             {
                 yield return 0;
             }
 
+            Animator.ReferenceBehaviour = null;
+            Animator.ResetRendererSortingOrders();
             Animator.ResumeCoroutines();
             Animator.SetMode(AnimationMode.Idle);
             CurrentAction = CatAction.Unsure;

@@ -122,6 +122,7 @@ namespace CatCafe.Managers
             CustomerNameRenderer nameTag = behaviour.GetComponentInChildren<CustomerNameRenderer>();
             nameTag.SetText(GetCustomerName(customer));
             nameTag.SetToVIPTag(customer.IsVIPInstance);
+            nameTag.TryShow();
             return new CustomerAI(animator, behaviour);
         }
 
