@@ -59,6 +59,7 @@ public class SoftGuidanceHint : MonoBehaviour {
         if (gameObject.activeSelf)
         {
             StopAllCoroutines();
+            _pulseRoutine = null;
             StartCoroutine(Bounce(delay));
         }
     }
@@ -73,6 +74,9 @@ public class SoftGuidanceHint : MonoBehaviour {
         StopAllCoroutines();
         _pulseRoutine = StartCoroutine(Pulse(delay));
     }
+
+    // Deactivating stops every coroutine, the pulse too.
+    private void OnDisable() => _pulseRoutine = null;
 
     /// <summary>
     /// Killing tweens before the fade stops a running fade-in or size tween from overriding the

@@ -279,6 +279,7 @@ namespace CatCafe.Tests
             Assert.Equal("ITEM_002", sprites.GetSpriteForUpgradeItemID("ITEM_002").name);
             Assert.Equal("FURN_018", sprites.GetPreviewSpriteForFurnitureID("FURN_018").name);
             Assert.Equal("Tap", sprites.GetSpriteForGoalHelpSpriteName("Tap").name);
+            Assert.Equal("Token_06", Resolve<ResourceManager>().GetSpriteFromEnum(sprites.CurrencyToTieredShopSpriteType[Currency.Tokens][5]).name);
         }
     }
 }

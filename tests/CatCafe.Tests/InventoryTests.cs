@@ -79,6 +79,19 @@ namespace CatCafe.Tests
             hint.Stop();
             EngineDriver.Run(0.2f);
             Assert.Equal(0f, Hint().color.a);
+
+            // A pulse stopped by a bounce or by deactivating starts again.
+            hint.StartPulse(0);
+            hint.StartBounce(0);
+            hint.StartPulse(0);
+            EngineDriver.Run(0.2f);
+            Assert.InRange(Hint().rectTransform.sizeDelta.x, 51f, 99f);
+            hint.gameObject.SetActive(false);
+            hint.gameObject.SetActive(true);
+            EngineDriver.Run(2f);
+            hint.StartPulse(0);
+            EngineDriver.Run(0.2f);
+            Assert.InRange(Hint().rectTransform.sizeDelta.x, 51f, 99f);
         }
 
         [Fact]

@@ -210,8 +210,10 @@ namespace CatCafe.Tests
             var moved = new FurnitureInstance { PositionX = 1, PositionY = 2, preDraggingPositionX = 5, preDraggingPositionY = 6, IsPlaced = true };
             var placed = RoundTrip(moved);
             moved.IsPlaced = false;
+            var neverDragged = RoundTrip(moved);
+            moved.HasPreDragPosition = true;
             var unplaced = RoundTrip(moved);
-            Assert.Equal((5f, 6f, 1f, 2f), (unplaced.PositionX, unplaced.PositionY, placed.PositionX, placed.PositionY));
+            Assert.Equal((5f, 6f, 1f, 2f, 1f, 2f), (unplaced.PositionX, unplaced.PositionY, placed.PositionX, placed.PositionY, neverDragged.PositionX, neverDragged.PositionY));
         }
 
         [Fact]

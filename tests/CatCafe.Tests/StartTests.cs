@@ -33,6 +33,14 @@ namespace CatCafe.Tests
             EngineDriver.Run(0.5f);
             Assert.True(startable.IsGameStarted());
             Assert.True(counter.Ticks > 0);
+
+            // Unregistered and registered again in one frame, it keeps ticking.
+            startable.UnregisterForTickUpdates(counter);
+            startable.RegisterForTickUpdates(counter);
+            EngineDriver.Run(0.1f);
+            int ticks = counter.Ticks;
+            EngineDriver.Run(0.1f);
+            Assert.True(counter.Ticks > ticks);
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace CatCafe.Tests
             EngineDriver.Run(0.5f);
             Transform edge = Scenes.Find("World/WorldBoundary").transform;
             Text label = Scenes.Find("World/WorldBoundary/LockBehaviour/Canvas/LevelText").GetComponent<Text>();
-            Assert.Equal(HalfView + 0.5f, edge.position.x, 3);
+            Assert.Equal(2 * HalfView + 0.5f, edge.position.x, 3);
             Assert.Equal("Unlocks at level 5", label.text);
 
             Resolve<WorldManager>().GetInventory().Level = 5;

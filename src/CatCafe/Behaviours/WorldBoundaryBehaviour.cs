@@ -81,7 +81,7 @@ namespace CatCafe.Behaviours
 			}
 			else
 			{
-				transform.position = new Vector2(area.center.x + (cameraSize.x / 1) + (cameraMargin / 2), 0);
+				transform.position = new Vector2(area.center.x + (cameraSize.x * 2) + (cameraMargin / 2), 0);
 			}
 		}
 	}

@@ -34,10 +34,8 @@ namespace CatCafe.Instances
             base.OnBeforeSerialize();
 
             // if we aren't placed in the environment, still save the preDraggingPos to the PosX / PosY
-            if (!IsPlaced)
+            if (!IsPlaced && HasPreDragPosition)
             {
-                // HasPreDragPosition is not checked here. The pre-drag values are copied as they
-                // are.
                 PositionX = preDraggingPositionX;
                 PositionY = preDraggingPositionY;
             }

@@ -209,9 +209,9 @@ namespace CatCafe.Instances
                 CurrentDay = DateTime.FromBinary(_currentDayProxy);
             }
 
-            // Only the day of the year is compared, not the year. A saved day 69 is kept whenever
-            // today is also day 69. Any other day resets CurrentDay to local midnight today.
-            if (CurrentDay.DayOfYear != DateTime.Today.DayOfYear)
+            // A saved day is kept only when it is today. Any other day resets CurrentDay to local
+            // midnight today.
+            if (CurrentDay.Date != DateTime.Today)
             {
                 CurrentDay = DateTime.Today;
             }

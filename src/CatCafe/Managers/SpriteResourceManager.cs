@@ -120,6 +120,7 @@ namespace CatCafe.Managers
             { IconSpriteType.ShopTokens2,                        new SpriteToAtlasStorage("Currencies", "Token_03") },
             { IconSpriteType.ShopTokens3,                        new SpriteToAtlasStorage("Currencies", "Token_04") },
             { IconSpriteType.ShopTokens4,                        new SpriteToAtlasStorage("Currencies", "Token_05") },
+            { IconSpriteType.ShopTokens5,                        new SpriteToAtlasStorage("Currencies", "Token_06") },
             { IconSpriteType.SinglePawPrint,                     new SpriteToAtlasStorage("Minigames", "Paw_Single") },
             { IconSpriteType.SinglePawPrint_LowRes,              new SpriteToAtlasStorage("Minigames", "Paw_Single_LowRes") },
             { IconSpriteType.CoffeeSpillBig,                     new SpriteToAtlasStorage("Minigames", "SpillBig") },

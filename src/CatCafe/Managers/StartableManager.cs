@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 using UnityEngine;
 using Zenject;
@@ -77,6 +78,7 @@ namespace CatCafe.Managers
         /// frame queues the tickable twice.
         /// </summary>
         public void RegisterForTickUpdates( IGameTickable tickable ) {
+            _tickablesToRemove = new Queue<IGameTickable>( _tickablesToRemove.Where( t => t != tickable ) );
             if( !_tickables.Contains( tickable ) ) { 
                 _tickablesToAdd.Enqueue( tickable );
                 _hasChanges = true;
@@ -84,6 +86,7 @@ namespace CatCafe.Managers
         }
 
         public void UnregisterForTickUpdates( IGameTickable tickable ) {
+            _tickablesToAdd = new Queue<IGameTickable>( _tickablesToAdd.Where( t => t != tickable ) );
             _tickablesToRemove.Enqueue( tickable );
             _hasChanges = true;
         }
@@ -93,8 +96,7 @@ namespace CatCafe.Managers
                 while( _tickablesToAdd.Count > 0 ) {
                     _tickables.Add( _tickablesToAdd.Dequeue() );
                 }
-                // Removals are applied after additions, so a tickable registered and then
-                // unregistered in the same frame ends up removed.
+                // Each call drops the other's pending change, so the last call in a frame wins.
                 while( _tickablesToRemove.Count > 0 ) {
                     _tickables.Remove( _tickablesToRemove.Dequeue() );
                 }

@@ -232,6 +232,10 @@ namespace CatCafe.UI.CatInventory
 			}
 			else
 			{
+				// A stopped erase may have left the paw over the icon, so it goes back up.
+				_catPaw.transform.DOKill();
+				_catPaw.transform.DORotate(Vector3.zero, 0.15f);
+				_catPaw.transform.DOLocalMove(new Vector3(0, -175, 0), 0.15f);
 				this.SetNewIcon(this._currentIcon);
 			}
 		}
