@@ -135,6 +135,12 @@ namespace Talbefen.Extensions.Social
 				{
 					Thread.Sleep(500);
 				}
+
+				// A failed load leaves no bytes; nothing is written then.
+				if (www.bytes.Length == 0)
+				{
+					throw new IOException("Nothing loaded");
+				}
 				
 				using (FileStream sw = new FileStream(destFile, FileMode.Create))
 				{

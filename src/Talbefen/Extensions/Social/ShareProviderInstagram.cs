@@ -53,6 +53,7 @@ namespace Talbefen.Extensions.Social
 			}
 
 			// If we get this far then file couldn't be opened.
+			TriggerResultCallback(ShareResult.SourceFileError, "Unable to open image file");
 			return false;
 		}
 
@@ -90,7 +91,7 @@ namespace Talbefen.Extensions.Social
                 // reports each result more than once.
                 _feedbackObject.OnResultReceived += HandleOnResultReceived;
 
-                TalbefenInstagramSetUnityCallback(_feedbackObject.name, "OnResultCallback");
+                TalbefenInstagramSetUnityCallback("OnResultCallback", _feedbackObject.name);
             }
         }
 

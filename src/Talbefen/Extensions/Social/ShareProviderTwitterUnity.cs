@@ -74,6 +74,7 @@ namespace Talbefen.Extensions.Social
 		    }
 
 			// If we get this far then file couldn't be opened.
+		    TriggerResultCallback(ShareResult.SourceFileError, "Unable to open image file");
 		    return false;
 		}
 
