@@ -108,7 +108,7 @@ namespace CatCafe.Tests
             Scenes.LoadLogin();
             var box = Scenes.Find("UI/LoginMessageBox").GetComponent<ModalDialogueLoginScreen>();
             int accepted = 0;
-            box.Show("Oops", "No connection", () => { accepted++; box.Show("Retry", "Try again", null, false, false); }, true, true);
+            box.Show("Oops", "No connection", () => { accepted++; box.Show("Retry", "Try again", () => accepted += 10, false, false); }, true, true);
             Assert.True(Scenes.Find("UI/LoginMessageBox/ErrorBackground").activeSelf);
             Assert.False(Scenes.Find("UI/LoginMessageBox/ModalBackground").activeSelf);
             EngineDriver.Tap(Scenes.Find("UI/LoginMessageBox/AcceptButton"));
@@ -117,6 +117,8 @@ namespace CatCafe.Tests
             Assert.Equal("Retry", TextAt("UI/LoginMessageBox/Title"));
             Assert.True(Scenes.Find("UI/LoginMessageBox/ModalBackground").activeSelf);
             Assert.False(Scenes.Find("UI/LoginMessageBox/CancelButton").activeSelf);
+            EngineDriver.Tap(Scenes.Find("UI/LoginMessageBox/AcceptButton"));
+            Assert.Equal(11, accepted);
         }
 
         [Fact]

@@ -47,9 +47,9 @@ namespace CatCafe.UI.Effects {
 
         public void SkipAnimation(float finalPercentage) {
             StaticBar.DOComplete();
-            // Kills any running fill tween first so the final value written next is not
-            // overwritten.
-            StopCoroutine(AnimateProgressBarOverTime(0f, 0f, 0f));
+            // Stops the running fill coroutine so it does not go on after the final value written
+            // next.
+            StopAllCoroutines();
             StaticBar.fillAmount = finalPercentage;
             StaticBar.color = StaticBar.color;
         }

@@ -122,6 +122,7 @@ namespace CatCafe.UI.ModalDialogue
                 // Fading to zero over zero seconds hides every bulb before its delayed start.
                 glow.DOFade(0, 0);
                 var seq = DOTween.Sequence();
+                _activeSequences.Add(seq);
                 // Delays step by 0.7 / 3.5 = 0.2 seconds and wrap every 3.5 bulbs, for example
                 // bulb 4 waits 0.3 + 0.2 * 0.5 = 0.4 seconds, so the glow appears to chase around
                 // the ring.
@@ -133,8 +134,8 @@ namespace CatCafe.UI.ModalDialogue
                         .Append(glow.DOFade(0.0f, fadeOutTime))
                         .AppendInterval( offTime)
                         .SetLoops(-1);
-                    // Only the looping sequences are tracked; a start delay still pending when the
-                    // panel closes is not in this list.
+                    // The start delays are tracked too, so one still pending when the panel closes
+                    // is killed with the loops.
                     _activeSequences.Add(seq2);
                 });
                 count++;

@@ -61,26 +61,28 @@ namespace CatCafe.UI.ModalDialogue
 
         public void AcceptModalDialogue()
         {
-            // Hiding before the callback lets it open this same box again; the clearing below then
-            // wipes any actions that call just set.
+            // Hiding and clearing before the callback lets it open this same box again with new
+            // actions.
+            Action onAcceptAction = _onAcceptAction;
             gameObject.SetActive(false);
-            if (_onAcceptAction != null)
-            {
-                _onAcceptAction();
-            }
             _onAcceptAction = null;
             _onCancelAction = null;
+            if (onAcceptAction != null)
+            {
+                onAcceptAction();
+            }
         }
         
         public void CancelModalDialogue()
         {
+            Action onCancelAction = _onCancelAction;
             gameObject.SetActive(false);
-            if (_onCancelAction != null)
-            {
-                _onCancelAction();
-            }
             _onAcceptAction = null;
             _onCancelAction = null;
+            if (onCancelAction != null)
+            {
+                onCancelAction();
+            }
         }
         
         private void OnEnable()
