@@ -3,8 +3,8 @@ using UnityEngine;
 namespace CatCafe
 {
 	/// <summary>
-	/// Outlines the object's RectTransform, taking width and height from its rect each frame; the
-	/// object must carry a RectTransform.
+	/// Outlines the object's RectTransform, taking width and height from its rect each frame while
+	/// AutoUpdate is on; the object must carry a RectTransform.
 	/// </summary>
 	public class DebugRectangle : DebugShape {
 		

@@ -11,11 +11,14 @@ namespace CatCafe
 		public bool AutoUpdate = true;
 		
 		/// <summary>
-		/// UpdateShape runs first so DrawShape always uses values refreshed this frame.
+		/// With AutoUpdate on, UpdateShape runs first so DrawShape uses values refreshed this frame.
 		/// </summary>
 		void Update()
 		{
-			UpdateShape();
+			if (AutoUpdate)
+			{
+				UpdateShape();
+			}
 			DrawShape();
 		}
 		

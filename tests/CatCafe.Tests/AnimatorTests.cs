@@ -258,9 +258,26 @@ namespace CatCafe.Tests
             Resolve<SnapshotModeManager>().ExitSnapshotMode();
             Assert.True(text.activeSelf);
             Assert.Equal("Mittens", text.transform.Find("ShadowText").GetComponent<TextMesh>().text);
+            // The mode still on, or the disabled flag, keeps the tag hidden when a mode ends.
+            Resolve<SnapshotModeManager>().EnterSnapshotMode();
+            Resolve<FurnitureManager>().SetFurnitureMode(true);
+            Resolve<FurnitureManager>().SetFurnitureMode(false);
+            Assert.False(text.activeSelf);
+            Resolve<FurnitureManager>().SetFurnitureMode(true);
+            Resolve<SnapshotModeManager>().ExitSnapshotMode();
+            Assert.False(text.activeSelf);
+            tag.SetWidgetDisabled(true);
+            Resolve<FurnitureManager>().SetFurnitureMode(false);
+            Assert.False(text.activeSelf);
 
             Spine.Bone bone = Get<SkeletonAnimation>("World/Cat/Skeleton").Skeleton.Bones.Find(b => b.Data.Name == "root");
             bone.X = 0.5f;
+            // A hidden tag starts no follow, so no coroutine error is logged.
+            List<string> logs = Logs();
+            tag.gameObject.SetActive(false);
+            tag.StartFollowBehaviour(Get<BehaviourBase>("World/Cat"), bone, new Vector2(0f, 1f));
+            Assert.Empty(logs);
+            tag.gameObject.SetActive(true);
             tag.StartFollowBehaviour(Get<BehaviourBase>("World/Cat"), bone, new Vector2(0f, 1f));
             EngineDriver.Frame();
             Assert.Equal(new Vector3(1.5f, 3f, 0f), tag.transform.position);

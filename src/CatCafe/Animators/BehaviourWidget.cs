@@ -51,8 +51,9 @@ namespace CatCafe.Animators
             }
             else
             {
-                // Leaving furniture mode restores whatever the caller last asked for.
-                SetDisplayWidget(WantsToShow);
+                // Leaving furniture mode restores whatever the caller last asked for, unless
+                // snapshot mode or the disabled flag still blocks it.
+                SetDisplayWidget(WantsToShow && !_snapshotModeManager.SnapshotModeIsActive && !_widgetIsDisabled);
             }
         }
         
@@ -63,7 +64,7 @@ namespace CatCafe.Animators
         
         public virtual void HandleSnapshotModeExited()
         {
-            SetDisplayWidget(WantsToShow);
+            SetDisplayWidget(WantsToShow && !_furnitureManager.IsFurnitureModeActive() && !_widgetIsDisabled);
         }
 
         public void Hide()
@@ -155,8 +156,8 @@ namespace CatCafe.Animators
                 StopCoroutine(_followBoneCoroutine);
             }
 
-            // Starting a coroutine needs an active object, so inactive targets are not followed.
-            if (behaviour.gameObject.activeInHierarchy)
+            // Starting a coroutine needs this object active, so a hidden widget does not follow.
+            if (gameObject.activeInHierarchy)
             {
                 _followBoneCoroutine = StartCoroutine(FollowBehaviour(behaviour, bone, followerOffset));
             }

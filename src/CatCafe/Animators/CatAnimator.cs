@@ -185,8 +185,15 @@ namespace CatCafe.Animators
             // Restores the default head and ear offsets before the first sorting update.
             ResetRendererSortingOrders();
 
-            // Setting the mode also starts blinking, once.
             SetMode(Enums.AnimationMode.Idle);
+            
+            // Setting the mode has already started a blink loop, so it is stopped before this one
+            // starts and only one loop runs.
+            if (_blinkCoroutine != null)
+            {
+                StopCoroutine(_blinkCoroutine);
+            }
+            _blinkCoroutine = StartCoroutine(BlinkCoroutine());
             
             ReadyForStartup();
         }

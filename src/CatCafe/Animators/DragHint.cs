@@ -43,6 +43,7 @@ namespace CatCafe.Animators
             if (active)
             {
                 CustomerInstance[] customers = _worldManager.GetAllCustomersInWorld().ToArray();
+                _target = null;
                 // If several customers are selected, the last one in the list becomes the target.
                 foreach (CustomerInstance customer in customers)
                 {
@@ -108,13 +109,17 @@ namespace CatCafe.Animators
                         Vector2 origin = (Vector2)bounds.min + new Vector2(bounds.size.x , 0);
 
                         Vector2 arrowDirection = arrowPos - origin;
-                        // This reads _target, which is set only when some customer is selected.
-                        Vector2 dragDirection = _target.position - transform.position;
+                        // With no customer selected the arrow keeps its own direction.
+                        Vector2 dragDirection = _target == null ? arrowDirection : (Vector2)(_target.position - transform.position);
 
-                        // Vector2.Angle has no sign (0 to 180 degrees), so the hint always rotates
-                        // clockwise.
+                        // Vector2.Angle has no sign (0 to 180 degrees), so it is made negative for
+                        // a customer on the clockwise side (a negative cross product).
                         float angle = Vector2.Angle(arrowDirection, dragDirection);
-                        _renderer.transform.rotation = Quaternion.Euler(0, 0, -angle);
+                        if (arrowDirection.x * dragDirection.y - arrowDirection.y * dragDirection.x < 0)
+                        {
+                            angle = -angle;
+                        }
+                        _renderer.transform.rotation = Quaternion.Euler(0, 0, angle);
                     }
                 }
             }

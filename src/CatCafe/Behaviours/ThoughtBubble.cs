@@ -216,12 +216,13 @@ namespace CatCafe.Behaviours
             {
                 _traitMatchIcon.enabled = transitionIn;
                 
-                Vector3 iconScale = _traitMatchIcon.transform.localScale;
-                Color iconColor = _traitMatchIcon.color;
+                Vector3 iconScale = _defaultTraitMatchScale;
+                Color iconColor = _defaultTraitMatchColor;
                 Color clearColor = iconColor;
                 clearColor.a = 0;
                 
-                // Y scale starts at zero and springs back up to the scale the icon had on entry.
+                // Y scale starts at zero and springs back up to the scale captured in Awake, so a
+                // stopped stretch does not become the target.
                 _traitMatchIcon.transform.localScale = new Vector3(iconScale.x, 0, iconScale.z);
                 _traitMatchIcon.color = iconColor;
 

@@ -264,7 +264,7 @@ namespace CatCafe.Behaviours
             }
             else
             {
-                SetThoughtBubbleActive(WantsToShow);
+                SetThoughtBubbleActive(WantsToShow && !_snapshotModeManager.SnapshotModeIsActive);
             }
         }
         
@@ -275,7 +275,7 @@ namespace CatCafe.Behaviours
         
         public void HandleSnapshotModeExited()
         {
-            SetThoughtBubbleActive(WantsToShow);
+            SetThoughtBubbleActive(WantsToShow && !_furnitureManager.IsFurnitureModeActive());
         }
         
         public void TryShow()
