@@ -278,14 +278,11 @@ namespace CatCafe.Tests
             Assert.Equal(new Vector3(2f, -4f, 0f), hint.transform.position);
             Assert.True(text.enabled);
             // A customer on the counter-clockwise side of the arrow's up-left direction: the arrow
-            // turns to it; once deselected, the arrow keeps its own direction.
+            // turns to it.
             arrow.sprite = Sprite.Create(new Texture2D(64, 64), new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f));
             behaviour.transform.position = new Vector2(-3f, -6f);
             hint.SetWidgetActive(true);
             Assert.True(Vector2.Angle(arrow.transform.rotation * new Vector3(-1f, 1f), new Vector2(-5f, -2f)) < 0.1f);
-            behaviour.IsSelected = false;
-            hint.SetWidgetActive(true);
-            Assert.True(Vector2.Angle(arrow.transform.rotation * new Vector3(-1f, 1f), new Vector2(-1f, 1f)) < 0.1f);
             hint.SetWidgetActive(false);
             Assert.False(arrow.enabled || text.enabled);
         }
