@@ -180,12 +180,12 @@ namespace CatCafe.Animators
             var preAnimationExists = false;
             if (_modesToPres.ContainsKey(CurrentMode))
             {
-                _modesToPres.TryGetValue(CurrentMode, out var currentPostAnims);
-                if (currentPostAnims != null)
+                _modesToPres.TryGetValue(CurrentMode, out var currentPreAnims);
+                if (currentPreAnims != null)
                 {
                     // Picks one entry at random; the integer Range upper bound is exclusive, so
                     // every index is valid.
-                    _pose = currentPostAnims[UnityEngine.Random.Range(0, currentPostAnims.Length)];
+                    _pose = currentPreAnims[UnityEngine.Random.Range(0, currentPreAnims.Length)];
                     SetAnimation(_pose);
                     preAnimationExists = true;
                 }
