@@ -264,9 +264,7 @@ namespace CatCafe.Animators
 
         public override float PlayAnimationAndGetDuration(string animation)
         {
-            var length = base.PlayAnimationAndGetDuration(animation);
-
-            return length;
+            return base.PlayAnimationAndGetDuration(animation);
         }
 
         public override void ResetRendererSortingOrders()

@@ -133,8 +133,7 @@ namespace CatCafe.Animators
         /// </summary>
         public int CalculateSortingOrderFromCoordinate(Vector2 position)
         {
-            int sortingOrder = -(int)(position.y * 1000) - (int)(position.x * 100);
-            return sortingOrder;
+            return -(int)(position.y * 1000) - (int)(position.x * 100);
         }
 
         protected virtual string FindInitialSkinName()
