@@ -92,7 +92,7 @@ namespace CatCafe.UI.Effects {
             /// </summary>
             public FloatyTextBehaviour Create(string text, Vector2 position, float deathTimer = 2.5f, Transform parent = null, bool localize = true)
             {
-                FloatyTextBehaviour agrTimeout = Create();
+                FloatyTextBehaviour floatyText = Create();
                 if (parent == null) 
                 {
                     parent = _menuPanelCanvas;
@@ -100,18 +100,18 @@ namespace CatCafe.UI.Effects {
 
                 // Sets the world position before reparenting, and SetParent keeps it. The scale is
                 // then reset to one so the parent's scale does not distort the text.
-                agrTimeout.transform.position = position;
-                agrTimeout.transform.SetParent(parent);
-                agrTimeout.transform.localScale = Vector3.one;
+                floatyText.transform.position = position;
+                floatyText.transform.SetParent(parent);
+                floatyText.transform.localScale = Vector3.one;
 
-                agrTimeout.DeathTimer = deathTimer;
+                floatyText.DeathTimer = deathTimer;
 
                 if(!string.IsNullOrEmpty(text))
                 {
-                    agrTimeout.Text = localize ? _localizationManager.GetString(text) : text;
+                    floatyText.Text = localize ? _localizationManager.GetString(text) : text;
                 }
 
-                return agrTimeout;
+                return floatyText;
             }
         }
     }
