@@ -73,7 +73,7 @@ namespace CatCafe.UI.CatInfo
 			long cost = -1;
 
 			//no purchase requirements at L10
-			if (catInstance.Level >= 10)
+			if (catInstance.Level >= CatManager.MAX_LEVEL)
 			{
 				return;
 			}

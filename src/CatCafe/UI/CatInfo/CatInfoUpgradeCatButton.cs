@@ -95,7 +95,7 @@ namespace CatCafe.UI.CatInfo
 			canBuyItem = hasReqSC && hasReqHearts && hasReqItems;
 
 			//CHECK IF LEVEL 10
-			if (catInstance.Level >= 10)
+			if (catInstance.Level >= CatManager.MAX_LEVEL)
 			{
 				canBuyItem = false;
 			}
