@@ -17,8 +17,7 @@ namespace CatCafe.UI.Dev {
             gameObject.SetActive( false );
             if( _globalSettings.DevMenuEnabled ) {
                 gameObject.SetActive( true );
-                // This also collects buttons on inactive children, because the menu object itself
-                // was deactivated and then reactivated.
+                // Buttons on inactive children are not collected, so they get no listener.
                 Button[] buttons = GetComponentsInChildren<Button>();
                 foreach( Button button in buttons ) {
                     // Names must match exactly, including spaces as in "Free Delivery". A button

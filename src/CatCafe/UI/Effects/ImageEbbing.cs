@@ -36,8 +36,8 @@ namespace CatCafe.UI.Effects {
                 }
             }
             else {
-                // Turning ebbing off hides the image at once. When it is turned back on, it first
-                // fades down because of this flag.
+                // Turning ebbing off hides the image at once. When it is turned back on, the alpha is
+                // below the lower limit, so this flag flips on the first frame and it fades up.
                 _ebbBirghter = false;
                 _imageToEbb.color = new Color(_imageToEbb.color.r, _imageToEbb.color.g, _imageToEbb.color.b, 0);
             }
