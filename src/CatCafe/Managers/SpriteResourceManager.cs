@@ -199,11 +199,11 @@ namespace CatCafe.Managers
         }
        
         /// <summary>
-        /// The ID must exist and its entry must be a CatUpgradeItemData; otherwise the 'as' cast
-        /// yields null and reading Path throws a NullReferenceException.
+        /// The ID must exist; otherwise GetByID yields null and reading Path throws a
+        /// NullReferenceException.
         /// </summary>
         public Sprite GetSpriteForUpgradeItemID(string itemID) {
-            var catUpgradeItemData = _dataManager.CatUpgradeItemDB.GetByID(itemID) as CatUpgradeItemData;
+            var catUpgradeItemData = _dataManager.CatUpgradeItemDB.GetByID(itemID);
             var path = catUpgradeItemData.Path;
             return Resources.Load<Sprite>(path);
         }
