@@ -101,7 +101,7 @@ namespace CatCafe.Behaviours
         protected override IEnumerator FollowTarget(string bone)
         {
             // Null if no bone has this name; the loop below would then throw on the first frame.
-            Bone targetBone = ((SkeletonRenderer)(TargetAnimator.SkeletonAnimation)).Skeleton.Bones.Where(i => i.Data.Name == bone).FirstOrDefault();
+            Bone targetBone = TargetAnimator.SkeletonAnimation.Skeleton.Bones.Where(i => i.Data.Name == bone).FirstOrDefault();
             
             while(_targetTransform != null)
             {

@@ -203,7 +203,7 @@ namespace CatCafe.Behaviours
         
         public Vector2 GetTargetDelta(Vector2 targetPoint)
         {
-            return (Vector2)(targetPoint - (Vector2)this.transform.position);
+            return targetPoint - (Vector2)this.transform.position;
         }
         
         public void SetTarget(Transform target)

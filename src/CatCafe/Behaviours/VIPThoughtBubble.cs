@@ -81,7 +81,7 @@ namespace CatCafe.Behaviours
 
 				// Sorting follows the target's y scaled by 1000, so lower targets draw in front; y
 				// = 1.5 gives order -1500.
-				_renderer.sortingOrder = -(int)(((Vector2)_targetTransform.transform.position).y * 1000);
+				_renderer.sortingOrder = -(int)(_targetTransform.transform.position.y * 1000);
 				_trail1.sortingOrder = _renderer.sortingOrder;
 				_trail2.sortingOrder = _renderer.sortingOrder;
 				foreach (SpriteRenderer renderer in _traitIcons)
