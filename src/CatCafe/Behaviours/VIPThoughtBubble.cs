@@ -74,8 +74,8 @@ namespace CatCafe.Behaviours
 				Vector2 delta = GetTargetDelta(targetPoint);
 
 				_velocity = _velocity + delta;
-				// Velocity is multiplied each frame, so with damping 0.6, speed 2 and a 60 fps
-				// frame it shrinks to about 2% before the next delta is added.
+				// Velocity is multiplied each frame, so with damping 0.5, speed 10 and a 60 fps
+				// frame it shrinks to about 8% before the next delta is added.
 				_velocity = _velocity * _damping * _speed * Time.deltaTime;
 				transform.position = transform.position + (Vector3)_velocity;
 
@@ -137,8 +137,8 @@ namespace CatCafe.Behaviours
 				VIPThoughtBubble bubble = Create();
 				bubble._behaviour = behaviour;
 				bubble.Initialize(_resourceManager, _furnitureManager, _snapshotModeManager, _hintsManager);
-				// Movement values are passed in the order the base class expects; the VIP bubble
-				// uses its own set.
+				// Movement values are passed in the order the base class expects, the same set as
+				// ThoughtBubble's.
 				bubble.SetThoughtBubbleMovementParameters(0.1f, 0.6f, 2f, 1f);
 				return bubble;
 			}

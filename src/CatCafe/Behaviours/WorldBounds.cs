@@ -162,7 +162,7 @@ namespace CatCafe.Behaviours
 		{
 			List<Vector2> retVal = new List<Vector2>();
 			Bounds bounds = Bounds;
-			// Width is always cut into quarters, so more than 3 points run past the right edge.
+			// Width is always cut into quarters, so more than 4 points run past the right edge.
 			int spaces = 4;
 
 			float distance = bounds.size.x / spaces;
