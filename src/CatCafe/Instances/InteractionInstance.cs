@@ -87,7 +87,7 @@ namespace CatCafe.Instances
             _customerAI = (CustomerAI)_customerInstance.Behaviour.AI;
             _customerAI.InteractionInstance = this;
 
-            _customerAnimator = (CustomerAnimator)_customerAI.Animator;
+            _customerAnimator = _customerAI.Animator;
             _customerBehaviour = (CustomerBehaviour)_customerAI.Behaviour;
         }
 
