@@ -88,9 +88,9 @@ namespace Talbefen.Extensions.Social
 
 				Debug.LogFormat("Result from Android AAR:{0}", message);
 
-				AndroidJavaClass jclas = new AndroidJavaClass("com.talbefenplay.unityextensions.FacebookImageSharer");
+				AndroidJavaClass javaClass = new AndroidJavaClass("com.talbefenplay.unityextensions.FacebookImageSharer");
 
-				string message2 = jclas.CallStatic<string>("getMessage");
+				string message2 = javaClass.CallStatic<string>("getMessage");
 
 				Debug.LogFormat("Result from Android AAR:{0}", message2);
 
