@@ -102,11 +102,11 @@ namespace Talbefen.Extensions.Social
 			}
 		}
 
-        private void TriggerResultCallback(ShareResult success, string message)
+        private void TriggerResultCallback(ShareResult shareResult, string message)
         {
             if (_resultCallback != null)
             {
-                _resultCallback(success, message);
+                _resultCallback(shareResult, message);
             }
         }
     }
