@@ -102,15 +102,15 @@ public class SoftGuidanceHint : MonoBehaviour {
         float fadeTime = 0.1f;
         _mainImage.DOFade(1, fadeTime);
 
-        float lightingTMAnimationTime = 0.2f;
+        float moveTime = 0.2f;
 
         while (true) {
-            // Each pass makes two 0.2 second round trips, which is 0.8 seconds of motion, then
+            // Each pass makes two 0.4 second round trips, which is 0.8 seconds of motion, then
             // rests 1 second.
-            yield return transform.DOLocalMove(_endPosition, lightingTMAnimationTime).WaitForCompletion();
-            yield return transform.DOLocalMove(_startPosition, lightingTMAnimationTime).WaitForCompletion();
-            yield return transform.DOLocalMove(_endPosition, lightingTMAnimationTime).WaitForCompletion();
-            yield return transform.DOLocalMove(_startPosition, lightingTMAnimationTime).WaitForCompletion();
+            yield return transform.DOLocalMove(_endPosition, moveTime).WaitForCompletion();
+            yield return transform.DOLocalMove(_startPosition, moveTime).WaitForCompletion();
+            yield return transform.DOLocalMove(_endPosition, moveTime).WaitForCompletion();
+            yield return transform.DOLocalMove(_startPosition, moveTime).WaitForCompletion();
             yield return new WaitForSeconds(1);
         }
     }
