@@ -29,11 +29,11 @@ namespace UPlatform {
 			if (IsSuccessStatusCode) {
 				String jsonString = responseMessage.Data;
 				try{
-					JObject rit = JObject.Parse(jsonString);
-					JArray rmi = (JArray)rit["mailItems"];
-					int MI_count = rmi.Count;
+					JObject root = JObject.Parse(jsonString);
+					JArray jsonMailItems = (JArray)root["mailItems"];
+					int MI_count = jsonMailItems.Count;
 					for (int i = 0; i < MI_count; i++){
-						JObject mi = (JObject)rmi[i];
+						JObject mi = (JObject)jsonMailItems[i];
 						// The body type is chosen by data.mailType. Only 0, 1 and 6 produce an
 						// item; any other value is dropped without being added.
 						int data_mailType = (int)mi["data"]["mailType"];
@@ -82,9 +82,9 @@ namespace UPlatform {
 							// A coupon body is keyed by coupon name. Its "mailType" key sits
 							// beside the coupons and is kept with an empty CouponBody, so the key
 							// count is one more than the coupon count.
-							JObject pri = (JObject)mi["data"];
-							Dictionary<string, CouponBody> prr = new Dictionary<string, CouponBody>();
-							foreach (KeyValuePair<string, JToken> p in pri){
+							JObject couponData = (JObject)mi["data"];
+							Dictionary<string, CouponBody> couponBodies = new Dictionary<string, CouponBody>();
+							foreach (KeyValuePair<string, JToken> p in couponData){
 								string key = p.Key;
 								CouponBody cb = new CouponBody();
 								if(key != "mailType"){
@@ -96,7 +96,7 @@ namespace UPlatform {
 										messageText = (string)mi["data"][key]["messageText"]
 									};
 								}
-								prr.Add(key, cb);
+								couponBodies.Add(key, cb);
 							}
 							pmi = new MailItem
 							{
@@ -106,7 +106,7 @@ namespace UPlatform {
 								data = new CouponMailBody
 								{
 									mailType = data_mailType,
-									coupons = prr
+									coupons = couponBodies
 								}
 							};
 							mailItems.Add(pmi);
