@@ -13,7 +13,7 @@ using Xunit;
 
 namespace CatCafe.Tests
 {
-    /// <summary>Section E1–E5: animators, kitten, furniture, widgets, sprites.</summary>
+    /// <summary>Animators, kitten, furniture, widgets, sprites.</summary>
     public class AnimatorTests : GameTest
     {
         static T Get<T>(string path) => (Scenes.Find(path) ?? GameObject.Find(path)).GetComponent<T>();

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace CatCafe.Tests
 {
-    /// <summary>Section B1–B5: open and close cat info, upgrade or adopt, top up items, heart meter.</summary>
+    /// <summary>Open and close cat info, upgrade or adopt, top up items, heart meter.</summary>
     public class CatInfoTests : GameTest
     {
         const string Info = "UI/CatInfo";

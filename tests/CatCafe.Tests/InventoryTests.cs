@@ -10,7 +10,7 @@ using Xunit;
 
 namespace CatCafe.Tests
 {
-    /// <summary>Section B6–B11: cat inventory button, soft guidance, reward window, dev menu, inventory, helpers.</summary>
+    /// <summary>Cat inventory button, soft guidance, reward window, dev menu, inventory, helpers.</summary>
     public class InventoryTests : GameTest
     {
         const string Button = "UI/CatInventoryButton";

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace CatCafe.Tests
 {
-    /// <summary>Section G: error log, platform replies, test storefront, sharing, save data; no scene.</summary>
+    /// <summary>Error log, platform replies, test storefront, sharing, save data; no scene.</summary>
     public class PlatformTests : IDisposable
     {
         readonly string _image;
