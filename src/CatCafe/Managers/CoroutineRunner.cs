@@ -11,13 +11,13 @@ namespace CatCafe.Managers
 	public class CoroutineRunner : MonoBehaviour
 	{
 		private List<IEnumerator> coroutinesToRun = new List<IEnumerator>();
-		private bool loadingPanels;
+		private bool loadingCoroutines;
 		private IEnumerator customerToRunCoroutine;
 
 		public void AddCoroutineToLoad(IEnumerator coroutine)
 		{
 			coroutinesToRun.Add(coroutine);
-			if (!loadingPanels)
+			if (!loadingCoroutines)
 			{
 				StartCoroutine(LoadCoroutines());
 			}
@@ -25,7 +25,7 @@ namespace CatCafe.Managers
 
 		private IEnumerator LoadCoroutines()
 		{
-			loadingPanels = true;
+			loadingCoroutines = true;
 			// Waits a frame so coroutines added in the same frame join the queue before it starts.
 			yield return null;
 
@@ -37,7 +37,7 @@ namespace CatCafe.Managers
 				// Removed only after it finishes, so the head stays queued while running.
 				coroutinesToRun.Remove(currentCoroutine);				
 			}
-			loadingPanels = false;
+			loadingCoroutines = false;
 		}
 
 		public void StartLoadingCustomerToEnter(IEnumerator coroutineToRun)
@@ -46,7 +46,7 @@ namespace CatCafe.Managers
 			{
 				customerToRunCoroutine = coroutineToRun;
 				coroutinesToRun.Add(coroutineToRun);
-				if (!loadingPanels)
+				if (!loadingCoroutines)
 				{
 					StartCoroutine(LoadCoroutines());
 				}
