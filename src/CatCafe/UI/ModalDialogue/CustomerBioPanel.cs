@@ -417,10 +417,10 @@ namespace CatCafe.UI.ModalDialogue
             _preferences[i].enabled = true;
             _traitImages[i].enabled = true;
             // Needs i to be below UnlockedTraits.Length, or this index throws.
-            var desc = vipCustomer.UnlockedTraits[i];
-            var trait = _resourceManager.GetLocalizationKeyFromCatTrait(desc);
-            _localizedPreferences[i].SetKeyAndUpdate(trait);
-            _resourceManager.GetSpriteFromCatTraitIntoImage(desc, _traitImages[i]);
+            var trait = vipCustomer.UnlockedTraits[i];
+            var traitKey = _resourceManager.GetLocalizationKeyFromCatTrait(trait);
+            _localizedPreferences[i].SetKeyAndUpdate(traitKey);
+            _resourceManager.GetSpriteFromCatTraitIntoImage(trait, _traitImages[i]);
         }
     }
 
