@@ -106,7 +106,7 @@ namespace CatCafe.UI.ModalDialogue
         
         void startLightbulbSeqeunce()
         {
-            float wpm = 3.5f;
+            float bulbsPerCycle = 3.5f;
             float fadeInTime = 0.1f;
             float onTime = 0.2f;
             float fadeOutTime = 0.3f;
@@ -126,7 +126,7 @@ namespace CatCafe.UI.ModalDialogue
                 // Delays step by 0.7 / 3.5 = 0.2 seconds and wrap every 3.5 bulbs, for example
                 // bulb 4 waits 0.3 + 0.2 * 0.5 = 0.4 seconds, so the glow appears to chase around
                 // the ring.
-                seq.AppendInterval( offset + (timing + offTime) / wpm * (count % wpm)).OnComplete(() =>
+                seq.AppendInterval( offset + (timing + offTime) / bulbsPerCycle * (count % bulbsPerCycle)).OnComplete(() =>
                 {
                     var seq2 = DOTween.Sequence();
                     seq2.Append(glow.DOFade(0.8f, fadeInTime))
