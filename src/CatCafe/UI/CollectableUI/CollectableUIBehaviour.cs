@@ -171,19 +171,19 @@ namespace CatCafe.UI.CollectableUI
             /// </summary>
             public CollectableUIBehaviour Create(Currency currency, long currencyAmount, Vector2 spawnLocation, bool autoCollect)
             {
-                var collectableUIPrefab = Create();
+                var collectableUI = Create();
 
-                collectableUIPrefab.transform.localPosition = spawnLocation;
+                collectableUI.transform.localPosition = spawnLocation;
 
-                collectableUIPrefab._currentCurrency = currency;
+                collectableUI._currentCurrency = currency;
 
                 var collectible = new CollectibleInstance(currency, currencyAmount, null, null, null, new System.TimeSpan(0), false);
 
-                collectableUIPrefab._collectableInstance = collectible;
+                collectableUI._collectableInstance = collectible;
 
-                collectableUIPrefab.AutoCollect = autoCollect;
+                collectableUI.AutoCollect = autoCollect;
 
-                return collectableUIPrefab;
+                return collectableUI;
             }
 
             /// <summary>
@@ -192,22 +192,22 @@ namespace CatCafe.UI.CollectableUI
             /// </summary>
             public CollectableUIBehaviour CreateDeliveryCollectable(Currency currency, long currencyAmount, Vector2 spawnLocation, bool autoCollect, CustomerInstance customerInstance, CatInstance catInstance)
             {
-                var collectableUIPrefab = Create();
+                var collectableUI = Create();
 
-                collectableUIPrefab.transform.localPosition = spawnLocation;
+                collectableUI.transform.localPosition = spawnLocation;
 
-                collectableUIPrefab._currentCurrency = currency;
+                collectableUI._currentCurrency = currency;
 
                 // customerInstance and catInstance must be non-null, and the customer needs a
                 // RandomCustomerInstance.
                 var collectible = new CollectibleInstance(currency, currencyAmount, customerInstance.RandomCustomerInstance.Components, 
                     catInstance.ItemID, customerInstance.RandomCustomerInstance.FirstName, customerInstance.TotalInteractionTime, false);
 
-                collectableUIPrefab._collectableInstance = collectible;
+                collectableUI._collectableInstance = collectible;
 
-                collectableUIPrefab.AutoCollect = autoCollect;
+                collectableUI.AutoCollect = autoCollect;
 
-                return collectableUIPrefab;
+                return collectableUI;
             }
 
 

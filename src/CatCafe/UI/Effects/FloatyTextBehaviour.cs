@@ -76,13 +76,13 @@ namespace CatCafe.UI.Effects {
         }
 
         public class Factory : Zenject.Factory<FloatyTextBehaviour> {
-            Transform _menuPanelCanvas;
+            Transform _floatyTextCanvas;
             LocalizationManager _localizationManager;
 
             [Inject]
-            public void Initialise(FloatyTextCanvas menuPanelCanvas, LocalizationManager localizationManager)
+            public void Initialise(FloatyTextCanvas floatyTextCanvas, LocalizationManager localizationManager)
             {
-                _menuPanelCanvas = menuPanelCanvas.transform;
+                _floatyTextCanvas = floatyTextCanvas.transform;
                 _localizationManager = localizationManager;
             }
 
@@ -95,7 +95,7 @@ namespace CatCafe.UI.Effects {
                 FloatyTextBehaviour floatyText = Create();
                 if (parent == null) 
                 {
-                    parent = _menuPanelCanvas;
+                    parent = _floatyTextCanvas;
                 }
 
                 // Sets the world position before reparenting, and SetParent keeps it. The scale is
