@@ -58,7 +58,6 @@ namespace CatCafe.Animators
 
             if (_foregroundRenderer != null)
             {
-                Bounds foregroundBounds = _foregroundRenderer.bounds;
                 // The foreground sorts from its bottom edge, so objects below that edge draw over
                 // it.
                 Vector2 currentCoord = new Vector2(transform.position.x, transform.position.y - _foregroundRenderer.bounds.extents.y);

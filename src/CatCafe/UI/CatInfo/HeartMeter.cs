@@ -74,7 +74,7 @@ namespace CatCafe.UI.CatInfo
 			}
 
 			// The shown count is capped at the requirement, so 12 hearts of 10 reads 10/10.
-			this._heartValue.text = Math.Min(this._currentHearts, this._heartsRequiredToNextLevel).ToString() + "/" + this._heartsRequiredToNextLevel.ToString(); ;
+			this._heartValue.text = Math.Min(this._currentHearts, this._heartsRequiredToNextLevel).ToString() + "/" + this._heartsRequiredToNextLevel.ToString();
 
 		}
 	}
